@@ -16,6 +16,19 @@ namespace TorleRo
        /// </summary>
        public static Dictionary<int, string> DicFilter = new Dictionary<int, string>();
 
+       /// <summary>
+       /// Keys of the remembered folders (0 and 21 are used as plain numbers).
+       /// </summary>
+       public enum KGF_HOW_OPENSAVE
+       {
+           KGF_DATA_PST_2_OPEN = 1,
+           KGF_DATA_PSS_OPEN_1, KGF_DATA_PSS_OPEN_2, KGF_DATA_PSS_OPEN_3, KGF_DATA_PSS_OPEN_4, KGF_DATA_PSS_OPEN_5,
+           KGF_DATA_PST_6_OPEN, KGF_DATA_PST_61_OPEN, KGF_DATA_PST_7_OPEN, KGF_DATA_PST_8_OPEN,
+           KGF_DATA_DOC_1_SAVE = 31,
+           KGF_DATA_DOC_2_SAVE, KGF_DATA_DOC_3_SAVE, KGF_DATA_DOC_4_SAVE, KGF_DATA_DOC_5_SAVE,
+           KGF_DATA_DOC_6_SAVE, KGF_DATA_DOC_61_SAVE, KGF_DATA_DOC_7_SAVE, KGF_DATA_DOC_8_SAVE,
+       }
+
        private int _index = -1;
 
        private bool _isSave = false;
