@@ -35,6 +35,19 @@ namespace TorleRo
         /// </summary>
         public virtual void SaveToPst1s(string filename)
         {
+            XmlDocument doc = OprParam.NewDoc();
+            XmlElement root = OprParam.Add(doc, "pst1s");
+            OprParam.AddPssCfg(root, PstFileData.PstCfg, PstFileData.SectData);
+            XmlElement sects = OprParam.Add(root, "sects");
+            foreach (CPstSectData sect in PstFileData.SectData)
+            {
+                XmlElement s = OprParam.Add(sects, "sect");
+                foreach (CPstPointData p in sect.Points)
+                {
+                    OprParam.Add(s, "p").InnerText = OprParam.PointText(p);
+                }
+            }
+            doc.Save(filename);
         }
     }
 }

@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
+using System.Xml;
 using Xunit;
 
 namespace TorleRo.Tests
@@ -75,6 +76,63 @@ namespace TorleRo.Tests
             File.Copy(DataFile("Pile4.PSS"), Path.Combine(dir, "Short.PSS"));
             File.WriteAllBytes(Path.Combine(dir, "Short.PSR"), File.ReadAllBytes(DataFile("Pile4.PSR")).Take(3072).ToArray());
             Assert.Throws<InvalidDataException>(() => new CPSTData(Path.Combine(dir, "Short.PSS")));
+        }
+    
+        /// <summary>
+        /// The data as the PSS writer sees it: settings, sections, defects, criteria, points and
+        /// waves (the backup block left out: its reader keeps only part of the job info).
+        /// </summary>
+        static string PssText(CPstFileData f, string file)
+        {
+            new OprParam().SaveNewPssFile(f, file);
+            return MainPart(file);
+        }
+
+        static string MainPart(string file)
+        {
+            string text = File.ReadAllText(file);
+            return text.Substring(0, text.IndexOf("<bakInfo>"));
+        }
+
+        [Theory]
+        [InlineData("Pile1.PSS")]
+        [InlineData("Pile2.PST")]
+        [InlineData("Pile3.pst1s")]
+        [InlineData("Pile4.PSS")]
+        public void EachKindSavedAsPssReopensTheSame(string name)
+        {
+            string dir = NewDir();
+            CPSTData data = new CPSTData(DataFile(name));
+            data.DataOpr.SaveAsFile(data.PstFileData, Path.Combine(dir, "Saved.PSS"));
+
+            CPSTData again = new CPSTData(Path.Combine(dir, "Saved.PSS"));
+            Assert.IsType<PssOpr>(again.DataOpr);
+            SamePoints(data.PstFileData, again.PstFileData);
+            Assert.Equal(MainPart(Path.Combine(dir, "Saved.PSS")), PssText(again.PstFileData, Path.Combine(dir, "Again.PSS")));
+            Assert.Equal(data.PstFileData.bakSectData.Count, again.PstFileData.bakSectData.Count);
+        }
+
+        [Fact]
+        public void PstSavesAsPstAndConvertsToPst1s()
+        {
+            string dir = NewDir();
+            CPSTData pst = new CPSTData(DataFile("Pile2.PST"));
+            pst.DataOpr.SaveAsFile(pst.PstFileData, Path.Combine(dir, "Saved.PST"));
+
+            CPSTData again = new CPSTData(Path.Combine(dir, "Saved.PST"));
+            Assert.IsType<PstOpr>(again.DataOpr);
+            Assert.Equal(PssText(pst.PstFileData, Path.Combine(dir, "A.PSS")), PssText(again.PstFileData, Path.Combine(dir, "B.PSS")));
+            Assert.Equal(pst.PstFileData.SectData[1].Points.Select(p => p.FirstAmpVal), again.PstFileData.SectData[1].Points.Select(p => p.FirstAmpVal));
+
+            XmlDocument xml = new XmlDocument();
+            xml.Load(DataFile("Pile2.PST"));
+            CvtPstDataCvtPst cvt = new CvtPstDataCvtPst(xml) { FileName = Path.ChangeExtension(DataFile("Pile2.PST"), "") };
+            Assert.True(cvt.ReadData());
+            cvt.SaveToPst1s(Path.Combine(dir, "Cvt.pst1s"));
+            CPSTData pst1s = new CPSTData(Path.Combine(dir, "Cvt.pst1s"));
+            Assert.IsType<Pst1sOpr>(pst1s.DataOpr);
+            SamePoints(pst.PstFileData, pst1s.PstFileData);
+            Assert.Equal("P12", pst1s.PstFileData.PstCfg.PrjCfg.JobInfo.PileNO);
         }
     }
 }
