@@ -1,3 +1,7 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
 namespace TorleRo.Algorithm
 {
     public class Filter
@@ -74,6 +78,80 @@ namespace TorleRo.Algorithm
                     highFilterRec = sym4HR;
                     break;
             }
+        }
+
+        /// <summary>
+        /// Wavelet de-noising of one wave: level decompositions with this family's decomposition
+        /// filters, a soft threshold on every detail band (the universal threshold, with the noise
+        /// taken from the finest band) and the reconstruction with the reconstruction filters.
+        /// The wave is extended periodically; a length that 2^level does not divide is padded
+        /// with the last sample and cut back afterwards.
+        /// </summary>
+        public List<float> Denoise(List<float> wave, int level)
+        {
+            int block = 1 << level;
+            if (wave.Count == 0 || length == 0) return new List<float>(wave);
+            float[] approx = new float[(wave.Count + block - 1) / block * block];
+            for (int i = 0; i < approx.Length; i++)
+            {
+                approx[i] = wave[Math.Min(i, wave.Count - 1)];
+            }
+            List<float[]> details = new List<float[]>();
+            for (int l = 0; l < level; l++)
+            {
+                float[] detail;
+                approx = Decompose(approx, out detail);
+                details.Add(detail);
+            }
+            float[] finest = details[0].Select(Math.Abs).OrderBy(v => v).ToArray();
+            float sigma = finest[finest.Length / 2] / 0.6745f;
+            float threshold = sigma * (float)Math.Sqrt(2 * Math.Log(wave.Count));
+            for (int l = level - 1; l >= 0; l--)
+            {
+                float[] detail = details[l];
+                for (int k = 0; k < detail.Length; k++)
+                {
+                    detail[k] = Math.Sign(detail[k]) * Math.Max(Math.Abs(detail[k]) - threshold, 0);
+                }
+                approx = Reconstruct(approx, detail);
+            }
+            return approx.Take(wave.Count).ToList();
+        }
+
+        /// <summary>
+        /// One level of the periodic transform: the signal's approximation and detail halves.
+        /// </summary>
+        private float[] Decompose(float[] signal, out float[] detail)
+        {
+            int half = signal.Length / 2;
+            float[] approx = new float[half];
+            detail = new float[half];
+            for (int k = 0; k < half; k++)
+            {
+                for (int j = 0; j < length; j++)
+                {
+                    float v = signal[(2 * k + length - 1 - j) % signal.Length];
+                    approx[k] += lowFilterDec[j] * v;
+                    detail[k] += highFilterDec[j] * v;
+                }
+            }
+            return approx;
+        }
+
+        /// <summary>
+        /// The inverse of Decompose: the signal of twice the length.
+        /// </summary>
+        private float[] Reconstruct(float[] approx, float[] detail)
+        {
+            float[] signal = new float[approx.Length * 2];
+            for (int k = 0; k < approx.Length; k++)
+            {
+                for (int j = 0; j < length; j++)
+                {
+                    signal[(2 * k + j) % signal.Length] += approx[k] * lowFilterRec[j] + detail[k] * highFilterRec[j];
+                }
+            }
+            return signal;
         }
     }
 }
