@@ -46,6 +46,7 @@ namespace TorleRo
             data.CurFilePath = Path.ChangeExtension(fileName, null);
             DataOpr.ReadData(data);
             PstFileData = data;
+            CalAllStandard();
         }
     }
 }

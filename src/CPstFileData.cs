@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using TorleRo.Algorithm;
 
 namespace TorleRo
 {
@@ -246,16 +247,27 @@ namespace TorleRo
     {
         public Hashtable ht = new Hashtable();
 
+        /// <summary>
+        /// Name and critical-value class of each standard, index = SampleInfo.Standard.
+        /// </summary>
+        internal static readonly (string Name, CPSTStandard Judge)[] Standards =
+        {
+            ("CECS21-2000", new CStandard_CECS21_2000()),
+            ("JGJ106-2003", new CStandard_JGJ106_2003()),
+            ("JGJ106-2014", new CStandard_JGJ106_2014()),
+            ("DBJ15-60-2008", new CStandard_DBJ15_60_2008()),
+            ("DGJ08-218-2003", new CStandard_DGJ08_218_2003()),
+            ("SJG09-2015", new CStandard_SJG09_2015()),
+            ("TB10218-2008", new CStandard_TB10218_2008()),
+            ("JTG F81-01-2004", new Standard_JTGF81012004()),
+        };
+
         public StandardNameList()
         {
-            ht.Add(0, "CECS21-2000");
-            ht.Add(1, "JGJ106-2003");
-            ht.Add(2, "JGJ106-2014");
-            ht.Add(3, "DBJ15-60-2008");
-            ht.Add(4, "DGJ08-218-2003");
-            ht.Add(5, "SJG09-2015");
-            ht.Add(6, "TB10218-2008");
-            ht.Add(7, "JTG F81-01-2004");
+            for (int i = 0; i < Standards.Length; i++)
+            {
+                ht.Add(i, Standards[i].Name);
+            }
         }
     }
 }
