@@ -458,4 +458,6 @@ namespace TorleRo
         {
         }
     }
+
+    public delegate void ConfigShowItemEventHandler(object sender, ConfigShowItemEventArgs e);
 }
