@@ -53,8 +53,10 @@ namespace TorleRo
             SelectDepths = new List<float>();
             UIParam = new CPSTUIParam();
             LockedParam = new CPSTLockedParam();
-            if (PstData != null)
-                LoadLocalCfg(Path.Combine(Path.GetDirectoryName(Path.GetFullPath(fileName)), "pst.cfg"));
+            if (PstData == null)
+                return;
+            UIParam.BGapNormalizedVal = PstData.PstFileData.SectData.SelectMany(s => s.Points).Select(p => (float)p.Gain).DefaultIfEmpty(1f).Max();
+            LoadLocalCfg(Path.Combine(Path.GetDirectoryName(Path.GetFullPath(fileName)), "pst.cfg"));
         }
 
         public CPSTData PstData { get; set; }

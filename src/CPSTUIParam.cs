@@ -11,7 +11,8 @@ namespace TorleRo
         public bool IsShowIntegrityCategoryIndex, IsCountIntegrity, NeedScroll, cfgLock;
         public bool UndoEnable = true, ShowVH = true, ShowAH = true, ShowFH = true, ShowPSDH = true;
         /// <summary>
-        /// Reference gain the traces are scaled to when BGapNormalized is set.
+        /// Reference gain the traces are scaled to when BGapNormalized is set (the controller
+        /// sets the file's highest gain).
         /// </summary>
         public float BGapNormalizedVal = 1f, FJudgeLiminalVal;
         /// <summary>
@@ -20,9 +21,10 @@ namespace TorleRo
         public float VHCoordinateStart = 0f, VHCoordinateEnd = 6f, AHCoordinateStart = 0f, AHCoordinateEnd = 160f;
         public float FHCoordinateStart = 0f, FHCoordinateEnd = 100f, PSDHCoordinateStart = 0f, PSDHCoordinateEnd = 100f;
         /// <summary>
-        /// Points of the moving average over the curves; 1 = off.
+        /// Points of the moving average over the curves (1 = off); the spectrum is refined
+        /// 2^SpectrumZooming times.
         /// </summary>
-        public int CurveSmooth = 1, SpectrumZooming = 1, ViewType, ScrollPos, ScrollMax = 256, ScrollLargeChange = 256;
+        public int CurveSmooth = 1, SpectrumZooming, ViewType, ScrollPos, ScrollMax = 256, ScrollLargeChange = 256;
         public int ScrollWitdh, IListWaveSpacingFactor = 1, WaveListHeight, WaveListBottomHeight, PotWaveHeight;
 
         public float VHCoordinatRange
