@@ -20,7 +20,7 @@ namespace TorleRo
 
         public static implicit operator BindPstPointData(CPstPointData obj)
         {
-            return new BindPstPointData(){ };
+            return new BindPstPointData(){ Idx = obj.Index, Depth = obj.DestDepth, PipeDist = obj.PipeSpacing, FirstTime = obj.FirstTime, Freq = obj.Freq, Psd = obj.Psd };
         }
     }
 }

@@ -1,9 +1,7 @@
 using System.Resources;
 using TorleRo.Properties;
-using TorleRo.pstBase;
 using NPOI.XWPF.UserModel;
 using NPOI.SS.UserModel;
-using TorleRo.pstUtil;
 
 namespace TorleRo.pstWave
 {

@@ -75,11 +75,13 @@ namespace TorleRo.pstWave
             anaScroll.Visible = seccnt > _maxCnt;
            
             //生成每列显示的各个截面波图,截面波
-            for (int i = 0; i < seccnt; i++)
+            for (int i = 0; i < _gSectCount; i++)
             {
                 PSTListWave pview = new PSTListWave();
                 pview.Init(ref ctrl);
-                pview.SetSec(true,i);                             //    设置组id
+                // With the integrity strip, column 0 is the strip (page seccnt) and column i
+                // shows section i - 1, as resize and anaScroll_Scroll expect.
+                pview.SetSec(true, _gSectCount > seccnt ? (i == 0 ? seccnt : i - 1) : i);                             //    设置组id
                 // Fixed 250-pixel columns are only a starting layout; resize recomputes width,
                 // height and position.
                 pview.Width = 250;
