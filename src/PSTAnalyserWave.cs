@@ -231,7 +231,8 @@ namespace TorleRo
                     int n = Math.Min(curve.Data.Count, pts.Count);
                     if (n >= 2)
                     {
-                        g.DrawLines(pen, Enumerable.Range(0, n).Select(i => new PointF(xOf(curve.Data[i]), yOf(pts[i].DestDepth))).ToArray());
+                        // Values off the axis are drawn at the panel's edge, as the printed curves are.
+                        g.DrawLines(pen, Enumerable.Range(0, n).Select(i => new PointF(Math.Max(x0, Math.Min(x0 + panelW, xOf(curve.Data[i]))), yOf(pts[i].DestDepth))).ToArray());
                     }
                     pen.DashStyle = DashStyle.Dash;
                     pen.Color = Color.Red;

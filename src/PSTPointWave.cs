@@ -207,15 +207,20 @@ namespace TorleRo
             if (range == 0 || rect.Width < 10) return;
             float step = TickStep(Math.Abs(range), rect.Width / 40f);
             g.DrawLine(Pens.Black, rect.X, rect.Bottom, rect.Right, rect.Bottom);
+            SizeF sz = g.MeasureString(unit, font);
+            g.DrawString(unit, font, Brushes.Black, rect.Right - sz.Width, rect.Y);
             float first = (float)Math.Ceiling(Math.Min(start, end) / step) * step;
             for (float v = first; v <= Math.Max(start, end) + step / 1000; v += step)
             {
                 float x = rect.X + (v - start) / range * rect.Width;
                 g.DrawLine(Pens.Black, x, rect.Bottom, x, rect.Bottom - 4);
-                g.DrawString(v.ToString("0.##"), font, Brushes.Black, x + 1, rect.Bottom - font.Height - 3);
+                string label = v.ToString("0.##");
+                // Labels that would run into the unit are left out.
+                if (x + g.MeasureString(label, font).Width < rect.Right - sz.Width)
+                {
+                    g.DrawString(label, font, Brushes.Black, x + 1, rect.Bottom - font.Height - 3);
+                }
             }
-            SizeF sz = g.MeasureString(unit, font);
-            g.DrawString(unit, font, Brushes.Black, rect.Right - sz.Width, rect.Y);
         }
 
         /// <summary>
