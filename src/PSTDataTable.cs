@@ -58,7 +58,7 @@ namespace TorleRo
             if (idx >= 0 && idx < dataGridView1.Rows.Count)
             {
                 dataGridView1.Rows[idx].Selected = true;
-                if (!dataGridView1.Rows[idx].Displayed)
+                if (dataGridView1.Visible && !dataGridView1.Rows[idx].Displayed)
                 {
                     dataGridView1.FirstDisplayedScrollingRowIndex = idx;
                 }
