@@ -11,5 +11,17 @@ namespace TorleRo
         {
             return ConfigurationManager.AppSettings[key];
         }
+
+        /// <summary>
+        /// Writes the app setting into the program's config file; GetAppConfig reads it at once.
+        /// </summary>
+        public static void SetAppConfig(string key, string value)
+        {
+            Configuration config = ConfigurationManager.OpenExeConfiguration(ConfigurationUserLevel.None);
+            config.AppSettings.Settings.Remove(key);
+            config.AppSettings.Settings.Add(key, value);
+            config.Save(ConfigurationSaveMode.Modified);
+            ConfigurationManager.RefreshSection("appSettings");
+        }
     }
 }
