@@ -2,13 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Drawing.Imaging;
-using TorleRo.pstFileDll;
-using TorleRo.ReportTemplates;
-using TorleRo.javabean;
 using System.Linq;
-using TorleRo.utils;
 using TorleRo.Properties;
-using Utils = TorleRo.utils.Utils;
 
 namespace TorleRo.pstReport
 {

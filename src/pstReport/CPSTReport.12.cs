@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using BSE.Windows.Forms;
-using TorleRo.pp;
 using System.IO;
 using NPOI.SS.UserModel;
 using NPOI.XSSF.UserModel;

@@ -61,8 +61,9 @@ namespace TorleRo.pstReport
 			_pageSetting = new PageSettings();
 			// The paper size is given in hundredths of an inch by PaperSize, although the width
 			// and height come from LayoutArgs.
-			_printDoc.DefaultPageSettings.PaperSize = new PaperSize("PaperA4", LayoutArgs.PaperWidth, LayoutArgs.PaperHeight);
-			_printDoc.DefaultPageSettings.PaperSize.RawKind = (int)PaperKind.A4;
+			// The kind is set before the size joins the page settings: Mono reads a page setting's
+			// paper size back only with a printer installed.
+			_printDoc.DefaultPageSettings.PaperSize = new PaperSize("PaperA4", LayoutArgs.PaperWidth, LayoutArgs.PaperHeight) { RawKind = (int)PaperKind.A4 };
 
 			// Each printed or previewed page is rendered by printDocument_PrintPage using
 			// _curPageIndex.
@@ -1036,11 +1037,11 @@ namespace TorleRo.pstReport
 		private string createEmfPath(string format = "emf")
 		{
 			//建立TEMP位置
-			string tempAbsPath = System.Environment.GetEnvironmentVariable("TEMP");
+			string tempAbsPath = Path.GetTempPath();
 			DirectoryInfo temp = new DirectoryInfo(tempAbsPath);
 			string targetRoot = temp.FullName;
 			// The name comes from a new GUID, so each call gets a distinct temporary file.
-			string emfFilePath = string.Format("{0}\\{1}.{2}", targetRoot, Guid.NewGuid().ToString(), format);
+			string emfFilePath = Path.Combine(targetRoot, string.Format("{0}.{1}", Guid.NewGuid().ToString(), format));
 			return emfFilePath;
 		}
 		private void getDpi()

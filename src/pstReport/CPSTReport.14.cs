@@ -65,6 +65,21 @@ namespace TorleRo.pstReport
         }
 
         /// <summary>
+        /// Opens a saved report with the program the system gives its type. Mono starts only
+        /// executables so and throws for a document: the report then stays saved, unopened.
+        /// </summary>
+        private static void openReport(string fileName)
+        {
+            try
+            {
+                System.Diagnostics.Process.Start(fileName);
+            }
+            catch (System.ComponentModel.Win32Exception)
+            {
+            }
+        }
+
+        /// <summary>
         /// Gives how many pages one section's depth range is split into, for example a 30 m span at
         /// 12 m per page gives ceil(2.5) = 3. A metres-per-page of zero returns 1, which avoids a
         /// division by zero.

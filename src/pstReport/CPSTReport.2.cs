@@ -8,7 +8,6 @@ using System.Drawing.Imaging;
 using System.Windows.Forms;
 
 using TorleRo.Algorithm;
-using CommonTool;
 
 using Xceed.Document.NET;
 using Xceed.Words.NET;
@@ -358,6 +357,7 @@ namespace TorleRo.pstReport
             // itself is recorded into the EMF file at fn, which is what gets inserted into the
             // document.
             Metafile metafile = new Metafile(fn, grapImage.GetHdc(), rect, MetafileFrameUnit.Pixel);
+            grapImage.ReleaseHdc();
             Graphics g = Graphics.FromImage(metafile);
             g.Clear(Color.White);
             g.PageUnit = GraphicsUnit.Pixel;
@@ -625,7 +625,7 @@ namespace TorleRo.pstReport
             }
             if (bret)
             {
-                System.Diagnostics.Process.Start(fileName);
+                openReport(fileName);
             }
 
             return bret;

@@ -387,6 +387,7 @@ namespace TorleRo.pstReport
             // The bitmap's graphics only supply the reference device context for the metafile. The
             // drawing itself goes into gp.
             Metafile mf = new Metafile(emfPath, g.GetHdc(), rectf, MetafileFrameUnit.Pixel);
+            g.ReleaseHdc();
             Graphics gp = Graphics.FromImage(mf);
             gp.Clear(Color.White);
             gp.PageUnit = GraphicsUnit.Pixel;
@@ -595,12 +596,30 @@ namespace TorleRo.pstReport
 
             return true;
         }
-        /// <summary>
-        /// Exports every data file into one document. A file whose data cannot be loaded is
-        /// reported and skipped. Any exception is shown and makes the method return false. The
-        /// saved document is opened only on success.
-        /// </summary>
         public bool ExportWordMode7_Do(string[] dataFileNames, string fileName)
+        {
+            return exportWordFiles_Do(dataFileNames, fileName, (document, i) => exportWordModel7_Do(document, i));
+        }
+        /// <summary>
+        /// The single-pile reports (mode 2) of every data file in one document: the pages of mode 7
+        /// with the pile's own data table. The main window builds this report with neither a
+        /// controller nor a layout; the saved report layout serves then, as in the print dialog.
+        /// </summary>
+        public bool ExportWordMode2_Do(string[] dataFileNames, string fileName)
+        {
+            if (LayoutArgs == null)
+            {
+                return new CPSTReport(FENROZOFrmPrint.ReadLayout(), _controller).ExportWordMode2_Do(dataFileNames, fileName);
+            }
+            return exportWordFiles_Do(dataFileNames, fileName, (document, i) => exportWordModel7_Do(document, i, true));
+        }
+        /// <summary>
+        /// Exports every data file into one document, each file's pages by exportFile (the document,
+        /// the file's index). A file whose data cannot be loaded is reported and skipped. Any
+        /// exception is shown and makes the method return false. The saved document is opened only
+        /// on success.
+        /// </summary>
+        private bool exportWordFiles_Do(string[] dataFileNames, string fileName, Func<DocX, int, bool> exportFile)
         {
             bool result = false;
             initFactor(_dpi);
@@ -620,7 +639,7 @@ namespace TorleRo.pstReport
                         MessageBox.Show(dataFileNames[i] + Resources.Fenrozo_String_FileError, Resources.Fenrozo_String_ErrorPrompt, MessageBoxButtons.OK, MessageBoxIcon.Error);
                         continue;
                     }
-                    exportWordModel7_Do(document, i);
+                    exportFile(document, i);
                 }
                 _curPageIndex = 0;
                 // Ends the body with a 1-point empty paragraph after the last inserted content.
@@ -638,15 +657,16 @@ namespace TorleRo.pstReport
             }
             if (result)
             {
-                System.Diagnostics.Process.Start(fileName);
+                openReport(fileName);
             }
             return result;
         }
         /// <summary>
         /// Resets the page and section state for one file and keeps only enabled sections. It
-        /// returns false without writing anything when the layout gives no pages.
+        /// returns false without writing anything when the layout gives no pages. singlePile
+        /// writes the single-pile report's pages.
         /// </summary>
-        private bool exportWordModel7_Do(DocX document, int indx)
+        private bool exportWordModel7_Do(DocX document, int indx, bool singlePile = false)
         {
             _pageCount = 0;
             _dataSeq.Clear();
@@ -680,13 +700,21 @@ namespace TorleRo.pstReport
             }
 
             // One progress window per file. indx + 1 shows the file number counting from one.
-            TorleRo.FENROZOFrmProgress frmPgb = new TorleRo.FENROZOFrmProgress(0, _pageCount,indx+1);
+            FENROZOFrmProgress frmPgb = new FENROZOFrmProgress(0, _pageCount,indx+1);
             frmPgb.Show();
             for (int i = 0; i < _pageCount; i++)
             {
                 _curPageIndex++;
-                insertTitle(document, Resources.CPSTReport_JiaojianResult);
-                reportWordPileUltrasonicTestingReport2_Do(document, i);
+                if (singlePile)
+                {
+                    insertTitle(document, Resources.CPSTReport_ReportTitle_1);
+                    reportWordPileUltrasonicTestingReport1_Do(document);
+                }
+                else
+                {
+                    insertTitle(document, Resources.CPSTReport_JiaojianResult);
+                    reportWordPileUltrasonicTestingReport2_Do(document, i);
+                }
                 // Advanced after each page. The table code uses it to choose the page group's
                 // first section.
                 _curAnaViewIndex++;

@@ -392,6 +392,7 @@ namespace TorleRo.pstReport
             //创建emf文件
             Metafile metaFile = new Metafile(emfPath1,
                 dc.GetHdc(), boundsRect, MetafileFrameUnit.Pixel);
+            dc.ReleaseHdc();
             Graphics graph = Graphics.FromImage(metaFile);
             //使用metaFile
             graph.Clear(Color.White);
@@ -425,6 +426,7 @@ namespace TorleRo.pstReport
             //创建emf文件
             metaFile = new Metafile(emfPath1,
                 dc.GetHdc(), boundsRect, MetafileFrameUnit.Pixel);
+            dc.ReleaseHdc();
             graph = Graphics.FromImage(metaFile);
             //使用metaFile
             graph.Clear(Color.White);
@@ -619,6 +621,17 @@ namespace TorleRo.pstReport
         }
 
         /// <summary>
+        /// The opening page of a pile in Word mode 8: the result table of
+        /// reportWordPileUltrasonicTestingReport2_Do for the page group index (0, the first
+        /// sections); the curve pages that follow start their own count.
+        /// </summary>
+        private bool reportWordPileUltrasonicTestingReport3_Do(DocX document, int index)
+        {
+            _curAnaViewIndex = index;
+            return reportWordPileUltrasonicTestingReport2_Do(document, index);
+        }
+
+        /// <summary>
         /// Appends one page group for each data file into a single new document, then saves it and
         /// opens it with the shell. A file that fails to load is reported and skipped. Any
         /// exception stops the whole export, and the document is not saved.
@@ -666,7 +679,7 @@ namespace TorleRo.pstReport
             if (result)
             {
                 // The saved file is only opened when saving succeeded.
-                Process.Start(fileName);
+                openReport(fileName);
             }
             return result;
         }

@@ -5,7 +5,6 @@ using NPOI.SS.Util;
 using System;
 using System.Windows.Forms;
 using Xceed.Words.NET;
-using YLMFC;
 using Xceed.Document.NET;
 
 namespace TorleRo.pstReport

@@ -3,12 +3,10 @@ using System.Collections.Generic;
 using System.Linq;
 using Xceed.Words.NET;
 using System.Windows.Forms;
-using TorleRo.dataAnalysis;
 using TorleRo.Properties;
 using Xceed.Document.NET;
 using System.Drawing.Text;
 using System.Drawing.Drawing2D;
-using TorleRo.dataStorage;
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.Diagnostics;
@@ -36,7 +34,7 @@ namespace TorleRo.pstReport
             try
             {
                 //载入模型
-                string filename = Application.StartupPath + @"\Report\Template00.docx";
+                string filename = System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, @"Report\Template00.docx");
                 using (DocX document = DocX.Load(filename))
                 {
                     // The progress range is 2n+2 for n data files. Step 1 marks the results table,
@@ -136,7 +134,7 @@ namespace TorleRo.pstReport
 
 
                     //检测日期
-                    document.ReplaceText("{TestTime}", (_controller.LockedParam.TestDate.islock ? _controller.LockedParam.TestDate.Item
+                    document.ReplaceText("{TestTime}", (_controller.LockedParam.TestDate.islock ? (DateTime)_controller.LockedParam.TestDate.Item
                         : _controller.PrjCfg.JobInfo.TestTime).ToString(ConstantVal.TimeShort));
                     document.ReplaceText("{Company}", jobInfo.Company);//检测单位
                     // The total pile count equals the number of data files, one pile per file.
@@ -181,7 +179,7 @@ namespace TorleRo.pstReport
             // The document is opened only when everything up to SaveAs finished without throwing.
             if (bRet)//成功则打开查阅
             {
-                Process.Start(docFileName);
+                openReport(docFileName);
             }
             return bRet;
         }
@@ -499,6 +497,7 @@ namespace TorleRo.pstReport
                 //定义绘制区域
                 RectangleF rect = new RectangleF(0, 0, _drawRect.Width / PrimaryScreen.ScaleX, _drawRect.Height / PrimaryScreen.ScaleY);
                 Metafile metaImg = new Metafile(emfPath, imageG.GetHdc(), rect, MetafileFrameUnit.Pixel);
+                imageG.ReleaseHdc();
                 //metafile对象创建图形画布
                 System.Drawing.Graphics g = System.Drawing.Graphics.FromImage(metaImg);
                 //清空背景色为白色,物理窗口,重要,反锯齿
@@ -588,6 +587,7 @@ namespace TorleRo.pstReport
                 //定义绘制区域
                 RectangleF rect = new RectangleF(0, 0, _drawRect.Width / PrimaryScreen.ScaleX, _drawRect.Height / PrimaryScreen.ScaleY);
                 Metafile metaImg = new Metafile(emfPath, imageG.GetHdc(), rect, MetafileFrameUnit.Pixel);
+                imageG.ReleaseHdc();
                 //metafile对象创建图形画布
                 System.Drawing.Graphics g = System.Drawing.Graphics.FromImage(metaImg);
                 //清空背景色为白色,物理窗口,重要,反锯齿

@@ -7,8 +7,6 @@ using System.Drawing.Printing;
 using System.Linq;
 using Xceed.Document.NET;
 using Xceed.Words.NET;
-using TorleRo.control;
-using TorleRo.Model;
 using TorleRo.Properties;
 
 namespace TorleRo.pstReport
@@ -322,6 +320,7 @@ namespace TorleRo.pstReport
                 // Drawing still uses the full picSize pixel rectangle set below.
                 RectangleF rect = new RectangleF(0, 0, picSize / PrimaryScreen.ScaleX, picSize / PrimaryScreen.ScaleY);
                 Metafile mf = new Metafile(fileName, g.GetHdc(), rect, MetafileFrameUnit.Pixel);
+                g.ReleaseHdc();
 
                 Graphics graph = Graphics.FromImage(mf);
                 graph.Clear(Color.White);
@@ -383,6 +382,54 @@ namespace TorleRo.pstReport
 
                     totalHeight = 0;
                 }
+            }
+            return true;
+        }
+
+        /// <summary>
+        /// One entry per file for the pile tables of the project report: the pile number, shape
+        /// name, size and length, each section's name and pipe spacing (mm), and the pile shape and
+        /// pipe angle its section map is drawn with.
+        /// </summary>
+        private bool analysisSinglePileReport_Do(string[] dataFileNames, out List<CPSTSinglePileReport> singlePileReportInfo)
+        {
+            singlePileReportInfo = new List<CPSTSinglePileReport>();
+            PileShapeList pileShapeList = new PileShapeList();
+            for (int i = 0; i < dataFileNames.Length; i++)
+            {
+                CPSTData tempPstData = new CPSTData(dataFileNames[i]);
+                CPstPrjCfg prjCfg = tempPstData.PstFileData.PstCfg.PrjCfg;
+                List<CPstSectData> sectData = tempPstData.PstFileData.SectData;
+                CPSTSinglePileReport node = new CPSTSinglePileReport();
+                node.pileNo = prjCfg.JobInfo.PileNO;
+                node.pileShape = pileShapeList.ht[prjCfg.JobInfo.PileShape].ToString();
+                node.pileD = prjCfg.JobInfo.PileD;
+                node.pileD2 = prjCfg.JobInfo.PileD2;
+                node.pileLen = prjCfg.JobInfo.PileLen;
+                node.sectNo = new string[sectData.Count];
+                node.sectPipeSpacing = new float[sectData.Count];
+                for (int j = 0; j < sectData.Count; j++)
+                {
+                    node.sectNo[j] = GetSectName(tempPstData, j, 0);
+                    node.sectPipeSpacing[j] = sectData[j].SectInfo.PipeSpacing;
+                }
+                node.sectMapParam = new CPSTSectionMap();
+                node.sectMapParam.pileShape = prjCfg.JobInfo.PileShape;
+                node.sectMapParam.angle = prjCfg.SampleInfo.Angle;
+                singlePileReportInfo.Add(node);
+            }
+            return true;
+        }
+
+        /// <summary>
+        /// The sounding pipes of each file, in file order, for the section maps.
+        /// </summary>
+        private bool analysisPileReportChnnelInfo_Do(string[] dataFileNames, out List<List<CPstChnnelInfo>> singlePileChnnelInfo)
+        {
+            singlePileChnnelInfo = new List<List<CPstChnnelInfo>>();
+            for (int i = 0; i < dataFileNames.Length; i++)
+            {
+                singlePileChnnelInfo.Add(new CPSTData(dataFileNames[i]).PstFileData.PstCfg.PrjCfg.ChInfoList);
             }
             return true;
         }
@@ -591,6 +638,7 @@ namespace TorleRo.pstReport
                         string fileNameTmp = fileName + _headerTextSuffix + " - " + (i + 1) + ".emf";
                         RectangleF rectTmp = new RectangleF(0, 0, img.Width, img.Height);
                         mf = new Metafile(fileNameTmp, graphTmp.GetHdc(), rectTmp, System.Drawing.Imaging.MetafileFrameUnit.Pixel);
+                        graphTmp.ReleaseHdc();
 
                         graph = Graphics.FromImage(mf);
                         graph.Clear(Color.White);
@@ -608,6 +656,7 @@ namespace TorleRo.pstReport
                         string fileNameTmpWaveList = fileName + _headerTextSuffix + " - " + (i + 1) + ".emf";
                         RectangleF rectTmpWaveList = new RectangleF(0, 0, img.Width, img.Height);
                         mf = new Metafile(fileNameTmpWaveList, graphTmpWaveList.GetHdc(), rectTmpWaveList, System.Drawing.Imaging.MetafileFrameUnit.Pixel);
+                        graphTmpWaveList.ReleaseHdc();
 
                         graph = Graphics.FromImage(mf);
                         graph.Clear(Color.White);
@@ -627,6 +676,7 @@ namespace TorleRo.pstReport
                         string fileNameTmpDataTable = fileName + _headerTextSuffix + " - " + (i + 1) + ".emf";
                         RectangleF rectTmpDataTable = new RectangleF(0, 0, img.Width, img.Height);
                         mf = new Metafile(fileNameTmpDataTable, graphTmpDataTable.GetHdc(), rectTmpDataTable, System.Drawing.Imaging.MetafileFrameUnit.Pixel);
+                        graphTmpDataTable.ReleaseHdc();
 
                         graph = Graphics.FromImage(mf);
                         graph.Clear(Color.White);
@@ -644,6 +694,7 @@ namespace TorleRo.pstReport
                         string fileNameTmpGreyPic = fileName + _headerTextSuffix + " - " + (i + 1) + ".emf";
                         RectangleF rectTmpGreyPic = new RectangleF(0, 0, img.Width, img.Height);
                         mf = new Metafile(fileNameTmpGreyPic, graphTmpGreyPic.GetHdc(), rectTmpGreyPic, System.Drawing.Imaging.MetafileFrameUnit.Pixel);
+                        graphTmpGreyPic.ReleaseHdc();
 
                         graph = Graphics.FromImage(mf);
                         graph.Clear(Color.White);
@@ -659,6 +710,7 @@ namespace TorleRo.pstReport
                         string fileNameTmpNull = fileName + _headerTextSuffix + " - " + (i + 1) + ".emf";
                         RectangleF rectTmpNull = new RectangleF(0, 0, img.Width, img.Height);
                         mf = new Metafile(fileNameTmpNull, graphTmpNull.GetHdc(), rectTmpNull, System.Drawing.Imaging.MetafileFrameUnit.Pixel);
+                        graphTmpNull.ReleaseHdc();
 
                         graph = Graphics.FromImage(mf);
                         graph.Clear(Color.White);

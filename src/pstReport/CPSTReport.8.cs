@@ -283,70 +283,7 @@ namespace TorleRo.pstReport
                     // This resets the alignment on every cell, because the shared format was
                     // created centred.
                     txtFormat.Alignment = StringAlignment.Near;
-                    if (strlistItem[i][j] == TorleRo.Properties.Resources.Fenrozo_TblHead_AllV)
-                    {
-                        // The value text must parse as a float, or float.Parse throws and the page
-                        // stops drawing. It is parsed with the current culture.
-                        float velVal = float.Parse(strlistRecord[i][j]);
-                        if (LayoutArgs.unitformat.WaveVelocityUnit == 1)
-                        {
-                            // The stored value is treated as km/s. Unit 1 shows m/s, so 4.2 is
-                            // shown as 4200.
-                            velVal *= 1000;
-                        }
-
-                        string velText;
-                        // The place setting is offset by one: 0 gives one decimal, 1 gives two,
-                        // and anything else gives three.
-                        if (LayoutArgs.unitformat.SndVelPlaces == 0)
-                        {
-                            velText = velVal.ToString("F1");
-                        }
-                        else if (LayoutArgs.unitformat.SndVelPlaces == 1)
-                        {
-                            velText = velVal.ToString("F2");
-                        }
-                        else
-                        {
-                            velText = velVal.ToString("F3");
-                        }
-
-                        // Any unit other than 0 gets the m/s suffix, which matches the scaling
-                        // above only when the unit is 1.
-                        if (LayoutArgs.unitformat.WaveVelocityUnit == 0)
-                        {
-                            sTemp = strlistItem[i][j] + "：" + velText + "km/s";
-                        }
-                        else
-                        {
-                            sTemp = strlistItem[i][j] + "：" + velText + "m/s";
-                        }
-                    }
-                    else if (strlistItem[i][j] == TorleRo.Properties.Resources.Fenrozo_TblHead_AllA)
-                    {
-                        // The amplitude text must also parse as a float. It gets no unit scaling,
-                        // only the decimal places rule used for velocity.
-                        float ampVal = float.Parse(strlistRecord[i][j]);
-                        string ampText;
-                        if (LayoutArgs.unitformat.AmpDecPlaces == 0)
-                        {
-                            ampText = ampVal.ToString("F1");
-                        }
-                        else if (LayoutArgs.unitformat.AmpDecPlaces == 1)
-                        {
-                            ampText = ampVal.ToString("F2");
-                        }
-                        else
-                        {
-                            ampText = ampVal.ToString("F3");
-                        }
-
-                        sTemp = strlistItem[i][j] + "：" + ampText + "dB";
-                    }
-                    else
-                    {
-                        sTemp = strlistItem[i][j] + "：" + strlistRecord[i][j];
-                    }
+                    sTemp = getHeadItemText(i, j);
 
                     graph.DrawString(sTemp, drawFont, System.Drawing.Brushes.Black, dRect, txtFormat);
                     graph.DrawRectangle(drawPen, dRect.X, dRect.Y, dRect.Width, dRect.Height);
@@ -389,6 +326,82 @@ namespace TorleRo.pstReport
             drawFont.Dispose();
             drawPen.Dispose();
             txtFormat.Dispose();
+        }
+
+        /// <summary>
+        /// The text of table-head cell (i, j) of the chosen template: "label：value", the overall
+        /// velocity and amplitude in the layout's units and decimal places.
+        /// </summary>
+        private string getHeadItemText(int i, int j)
+        {
+            List<List<string>> strlistItem = LayoutArgs.tableHead[LayoutArgs.tabIdx].headItem;
+            List<List<string>> strlistRecord = LayoutArgs.tableHead[LayoutArgs.tabIdx].headItemVal;
+            string sTemp;
+            if (strlistItem[i][j] == TorleRo.Properties.Resources.Fenrozo_TblHead_AllV)
+            {
+                // The value text must parse as a float, or float.Parse throws and the page
+                // stops drawing. It is parsed with the current culture.
+                float velVal = float.Parse(strlistRecord[i][j]);
+                if (LayoutArgs.unitformat.WaveVelocityUnit == 1)
+                {
+                    // The stored value is treated as km/s. Unit 1 shows m/s, so 4.2 is
+                    // shown as 4200.
+                    velVal *= 1000;
+                }
+
+                string velText;
+                // The place setting is offset by one: 0 gives one decimal, 1 gives two,
+                // and anything else gives three.
+                if (LayoutArgs.unitformat.SndVelPlaces == 0)
+                {
+                    velText = velVal.ToString("F1");
+                }
+                else if (LayoutArgs.unitformat.SndVelPlaces == 1)
+                {
+                    velText = velVal.ToString("F2");
+                }
+                else
+                {
+                    velText = velVal.ToString("F3");
+                }
+
+                // Any unit other than 0 gets the m/s suffix, which matches the scaling
+                // above only when the unit is 1.
+                if (LayoutArgs.unitformat.WaveVelocityUnit == 0)
+                {
+                    sTemp = strlistItem[i][j] + "：" + velText + "km/s";
+                }
+                else
+                {
+                    sTemp = strlistItem[i][j] + "：" + velText + "m/s";
+                }
+            }
+            else if (strlistItem[i][j] == TorleRo.Properties.Resources.Fenrozo_TblHead_AllA)
+            {
+                // The amplitude text must also parse as a float. It gets no unit scaling,
+                // only the decimal places rule used for velocity.
+                float ampVal = float.Parse(strlistRecord[i][j]);
+                string ampText;
+                if (LayoutArgs.unitformat.AmpDecPlaces == 0)
+                {
+                    ampText = ampVal.ToString("F1");
+                }
+                else if (LayoutArgs.unitformat.AmpDecPlaces == 1)
+                {
+                    ampText = ampVal.ToString("F2");
+                }
+                else
+                {
+                    ampText = ampVal.ToString("F3");
+                }
+
+                sTemp = strlistItem[i][j] + "：" + ampText + "dB";
+            }
+            else
+            {
+                sTemp = strlistItem[i][j] + "：" + strlistRecord[i][j];
+            }
+            return sTemp;
         }
 
         /// <summary>

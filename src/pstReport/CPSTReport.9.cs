@@ -6,7 +6,6 @@ using System.Linq;
 using TorleRo;
 using TorleRo.Algorithm;
 using TorleRo.Properties;
-using TorleRo.Report;
 
 namespace TorleRo.pstReport
 {

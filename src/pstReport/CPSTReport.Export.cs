@@ -15,7 +15,6 @@ using System.Drawing.Printing;
 using System.IO;
 using System.Drawing.Imaging;
 using System.Windows.Forms;
-using TorleRo.Data;
 using TorleRo.Algorithm;
 
 namespace TorleRo.pstReport
@@ -115,7 +114,7 @@ namespace TorleRo.pstReport
             // is opened.
             progress.Close();
 
-            if (retval == true) System.Diagnostics.Process.Start(filename);
+            if (retval == true) openReport(filename);
 
             return retval;
         }
@@ -738,48 +737,7 @@ namespace TorleRo.pstReport
                 //编辑页眉页脚
                 insertHeaderFooter(document0);
                 
-                for (int idx = 0; idx < _pageCount; idx++)
-                {
-                    _curPageIndex = idx;
-                    
-                    progress.SetProgressBarPos(idx + 1);
-
-                    // Codes 1 to 4 select summary curve, waveform list, data table and grey image.
-                    // Each case advances its own index so that the next page of the same kind
-                    // draws the next view. Any other code adds nothing to the document.
-                    switch (_dataSeq[_curPageIndex])
-                    {
-                        case 1:
-                            insertTitle(document0, LayoutArgs.Title.Text.Trim()+ TorleRo.Properties.Resources.CPSTReport_Curve);
-							
-                            wordMode1PSTSummary(document0);
-
-                            _curAnaViewIndex++;
-                            break;
-                        case 2:
-                            insertTitle(document0, LayoutArgs.Title.Text.Trim()+ TorleRo.Properties.Resources.CPSTReport_Waveform);
-
-                            wordMode1WaveList(document0);
-
-                            _curWaveListIndex++;
-                            break;
-                        case 3:
-                            insertTitle(document0, LayoutArgs.Title.Text.Trim()+ TorleRo.Properties.Resources.CPSTReport_DataTable);
-
-                            wordMode1DataTab(document0);
-
-                            _curDataTableIndex++;
-                            break;
-                        case 4:
-                            insertTitle(document0, LayoutArgs.Title.Text.Trim() + TorleRo.Properties.Resources.CPSTReport_Image);
-
-                            wordMode1GreyPic(document0);
-
-                            _curGreyViewIndex++;
-                            break;
-                    }
-
-                }
+                wordMode1Pages(document0, progress);
 
                 // Resets the page index for the next run.
                 _curPageIndex = 0;
@@ -803,9 +761,83 @@ namespace TorleRo.pstReport
                 progress.Close();
             }
 
-            if (retval == true && File.Exists(fileName)) System.Diagnostics.Process.Start(fileName);
+            if (retval == true && File.Exists(fileName)) openReport(fileName);
 
             return retval;
+        }
+
+        /// <summary>
+        /// The pages of the current file in the order _dataSeq gives, each after its title, the
+        /// progress form counting them.
+        /// </summary>
+        private void wordMode1Pages(DocX document0, FENROZOFrmProgress progress)
+        {
+            for (int idx = 0; idx < _pageCount; idx++)
+            {
+                _curPageIndex = idx;
+                
+                progress.SetProgressBarPos(idx + 1);
+
+                // Codes 1 to 4 select summary curve, waveform list, data table and grey image.
+                // Each case advances its own index so that the next page of the same kind
+                // draws the next view. Any other code adds nothing to the document.
+                switch (_dataSeq[_curPageIndex])
+                {
+                    case 1:
+                        insertTitle(document0, LayoutArgs.Title.Text.Trim()+ TorleRo.Properties.Resources.CPSTReport_Curve);
+							
+                        wordMode1PSTSummary(document0);
+
+                        _curAnaViewIndex++;
+                        break;
+                    case 2:
+                        insertTitle(document0, LayoutArgs.Title.Text.Trim()+ TorleRo.Properties.Resources.CPSTReport_Waveform);
+
+                        wordMode1WaveList(document0);
+
+                        _curWaveListIndex++;
+                        break;
+                    case 3:
+                        insertTitle(document0, LayoutArgs.Title.Text.Trim()+ TorleRo.Properties.Resources.CPSTReport_DataTable);
+
+                        wordMode1DataTab(document0);
+
+                        _curDataTableIndex++;
+                        break;
+                    case 4:
+                        insertTitle(document0, LayoutArgs.Title.Text.Trim() + TorleRo.Properties.Resources.CPSTReport_Image);
+
+                        wordMode1GreyPic(document0);
+
+                        _curGreyViewIndex++;
+                        break;
+                }
+
+            }
+        }
+
+        /// <summary>
+        /// The pages of the file now in _controller, as ExportWordMode1_Do writes them, into the
+        /// shared document; indx + 1 numbers the file in its progress form. The view indexes start
+        /// over for every file, and the table head shows the file's own values. Returns false when
+        /// the layout gives the file no pages.
+        /// </summary>
+        private bool exportWordModel_Do(DocX document, int indx, string filename)
+        {
+            SetTableHeadVal();
+            _curAnaViewIndex = 0;
+            _curWaveListIndex = 0;
+            _curGreyViewIndex = 0;
+            calPageCount();
+            if (_pageCount == 0)
+            {
+                return false;
+            }
+            FENROZOFrmProgress progress = new FENROZOFrmProgress(0, _pageCount, indx + 1);
+            progress.Show();
+            wordMode1Pages(document, progress);
+            progress.Close();
+            return true;
         }
 
         /// <summary>
@@ -837,6 +869,7 @@ namespace TorleRo.pstReport
             // The bitmap's device context is used only as the reference device for the metafile's
             // resolution.
             Metafile metaFile = new Metafile(imagePath, graphics.GetHdc(), rect, MetafileFrameUnit.Pixel);
+            graphics.ReleaseHdc();
             Graphics tGraph = Graphics.FromImage(metaFile);
 
             {
@@ -897,6 +930,7 @@ namespace TorleRo.pstReport
                 Graphics graphics = Graphics.FromImage(image);
                 RectangleF rect = new RectangleF(0, 0, _drawRect.Width / PrimaryScreen.ScaleX, _drawRect.Height / PrimaryScreen.ScaleY);
                 Metafile metaFile = new Metafile(imagePath, graphics.GetHdc(), rect, MetafileFrameUnit.Pixel);
+                graphics.ReleaseHdc();
                 Graphics tGraph = Graphics.FromImage(metaFile);
 
                 {
@@ -968,6 +1002,7 @@ namespace TorleRo.pstReport
             string imagePath = createEmfPath("emf");
             RectangleF rect = new RectangleF(0, 0, _drawRect.Width / PrimaryScreen.ScaleX, _drawRect.Height / PrimaryScreen.ScaleY);
             Metafile metaFile = new Metafile(imagePath, graphics.GetHdc(), rect, MetafileFrameUnit.Pixel);
+            graphics.ReleaseHdc();
             Graphics tGraph = Graphics.FromImage(metaFile);
 
             {
@@ -1024,6 +1059,7 @@ namespace TorleRo.pstReport
                 Graphics graphics = Graphics.FromImage(image);
                 RectangleF rect = new RectangleF(0, 0, _drawRect.Width / PrimaryScreen.ScaleX, _drawRect.Height / PrimaryScreen.ScaleY);
                 Metafile metaFile = new Metafile(imagePath, graphics.GetHdc(), rect, MetafileFrameUnit.Pixel);
+                graphics.ReleaseHdc();
                 Graphics tGraph = Graphics.FromImage(metaFile);
                 
                 {
@@ -1067,5 +1103,96 @@ namespace TorleRo.pstReport
 
         }
 
+        /// <summary>
+        /// A page's table head and picture: the chosen head template as "label：value" cells, a
+        /// table row per head row, then the picture. test leaves the head out: Word mode 8 puts the
+        /// pile's table on its opening page.
+        /// </summary>
+        private void wordMode1EditTableHead(DocX document, string imagePath, bool test = false)
+        {
+            if (!test)
+            {
+                List<List<string>> headItem = LayoutArgs.tableHead[LayoutArgs.tabIdx].headItem;
+                Xceed.Document.NET.Table table = document.InsertTable(headItem.Count, headItem.Max(row => row.Count));
+                Border border = new Border(Xceed.Document.NET.BorderStyle.Tcbs_single, BorderSize.one, 0, Color.Black);
+                table.SetBorder(TableBorderType.InsideH, border);
+                table.SetBorder(TableBorderType.InsideV, border);
+                table.SetBorder(TableBorderType.Top, border);
+                table.SetBorder(TableBorderType.Bottom, border);
+                table.SetBorder(TableBorderType.Left, border);
+                table.SetBorder(TableBorderType.Right, border);
+                for (int i = 0; i < headItem.Count; i++)
+                {
+                    for (int j = 0; j < headItem[i].Count; j++)
+                    {
+                        Paragraph paragraph = table.Rows[i].Cells[j].Paragraphs[0];
+                        paragraph.Append(getHeadItemText(i, j));
+                        paragraph.Font(TorleRo.Properties.Resources.Fenrozo_Font_0);
+                        paragraph.FontSize(LayoutArgs.Layout.BodySize * _factor8);
+                    }
+                }
+            }
+            wordMode1EditTableHeadEx(document, imagePath, 0);
+        }
+
+        /// <summary>
+        /// The picture at imagePath in a paragraph of its own after the page's title, across the
+        /// page body at the proportions of _drawRect. indx is the part of the project report the
+        /// page belongs to (1 time-domain curves, 2 wave lists, 0 other reports): the parts follow
+        /// the template's text in that order.
+        /// </summary>
+        private void wordMode1EditTableHeadEx(DocX document, string imagePath, int indx)
+        {
+            double width = document.PageWidth - document.MarginLeft - document.MarginRight;
+            Paragraph paragraph = document.InsertParagraph();
+            paragraph.Alignment = Alignment.center;
+            paragraph.AppendPicture(document.AddImage(imagePath).CreatePicture((float)(width * _drawRect.Height / _drawRect.Width), (float)width));
+        }
+
+        /// <summary>
+        /// Fills the values of the table heads from the file in _controller, each by its label:
+        /// project, pile, size, length, test date, tester, device and standard, and the overall
+        /// velocity and amplitude (the means over the enabled sections, plain numbers as
+        /// getHeadItemText reads them). Any other label keeps its value.
+        /// </summary>
+        internal void SetTableHeadVal()
+        {
+            List<float> vData = new List<float>();
+            List<float> aData = new List<float>();
+            for (int i = 0; i < _controller.ListSectInfo.Count; i++)
+            {
+                if (_controller.ListSectInfo[i].Enable)
+                {
+                    vData.AddRange(_controller.PstData.GetVData(i));
+                    aData.AddRange(_controller.PstData.GetADbData(i));
+                }
+            }
+            CPstJobInfo jobInfo = _controller.PrjCfg.JobInfo;
+            Dictionary<string, string> values = new Dictionary<string, string>();
+            values[TorleRo.Properties.Resources.Fenrozo_TblHead_ProName] = jobInfo.PrjName;
+            values[TorleRo.Properties.Resources.Fenrozo_TblHead_No] = jobInfo.PileNO;
+            values[TorleRo.Properties.Resources.Fenrozo_TblHead_Diam] = jobInfo.PileD.ToString("F0") + "mm";
+            values[TorleRo.Properties.Resources.Fenrozo_TblHead_PL] = jobInfo.PileLen.ToString("F2") + "m";
+            values[TorleRo.Properties.Resources.Fenrozo_TblHead_TestDate] = (_controller.LockedParam.TestDate.islock ? (DateTime)_controller.LockedParam.TestDate.Item : jobInfo.TestTime).ToString(ConstantVal.TimeShort);
+            values[TorleRo.Properties.Resources.Fenrozo_TblHead_Tester] = jobInfo.Person;
+            values[TorleRo.Properties.Resources.Fenrozo_TblHead_Device] = _controller.FileInfo.SoftName;
+            values[TorleRo.Properties.Resources.Fenrozo_TblHead_Code] = new StandardNameList().ht[_controller.PrjCfg.SampleInfo.Standard].ToString();
+            values[TorleRo.Properties.Resources.Fenrozo_TblHead_AllV] = vData.DefaultIfEmpty().Average().ToString();
+            values[TorleRo.Properties.Resources.Fenrozo_TblHead_AllA] = aData.DefaultIfEmpty().Average().ToString();
+            foreach (SReportTableHead head in LayoutArgs.tableHead)
+            {
+                for (int i = 0; i < head.headItem.Count; i++)
+                {
+                    for (int j = 0; j < head.headItem[i].Count; j++)
+                    {
+                        string val;
+                        if (values.TryGetValue(head.headItem[i][j], out val))
+                        {
+                            head.headItemVal[i][j] = val;
+                        }
+                    }
+                }
+            }
+        }
     }
 }

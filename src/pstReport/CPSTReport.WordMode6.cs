@@ -164,7 +164,7 @@ namespace TorleRo.pstReport
             }
             if (result)
             {
-                Process.Start(fileName);
+                openReport(fileName);
             }
             return result;
         }
@@ -214,7 +214,7 @@ namespace TorleRo.pstReport
             }
             if (result)
             {
-                Process.Start(fileName);
+                openReport(fileName);
             }
             return result;
         }

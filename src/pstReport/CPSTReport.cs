@@ -9,9 +9,9 @@ using Xceed.Document.NET;
 using System.Drawing;
 using System.Diagnostics;
 using System.Globalization;
-using TorleRo.pstForms;
 using System.IO;
 using TorleRo.pstReport;
+using TorleRo.Algorithm;
 using BorderStyle = Xceed.Document.NET.BorderStyle;
 
 namespace TorleRo.pstReport
@@ -19,6 +19,26 @@ namespace TorleRo.pstReport
     public partial class CPSTReport
     {
         #region  模式三， 批量输出桩工程信息检测结果(输出成一个文件)  
+        /// <summary>
+        /// The default batch report: the pages of every data file, as ExportWordMode1_Do writes the
+        /// file open, one after another in one document.
+        /// </summary>
+        public bool ExportWordMode_Do(string[] dataFileNames, string docFileName)
+        {
+            return exportWordFiles_Do(dataFileNames, docFileName, (document, i) => exportWordModel_Do(document, i, docFileName));
+        }
+
+        /// <summary>
+        /// The integrity report: the files sorted by pile number, their summary table, then each
+        /// file's pages.
+        /// </summary>
+        public bool ExportWordMode3_Do(string[] dataFileNames, string docFileName)
+        {
+            dataFileNames = filenameSortByPileNo(dataFileNames);
+            List<CPSTWordPileInteger> integerList;
+            return analysisPileInteger_Do(dataFileNames, out integerList) && exportWordPileInteger_Do(dataFileNames, docFileName, integerList);
+        }
+
         /// <summary>
         /// Builds one document. The first part is a summary table with two header rows, then one
         /// row per section of every pile. After a page break, each data file adds its own detail
@@ -287,7 +307,7 @@ namespace TorleRo.pstReport
             {
                 // The document is opened with the shell's associated program only after a
                 // successful save.
-                Process.Start(fileName);
+                openReport(fileName);
             }
 
             return bSucc;
@@ -428,6 +448,60 @@ namespace TorleRo.pstReport
                 paramList.Add(node);
             }
 
+            return true;
+        }
+
+        /// <summary>
+        /// One entry per file: the pile's own values and integrity as the results summary gives
+        /// them, and per section its name, the mean, critical value, standard deviation and
+        /// coefficient of variation (a fraction) of the velocity, and the mean, critical value and
+        /// standard deviation of the amplitude. Returns true; loading or averaging faults go to the
+        /// caller.
+        /// </summary>
+        private bool analysisPileInteger_Do(string[] fileNames, out List<CPSTWordPileInteger> integerList)
+        {
+            integerList = new List<CPSTWordPileInteger>();
+            List<CPSTWordTrafficSummary> summaryList;
+            analysisTrafficSummary_Do(fileNames, out summaryList);
+            for (int fileIndex = 0; fileIndex < fileNames.Length; fileIndex++)
+            {
+                CPSTData tempPstData = new CPSTData(fileNames[fileIndex]);
+                CPSTWordTrafficSummary summary = summaryList[fileIndex];
+                int sectCnt = tempPstData.PstFileData.SectData.Count;
+                CPSTWordPileInteger node = new CPSTWordPileInteger
+                {
+                    pileNo = summary.pileNo,
+                    pileLen = summary.pileLen,
+                    PileShape = summary.PileShape,
+                    pileD = summary.pileD,
+                    pileD2 = summary.pileD2,
+                    description = summary.description,
+                    type = summary.type,
+                    sectNo = new string[sectCnt],
+                    vAvg = new float[sectCnt],
+                    vCritical = new float[sectCnt],
+                    vStDev = new float[sectCnt],
+                    vCV = new float[sectCnt],
+                    aAvg = new float[sectCnt],
+                    aCritical = new float[sectCnt],
+                    aStDev = new float[sectCnt]
+                };
+                for (int i = 0; i < sectCnt; i++)
+                {
+                    List<float> vList = tempPstData.GetVData(i);
+                    List<float> dbList = tempPstData.GetADbData(i);
+                    CPstStandardJudge judge = tempPstData.PstFileData.SectData[i].StandardJudge;
+                    node.sectNo[i] = GetSectName(tempPstData, i, 0);
+                    node.vAvg[i] = vList.Average();
+                    node.vCritical[i] = judge.VC;
+                    node.vStDev[i] = CPSTAlgorithm.StDev(vList);
+                    node.vCV[i] = CPSTAlgorithm.CoefficentOfVariation(vList, 3) / 100f;
+                    node.aAvg[i] = dbList.Average();
+                    node.aCritical[i] = judge.AC;
+                    node.aStDev[i] = CPSTAlgorithm.StDev(dbList);
+                }
+                integerList.Add(node);
+            }
             return true;
         }
 
@@ -577,7 +651,7 @@ namespace TorleRo.pstReport
             }
             if (bSucc)
             {
-                Process.Start(fileName);
+                openReport(fileName);
             }
 
             return bSucc;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Resources;
 using TorleRo.Properties;
 using TorleRo.pstWave;
-using TorleRo.pstUtil;
 
 namespace TorleRo.pstReport
 {

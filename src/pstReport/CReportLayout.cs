@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Windows.Forms;
 using TorleRo.pstReport;
 using System.Drawing;
-using TorleRo.scChart;
 
 namespace TorleRo.pstReport
 {
