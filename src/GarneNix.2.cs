@@ -2,7 +2,6 @@ using System;
 using System.IO;
 using System.Drawing;
 using System.Windows.Forms;
-using TorleRo.Common;
 using TorleRo.pstReport;
 using TorleRo.Properties;
 

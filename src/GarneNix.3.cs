@@ -5,13 +5,11 @@ using System.Linq;
 using System.Windows.Forms;
 using System.Drawing.Printing;
 using System.Drawing;
-using TorleRo.Forms;
 using TorleRo.Algorithm;
 
 using BSE.Windows.Forms;
 using Xceed.Words.NET;
 using Xceed.Document.NET;
-using TorleRo.Data.Manage;
 using TorleRo.pstWave;
 
 
@@ -605,6 +603,8 @@ namespace TorleRo
             pstMultiWavesView.Repaint();
             pstMultiPileDefectView.Repaint();
             pstListWave.Repaint();
+            // Judging, undo and redo change the defects, so their list is rebuilt with the views.
+            DefectDescriptLoad();
 
             // This indexes by CurSectNo without a bounds check. The current section number must
             // stay inside ListSectData whenever a repaint can happen.

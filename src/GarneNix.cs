@@ -432,7 +432,7 @@ namespace TorleRo
                 // A file counts as analysed when a .pss with the same base name sits in the same
                 // folder. A .pss file matches itself, so every listed .pss is counted. Example:
                 // A1.pst and A1.pss both listed gives anaCnt 2.
-                if (File.Exists(Path.GetDirectoryName(curfile.FullName) + "\\" + Path.GetFileNameWithoutExtension(curfile.FullName) + ".pss"))
+                if (File.Exists(Path.ChangeExtension(curfile.FullName, ".pss")) || File.Exists(Path.ChangeExtension(curfile.FullName, ".PSS")))
                 {
                     imgIndex = 2;
                     anaCnt++;
@@ -613,7 +613,7 @@ namespace TorleRo
                 // The bar is reset to 0 each time and is then driven by _bgwSaveStatus.
                 statusProgressBar.Value = 0;
                 //自动评判后，保存文件（格式ext:pss）
-                strNewIntegrityfName = Path.GetDirectoryName(Ctrller?.CurFileName) + "\\" + Path.GetFileNameWithoutExtension(Ctrller?.CurFileName) + ".PSS";
+                strNewIntegrityfName = Path.ChangeExtension(Ctrller?.CurFileName, ".PSS");
                 // SaveFile runs on the UI thread; its result is only passed to the worker as a
                 // flag, 5 on success and 3 on failure.
                 int flag = Ctrller.SaveFile(strNewIntegrityfName)
@@ -644,9 +644,9 @@ namespace TorleRo
                 toolStripSpace.Text = TorleRo.Properties.Resources.GarneNix_Progress;
                 statusProgressBar.Value = 0;
                 //默认保存文件（格式ext:pss）
-                strNewIntegrityfName = Path.GetDirectoryName(Ctrller?.CurFileName) + "\\" + Path.GetFileNameWithoutExtension(Ctrller?.CurFileName) + ".PSS";
+                strNewIntegrityfName = Path.ChangeExtension(Ctrller?.CurFileName, ".PSS");
                 // The .PST path is used only to reselect the row below when no .PSS row is found.
-                strSaveFName = Path.GetDirectoryName(Ctrller?.CurFileName) + "\\" + Path.GetFileNameWithoutExtension(Ctrller?.CurFileName) + ".PST";
+                strSaveFName = Path.ChangeExtension(Ctrller?.CurFileName, ".PST");
                 int nFlag = Ctrller.SaveFile(strNewIntegrityfName)
                     ? 5
                     : 3;

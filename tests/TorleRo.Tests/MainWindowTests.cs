@@ -1,0 +1,234 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using Xunit;
+using Res = TorleRo.Properties.Resources;
+
+namespace TorleRo.Tests
+{
+    /// <summary>
+    /// The main window driven as a user drives it: menu items, toolbar buttons and its fields.
+    /// </summary>
+    public class MainWindowTests
+    {
+        /// <summary>
+        /// Opens the window on a copy of the sample (and its wave file) in a new folder.
+        /// </summary>
+        static GarneNix Open(string sample, out string path)
+        {
+            string dir = DataFileTests.NewDir();
+            foreach (string file in Directory.GetFiles(Path.GetDirectoryName(DataFileTests.DataFile(sample)), Path.GetFileNameWithoutExtension(sample) + ".*"))
+            {
+                File.Copy(file, Path.Combine(dir, Path.GetFileName(file)));
+            }
+            path = Path.Combine(dir, sample);
+            GarneNix form = new GarneNix(path);
+            form.Show();
+            Application.DoEvents();
+            return form;
+        }
+
+        static T Find<T>(Form form, string name) where T : Control
+        {
+            return (T)form.Controls.Find(name, true)[0];
+        }
+
+        static IEnumerable<ToolStripItem> Items(ToolStripItemCollection items)
+        {
+            return items.Cast<ToolStripItem>().SelectMany(i => new[] { i }.Concat(i is ToolStripDropDownItem ? Items(((ToolStripDropDownItem)i).DropDownItems) : new ToolStripItem[0]));
+        }
+
+        /// <summary>
+        /// One of the views in the middle panel (the multi-section view holds others of the same
+        /// names).
+        /// </summary>
+        static Control View(Form form, string name)
+        {
+            return Find<Control>(form, "wave").Controls[name];
+        }
+
+        static void Click(Form form, string name)
+        {
+            Items(form.MainMenuStrip.Items).Concat(Items(Find<ToolStrip>(form, "toolBar").Items)).First(i => i.Name == name).PerformClick();
+        }
+
+        /// <summary>
+        /// Runs act answering each message box it shows (Mono's MessageBoxForm) with answer, and
+        /// returns the boxes' texts.
+        /// </summary>
+        static List<string> Answering(DialogResult answer, Action act)
+        {
+            List<string> texts = new List<string>();
+            Type box = typeof(MessageBox).GetNestedType("MessageBoxForm", BindingFlags.NonPublic);
+            Timer timer = new Timer { Interval = 50 };
+            timer.Tick += (s, e) =>
+            {
+                foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.GetType() == box).ToList())
+                {
+                    texts.Add((string)box.GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(f));
+                    f.DialogResult = answer;
+                }
+            };
+            timer.Start();
+            try
+            {
+                act();
+            }
+            finally
+            {
+                timer.Dispose();
+            }
+            return texts;
+        }
+
+        /// <summary>
+        /// Types text into the box and presses Enter.
+        /// </summary>
+        static List<string> Enter(GarneNix form, string box, string text)
+        {
+            TextBox txt = Find<TextBox>(form, box);
+            txt.Text = text;
+            MethodInfo keyDown = typeof(Control).GetMethod("OnKeyDown", BindingFlags.NonPublic | BindingFlags.Instance);
+            return Answering(DialogResult.OK, () => keyDown.Invoke(txt, new object[] { new KeyEventArgs(Keys.Return) }));
+        }
+
+        /// <summary>
+        /// What a view's picture shows, as PNG bytes.
+        /// </summary>
+        static string Snap(GarneNix form, string view)
+        {
+            Control pic = View(form, view).Controls.Find("pictureBox1", false)[0];
+            using (Bitmap bmp = new Bitmap(pic.Width, pic.Height))
+            using (MemoryStream png = new MemoryStream())
+            {
+                pic.DrawToBitmap(bmp, new Rectangle(0, 0, pic.Width, pic.Height));
+                bmp.Save(png, System.Drawing.Imaging.ImageFormat.Png);
+                return Convert.ToBase64String(png.ToArray());
+            }
+        }
+
+        [Fact]
+        public void StartShowsTheFileAndTheViewsSwitch()
+        {
+            using (GarneNix form = Open("Pile1.PSS", out string path))
+            {
+                ListViewItem pile = Find<ListView>(form, "lvPileList").Items.Cast<ListViewItem>().Single();
+                Assert.True((string)pile.Tag == path && pile.Selected);
+                ComboBox sects = Find<ComboBox>(form, "cbSelectedPlane");
+                Assert.Equal(new[] { "1:1-2", "2:2-3" }, sects.Items.Cast<string>());
+                Assert.Equal("P12", Find<TextBox>(form, "txtPileNo").Text);
+                Assert.Equal("3.00", Find<TextBox>(form, "txtPileLen").Text);
+
+                string wave = Snap(form, "pstPointWave");
+                Click(form, "tsbSectSwitch");
+                Assert.Equal(1, sects.SelectedIndex);
+                Assert.Equal(1, form.Ctrller.CurSectNo);
+                string sect2 = Snap(form, "pstPointWave");
+                Assert.NotEqual(wave, sect2);
+                Click(form, "tsmFreqView");
+                Assert.NotEqual(sect2, Snap(form, "pstPointWave"));
+                Click(form, "tsbFreqORTimeView");
+                Assert.Equal(sect2, Snap(form, "pstPointWave"));
+
+                Click(form, "tsmTableView");
+                Assert.True(View(form, "pstDataTable").Visible);
+                Assert.False(View(form, "pstListWave").Visible);
+                Click(form, "tsbView");
+                Assert.Equal(2, form.Ctrller.UIParam.ViewType);
+                Assert.True(View(form, "pstListWave").Visible);
+                string grey = Snap(form, "pstListWave");
+                Click(form, "tsbView");
+                Assert.Equal(0, form.Ctrller.UIParam.ViewType);
+                Assert.NotEqual(grey, Snap(form, "pstListWave"));
+            }
+        }
+
+        [Fact]
+        public void PileLengthAndTestDepthTakeGoodValuesAndRefuseBadOnes()
+        {
+            using (GarneNix form = Open("Pile1.PSS", out string path))
+            {
+                // The deepest first point is at 0.5 m.
+                Assert.Equal(new[] { Res.GarneNix_modifPileLen_1 }, Enter(form, "txtPileLen", "0.3"));
+                Assert.Equal("3.00", Find<TextBox>(form, "txtPileLen").Text);
+                Assert.Empty(Enter(form, "txtPileLen", "12.5"));
+                Assert.Equal(12.5f, form.Ctrller.PrjCfg.JobInfo.PileLen);
+
+                Assert.Equal(new[] { Res.GarneNix_modifTestDepth_2 }, Enter(form, "txtTestDepth", "13"));
+                Assert.Empty(Enter(form, "txtTestDepth", "2.5"));
+                Assert.All(form.Ctrller.ListSectData, s => Assert.Equal(2.5f, s.SectInfo.DestStartDepth));
+                Assert.Equal("2.50", Find<TextBox>(form, "txtTestDepth").Text);
+            }
+        }
+
+        [Fact]
+        public void WavesCopyPasteAndDeleteWithUndoAndRedo()
+        {
+            using (GarneNix form = Open("Pile1.PSS", out string path))
+            {
+                CPSTController c = form.Ctrller;
+                Func<List<CPstPointData>> points = () => c.ListSectData[0].Points;
+                List<float> copied = points()[1].Data.ToList();
+                List<float> depths = points().Select(p => p.DestDepth).ToList();
+                c.SelectDepths = new List<float> { depths[1] };
+                Click(form, "tsmCpy");
+                c.SelectDepths = new List<float> { depths[4] };
+                Click(form, "tsmPst");
+                Assert.Equal(copied, points()[4].Data);
+                Assert.Equal(depths[4], points()[4].DestDepth);
+                Click(form, "tsmUndo");
+                Assert.NotEqual(copied, points()[4].Data);
+                Click(form, "tsmRedo");
+                Assert.Equal(copied, points()[4].Data);
+
+                Click(form, "tsmDel");
+                Assert.Equal(depths.Take(5), points().Select(p => p.DestDepth));
+                Click(form, "tsmUndo");
+                Assert.Equal(depths, points().Select(p => p.DestDepth));
+                Assert.Equal(copied, points()[4].Data);
+            }
+        }
+
+        [Fact]
+        public void JudgingTheSectionListsItsDefect()
+        {
+            using (GarneNix form = Open("Pile2.PST", out string path))
+            {
+                ListView defects = Find<ListView>(form, "lvDescript");
+                Assert.Empty(defects.Items);
+                Click(form, "tsbSectSwitch");
+                Click(form, "tsmJudgeCurSect");
+                // The slow point of section 2-3 is at 1.25 m.
+                ListViewItem row = defects.Items.Cast<ListViewItem>().Single();
+                Assert.Equal("2-3", row.SubItems[0].Text);
+                float[] range = row.SubItems[1].Text.Split('-').Select(float.Parse).ToArray();
+                Assert.InRange(1.25f, range.Min(), range.Max());
+            }
+        }
+
+        [Fact]
+        public void SaveWritesThePssBesideTheFileAndTheListCountsIt()
+        {
+            using (GarneNix form = Open("Pile2.PST", out string path))
+            {
+                Label count = Find<Label>(form, "lbAnaCnt");
+                Assert.Equal("0/1", count.Text);
+                Answering(DialogResult.Yes, () => Click(form, "tsmSave"));
+                Assert.True(File.Exists(Path.ChangeExtension(path, ".PSS")));
+                Assert.Equal("2/2", count.Text);
+                Assert.Equal(Path.ChangeExtension(path, ".PSS"), form.Ctrller.CurFileName);
+                // The status worker reports into the window; it ends before the window goes.
+                BackgroundWorker worker = (BackgroundWorker)typeof(GarneNix).GetField("_bgwSaveStatus", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
+                while (worker.IsBusy)
+                {
+                    Application.DoEvents();
+                }
+            }
+        }
+    }
+}
