@@ -53,7 +53,8 @@ namespace TorleRo
             Ctrller.UIParam.ScrollLargeChange = sbWaveTrack.LargeChange;
             Ctrller.UIParam.NeedScroll = factor > 1;
             Ctrller.UIParam.ScrollWitdh = sbWaveTrack.Width;
-            sbWaveTrack.Visible = factor > 1 || showMode == 4 || showMode == 5;
+            // As ChangeListShowMode: the wave lists scroll when spread, the multi-section views always.
+            sbWaveTrack.Visible = factor > 1 && (showMode == 0 || showMode == 2) || showMode == 4 || showMode == 5;
             sbWaveTrack.Value = Math.Min(sbWaveTrack.Value, sbWaveTrack.Maximum - sbWaveTrack.LargeChange);
             Ctrller.UIParam.ScrollPos = sbWaveTrack.Value;
             pstListWave.Repaint();
