@@ -166,7 +166,7 @@ namespace TorleRo
             if(_controller.UIParam.cfgLock)
             {
                 // The settings file goes in the directory of the current data file.
-                string filepath = System.IO.Path.GetDirectoryName(_controller.PstData.CurFileName) + "\\pst.cfg";
+                string filepath = System.IO.Path.Combine(System.IO.Path.GetDirectoryName(_controller.PstData.CurFileName), "pst.cfg");
                 _controller.SaveLocalCfg(filepath);
             }
             Hide();

@@ -711,7 +711,7 @@ namespace TorleRo
             LoadRecentFileList();
 
             // 修改显示文件名
-            string[] strs = Ctrller?.CurFileName.Split('\\');
+            string[] strs = Ctrller?.CurFileName.Split('\\', System.IO.Path.DirectorySeparatorChar);
             this.Text = Properties.Resources.GarneNix_title + " - " + strs[strs.Length - 1];
 
             showMode = 0;
