@@ -19,7 +19,7 @@ namespace TorleRo.Tests
         /// <summary>
         /// Opens the window on a copy of the sample (and its wave file) in a new folder.
         /// </summary>
-        static GarneNix Open(string sample, out string path)
+        internal static GarneNix Open(string sample, out string path)
         {
             string dir = DataFileTests.NewDir();
             foreach (string file in Directory.GetFiles(Path.GetDirectoryName(DataFileTests.DataFile(sample)), Path.GetFileNameWithoutExtension(sample) + ".*"))
@@ -33,7 +33,7 @@ namespace TorleRo.Tests
             return form;
         }
 
-        static T Find<T>(Form form, string name) where T : Control
+        internal static T Find<T>(Form form, string name) where T : Control
         {
             return (T)form.Controls.Find(name, true)[0];
         }
@@ -52,17 +52,18 @@ namespace TorleRo.Tests
             return Find<Control>(form, "wave").Controls[name];
         }
 
-        static void Click(Form form, string name)
+        internal static void Click(Form form, string name)
         {
             Items(form.MainMenuStrip.Items).Concat(Items(Find<ToolStrip>(form, "toolBar").Items)).First(i => i.Name == name).PerformClick();
         }
 
         /// <summary>
         /// Runs act answering each message box it shows (Mono's MessageBoxForm) with answer, and
-        /// returns the boxes' texts.
+        /// returns the boxes' texts; each other dialog it opens is handed once to fill.
         /// </summary>
-        static List<string> Answering(DialogResult answer, Action act)
+        internal static List<string> Answering(DialogResult answer, Action act, Action<Form> fill = null)
         {
+            HashSet<Form> filled = new HashSet<Form>();
             List<string> texts = new List<string>();
             Type box = typeof(MessageBox).GetNestedType("MessageBoxForm", BindingFlags.NonPublic);
             Timer timer = new Timer { Interval = 50 };
@@ -72,6 +73,10 @@ namespace TorleRo.Tests
                 {
                     texts.Add((string)box.GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(f));
                     f.DialogResult = answer;
+                }
+                foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.Modal && f.GetType() != box && fill != null && filled.Add(f)).ToList())
+                {
+                    fill(f);
                 }
             };
             timer.Start();
