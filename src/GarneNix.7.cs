@@ -236,9 +236,10 @@ namespace TorleRo
         }
 
         /// <summary>
-        /// The chosen files' sections join the current file's: a section of the same name takes the
-        /// points at depths it lacks, another is added. The upload mode sets the merged file's
-        /// EnableUpload; the merged file is saved where the user says and opened.
+        /// The chosen files become one: the sections of the later ones join the first file's, a
+        /// section of the same name taking the points at depths it lacks, another being added. The
+        /// upload mode sets the merged file's EnableUpload; it is saved where the user says and
+        /// opened.
         /// </summary>
         private void tsmFileMerge_Click(object sender, EventArgs e)
         {
@@ -254,28 +255,31 @@ namespace TorleRo
             sv.FilterIndex = 2;
             if (dlg.ShowDialog() != DialogResult.OK || sv.ShowDialog() != DialogResult.OK)
                 return;
-            List<CPstSectData> sects = Ctrller.PstData.PstFileData.SectData;
-            foreach (string file in op.FileNames)
+            bool upload = dlg.Values[0] == ((int)EnumMergerMode.DefaultUpload).ToString();
+            CPSTController merged = null;
+            foreach (CPSTController other in op.FileNames.Select(f => new CPSTController(f)).Where(c => c.PstData != null))
             {
-                CPSTController other = new CPSTController(file);
-                for (int i = 0; other.PstData != null && i < other.ListSectData.Count; i++)
+                List<CPstSectData> sects = merged?.ListSectData;
+                for (int i = 0; merged != null && i < other.ListSectData.Count; i++)
                 {
                     CPstSectData sect = other.ListSectData[i];
                     sect.SectInfo.SectName = other.GetSectName(i);
-                    int at = Enumerable.Range(0, sects.Count).Where(s => Ctrller.GetSectName(s) == sect.SectInfo.SectName).DefaultIfEmpty(-1).First();
+                    int at = Enumerable.Range(0, sects.Count).Where(s => merged.GetSectName(s) == sect.SectInfo.SectName).DefaultIfEmpty(-1).First();
                     if (at < 0)
                     {
                         sect.SectInfo.SectNo = sects.Count;
                         sects.Add(sect);
                         continue;
                     }
-                    List<CPstPointData> points = sects[at].Points;
-                    points.AddRange(sect.Points.Where(p => Ctrller.GetDepthIdx(at, p.DestDepth) < 0).ToList());
-                    points.Sort((a, b) => a.DestDepth.CompareTo(b.DestDepth));
+                    sects[at].Points.AddRange(sect.Points.Where(p => merged.GetDepthIdx(at, p.DestDepth) < 0).ToList());
+                    sects[at].Points.Sort((a, b) => a.DestDepth.CompareTo(b.DestDepth));
                 }
+                merged = merged ?? other;
             }
-            Ctrller.PrjCfg.JobInfo.EnableUpload = dlg.Values[0] == ((int)EnumMergerMode.DefaultUpload).ToString();
-            Ctrller.SaveFile(sv.FileName);
+            if (merged == null)
+                return;
+            merged.PrjCfg.JobInfo.EnableUpload = upload;
+            merged.SaveFile(sv.FileName);
             LoadFile(sv.FileName);
         }
 
