@@ -425,8 +425,7 @@ namespace TorleRo
 
         private void ShowTiltAmend(EnumTiltAmendType type)
         {
-            // The tilt dialog corrects the controller directly, so the undo point is taken first.
-            Ctrller.SaveOperate();
+            // The controller takes the undo point when it applies the tilt correction.
             object tmpClass = Ctrller;
             ShowAmendDialog(new FENROZOFrmTiltAmend(ref tmpClass, (int)type));
         }
