@@ -85,6 +85,9 @@ namespace TorleRo.Tests
                     All(f).OfType<ComboBox>().First(c => c.GetType() == typeof(ComboBox) && c.DropDownStyle == ComboBoxStyle.DropDown).Text = path;
                     ((Button)f.AcceptButton).PerformClick();
                 };
+                // The dialog starts in the remembered folder (Mono's own memory of the last folder
+                // may name one that is gone, where its dialog never opens).
+                CusSaveOpen.DicFilter[0] = Path.GetDirectoryName(path);
                 List<string> texts = Answering(DialogResult.OK, () => Click(form, "tsDataFmtConvert"), choose);
                 Assert.Equal(new[] { string.Format(Res.GarneNix_DataFmtConvert_Done, 1) }, texts);
                 CPSTData pst1s = new CPSTData(Path.ChangeExtension(path, ".pst1s"));
