@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Drawing;
+using System.Drawing.Imaging;
 using System.Windows.Forms;
 using TorleRo;
 using System.Drawing.Printing;
@@ -1043,6 +1044,34 @@ namespace TorleRo.pstReport
 			// The name comes from a new GUID, so each call gets a distinct temporary file.
 			string emfFilePath = Path.Combine(targetRoot, string.Format("{0}.{1}", Guid.NewGuid().ToString(), format));
 			return emfFilePath;
+		}
+
+		/// <summary>
+		/// The picture a report page is drawn into: an EMF at path recorded against refGraphics'
+		/// device, or on Mono, whose libgdiplus records no metafile, a bitmap of rect's size that
+		/// closePicture saves to path as PNG.
+		/// </summary>
+		private static Image createPicture(string path, Graphics refGraphics, RectangleF rect)
+		{
+			if (Type.GetType("Mono.Runtime") != null)
+			{
+				return new Bitmap((int)Math.Ceiling(rect.Width), (int)Math.Ceiling(rect.Height)) { Tag = path };
+			}
+			Metafile mf = new Metafile(path, refGraphics.GetHdc(), rect, MetafileFrameUnit.Pixel);
+			refGraphics.ReleaseHdc();
+			return mf;
+		}
+
+		/// <summary>
+		/// Completes the file of a createPicture picture: a metafile on disposal, a bitmap saved as PNG.
+		/// </summary>
+		private static void closePicture(Image picture)
+		{
+			if (picture is Bitmap)
+			{
+				picture.Save((string)picture.Tag, ImageFormat.Png);
+			}
+			picture.Dispose();
 		}
 		private void getDpi()
 		{

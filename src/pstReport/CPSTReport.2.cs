@@ -356,8 +356,7 @@ namespace TorleRo.pstReport
             // The bitmap's graphics only provide a device context for the metafile; the chart
             // itself is recorded into the EMF file at fn, which is what gets inserted into the
             // document.
-            Metafile metafile = new Metafile(fn, grapImage.GetHdc(), rect, MetafileFrameUnit.Pixel);
-            grapImage.ReleaseHdc();
+            System.Drawing.Image metafile = createPicture(fn, grapImage, rect);
             Graphics g = Graphics.FromImage(metafile);
             g.Clear(Color.White);
             g.PageUnit = GraphicsUnit.Pixel;
@@ -373,7 +372,7 @@ namespace TorleRo.pstReport
             // finished yet.
             g.Save();
             g.Dispose();
-            metafile.Dispose();
+            closePicture(metafile);
             bitImage.Dispose();
 
             Paragraph waveCellParagraph = cellWaveData.Paragraphs[0];

@@ -386,8 +386,7 @@ namespace TorleRo.pstReport
             RectangleF rectf = new RectangleF(0, 0, _drawRect.Width / PrimaryScreen.ScaleX, _drawRect.Height / PrimaryScreen.ScaleY);
             // The bitmap's graphics only supply the reference device context for the metafile. The
             // drawing itself goes into gp.
-            Metafile mf = new Metafile(emfPath, g.GetHdc(), rectf, MetafileFrameUnit.Pixel);
-            g.ReleaseHdc();
+            System.Drawing.Image mf = createPicture(emfPath, g, rectf);
             Graphics gp = Graphics.FromImage(mf);
             gp.Clear(Color.White);
             gp.PageUnit = GraphicsUnit.Pixel;
@@ -399,7 +398,7 @@ namespace TorleRo.pstReport
             gp.Dispose();
             // The metafile must be disposed so the file at emfPath is complete before
             // document.AddImage reads it.
-            mf.Dispose();
+            closePicture(mf);
             bmp.Dispose();
             Paragraph paragraph = cell.Paragraphs[0];
             paragraph.Font(fontF);

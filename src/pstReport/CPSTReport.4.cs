@@ -390,9 +390,7 @@ namespace TorleRo.pstReport
             // enlarge the recorded frame past the bitmap size.
             RectangleF boundsRect = new RectangleF(0, 0, _drawRect.Width / PrimaryScreen.ScaleX, _drawRect.Height / PrimaryScreen.ScaleY);
             //创建emf文件
-            Metafile metaFile = new Metafile(emfPath1,
-                dc.GetHdc(), boundsRect, MetafileFrameUnit.Pixel);
-            dc.ReleaseHdc();
+            System.Drawing.Image metaFile = createPicture(emfPath1, dc, boundsRect);
             Graphics graph = Graphics.FromImage(metaFile);
             //使用metaFile
             graph.Clear(Color.White);
@@ -406,7 +404,7 @@ namespace TorleRo.pstReport
             graph.Dispose();
             // The metafile must be disposed before AddImage reads the EMF file, so that the file
             // is fully flushed.
-            metaFile.Dispose();
+            closePicture(metaFile);
             bitmap.Dispose();
             para = cell.Paragraphs[0];
             //设置段落字体样式
@@ -424,9 +422,7 @@ namespace TorleRo.pstReport
             emfPath1 = createEmfPath("emf");
             boundsRect = new RectangleF(0, 0, sectMapLength / PrimaryScreen.ScaleX, sectMapLength / PrimaryScreen.ScaleY);
             //创建emf文件
-            metaFile = new Metafile(emfPath1,
-                dc.GetHdc(), boundsRect, MetafileFrameUnit.Pixel);
-            dc.ReleaseHdc();
+            metaFile = createPicture(emfPath1, dc, boundsRect);
             graph = Graphics.FromImage(metaFile);
             //使用metaFile
             graph.Clear(Color.White);
@@ -439,7 +435,7 @@ namespace TorleRo.pstReport
             data.DrawSectMap(prjcfg.JobInfo.PileShape, prjcfg.SampleInfo.Angle, prjcfg.ChInfoList, null, _controller.PrjCfg.JobInfo.DirectionName, _controller);
             graph.Save();
             graph.Dispose();
-            metaFile.Dispose();
+            closePicture(metaFile);
             bitmap.Dispose();
             // Merging rows 0-7 of the last column must come after the per-row merges below are
             // planned. Merging cells 5-6 shifts later cell indices, so the map is anchored by

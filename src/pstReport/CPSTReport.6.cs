@@ -496,8 +496,7 @@ namespace TorleRo.pstReport
                 string emfPath = createEmfPath("emf");
                 //定义绘制区域
                 RectangleF rect = new RectangleF(0, 0, _drawRect.Width / PrimaryScreen.ScaleX, _drawRect.Height / PrimaryScreen.ScaleY);
-                Metafile metaImg = new Metafile(emfPath, imageG.GetHdc(), rect, MetafileFrameUnit.Pixel);
-                imageG.ReleaseHdc();
+                System.Drawing.Image metaImg = createPicture(emfPath, imageG, rect);
                 //metafile对象创建图形画布
                 System.Drawing.Graphics g = System.Drawing.Graphics.FromImage(metaImg);
                 //清空背景色为白色,物理窗口,重要,反锯齿
@@ -513,7 +512,7 @@ namespace TorleRo.pstReport
                 g.Save();
                 //释放资源
                 g.Dispose();
-                metaImg.Dispose();
+                closePicture(metaImg);
                 image.Dispose();
 
                 // Each page's EMF is inserted at paragraph indx.
@@ -586,8 +585,7 @@ namespace TorleRo.pstReport
                 string emfPath = createEmfPath("emf");
                 //定义绘制区域
                 RectangleF rect = new RectangleF(0, 0, _drawRect.Width / PrimaryScreen.ScaleX, _drawRect.Height / PrimaryScreen.ScaleY);
-                Metafile metaImg = new Metafile(emfPath, imageG.GetHdc(), rect, MetafileFrameUnit.Pixel);
-                imageG.ReleaseHdc();
+                System.Drawing.Image metaImg = createPicture(emfPath, imageG, rect);
                 //metafile对象创建图形画布
                 System.Drawing.Graphics g = System.Drawing.Graphics.FromImage(metaImg);
                 //清空背景色为白色,物理窗口,重要,反锯齿
@@ -601,7 +599,7 @@ namespace TorleRo.pstReport
                 g.Save();
                 //释放资源
                 g.Dispose();
-                metaImg.Dispose();
+                closePicture(metaImg);
                 image.Dispose();
 
                 wordMode1EditTableHeadEx(document, emfPath, indx);

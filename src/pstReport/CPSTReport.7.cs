@@ -319,8 +319,7 @@ namespace TorleRo.pstReport
                 // The metafile frame is the picture size divided by the screen scale factors.
                 // Drawing still uses the full picSize pixel rectangle set below.
                 RectangleF rect = new RectangleF(0, 0, picSize / PrimaryScreen.ScaleX, picSize / PrimaryScreen.ScaleY);
-                Metafile mf = new Metafile(fileName, g.GetHdc(), rect, MetafileFrameUnit.Pixel);
-                g.ReleaseHdc();
+                System.Drawing.Image mf = createPicture(fileName, g, rect);
 
                 Graphics graph = Graphics.FromImage(mf);
                 graph.Clear(Color.White);
@@ -334,7 +333,7 @@ namespace TorleRo.pstReport
                 // holds the finished drawing when it is inserted.
                 graph.Save();
                 graph.Dispose();
-                mf.Dispose();
+                closePicture(mf);
                 img.Dispose();
 
                 // Merge columns 4–6 before 0–1 for the same reason: each merge renumbers the cells
@@ -625,7 +624,7 @@ namespace TorleRo.pstReport
 
                 System.Drawing.Image img = new Bitmap(LayoutArgs.PaperWidth * factor, LayoutArgs.PaperHeight * factor, PixelFormat.Format24bppRgb);
                 Graphics graph;
-                Metafile mf;
+                System.Drawing.Image mf;
                 // Each page is drawn into its own metafile, sized to the four-times bitmap. The
                 // default branch gives a blank page with footer and page number only, because the
                 // header is drawn only inside the known cases.
@@ -637,8 +636,7 @@ namespace TorleRo.pstReport
                         Graphics graphTmp = Graphics.FromImage(img);
                         string fileNameTmp = fileName + _headerTextSuffix + " - " + (i + 1) + ".emf";
                         RectangleF rectTmp = new RectangleF(0, 0, img.Width, img.Height);
-                        mf = new Metafile(fileNameTmp, graphTmp.GetHdc(), rectTmp, System.Drawing.Imaging.MetafileFrameUnit.Pixel);
-                        graphTmp.ReleaseHdc();
+                        mf = createPicture(fileNameTmp, graphTmp, rectTmp);
 
                         graph = Graphics.FromImage(mf);
                         graph.Clear(Color.White);
@@ -655,8 +653,7 @@ namespace TorleRo.pstReport
                         Graphics graphTmpWaveList = Graphics.FromImage(img);
                         string fileNameTmpWaveList = fileName + _headerTextSuffix + " - " + (i + 1) + ".emf";
                         RectangleF rectTmpWaveList = new RectangleF(0, 0, img.Width, img.Height);
-                        mf = new Metafile(fileNameTmpWaveList, graphTmpWaveList.GetHdc(), rectTmpWaveList, System.Drawing.Imaging.MetafileFrameUnit.Pixel);
-                        graphTmpWaveList.ReleaseHdc();
+                        mf = createPicture(fileNameTmpWaveList, graphTmpWaveList, rectTmpWaveList);
 
                         graph = Graphics.FromImage(mf);
                         graph.Clear(Color.White);
@@ -675,8 +672,7 @@ namespace TorleRo.pstReport
                         Graphics graphTmpDataTable = Graphics.FromImage(img);
                         string fileNameTmpDataTable = fileName + _headerTextSuffix + " - " + (i + 1) + ".emf";
                         RectangleF rectTmpDataTable = new RectangleF(0, 0, img.Width, img.Height);
-                        mf = new Metafile(fileNameTmpDataTable, graphTmpDataTable.GetHdc(), rectTmpDataTable, System.Drawing.Imaging.MetafileFrameUnit.Pixel);
-                        graphTmpDataTable.ReleaseHdc();
+                        mf = createPicture(fileNameTmpDataTable, graphTmpDataTable, rectTmpDataTable);
 
                         graph = Graphics.FromImage(mf);
                         graph.Clear(Color.White);
@@ -693,8 +689,7 @@ namespace TorleRo.pstReport
                         Graphics graphTmpGreyPic = Graphics.FromImage(img);
                         string fileNameTmpGreyPic = fileName + _headerTextSuffix + " - " + (i + 1) + ".emf";
                         RectangleF rectTmpGreyPic = new RectangleF(0, 0, img.Width, img.Height);
-                        mf = new Metafile(fileNameTmpGreyPic, graphTmpGreyPic.GetHdc(), rectTmpGreyPic, System.Drawing.Imaging.MetafileFrameUnit.Pixel);
-                        graphTmpGreyPic.ReleaseHdc();
+                        mf = createPicture(fileNameTmpGreyPic, graphTmpGreyPic, rectTmpGreyPic);
 
                         graph = Graphics.FromImage(mf);
                         graph.Clear(Color.White);
@@ -709,8 +704,7 @@ namespace TorleRo.pstReport
                         Graphics graphTmpNull = Graphics.FromImage(img);
                         string fileNameTmpNull = fileName + _headerTextSuffix + " - " + (i + 1) + ".emf";
                         RectangleF rectTmpNull = new RectangleF(0, 0, img.Width, img.Height);
-                        mf = new Metafile(fileNameTmpNull, graphTmpNull.GetHdc(), rectTmpNull, System.Drawing.Imaging.MetafileFrameUnit.Pixel);
-                        graphTmpNull.ReleaseHdc();
+                        mf = createPicture(fileNameTmpNull, graphTmpNull, rectTmpNull);
 
                         graph = Graphics.FromImage(mf);
                         graph.Clear(Color.White);
@@ -724,7 +718,7 @@ namespace TorleRo.pstReport
                 // reference device.
                 graph.Save();
                 graph.Dispose();
-                mf.Dispose();
+                closePicture(mf);
                 img.Dispose();
                 process.SetProgressBarPos(i + 1);
                 process.Update();

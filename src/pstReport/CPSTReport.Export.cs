@@ -868,8 +868,7 @@ namespace TorleRo.pstReport
             RectangleF rect = new RectangleF(0, 0, _drawRect.Width / PrimaryScreen.ScaleX, _drawRect.Height / PrimaryScreen.ScaleY);
             // The bitmap's device context is used only as the reference device for the metafile's
             // resolution.
-            Metafile metaFile = new Metafile(imagePath, graphics.GetHdc(), rect, MetafileFrameUnit.Pixel);
-            graphics.ReleaseHdc();
+            System.Drawing.Image metaFile = createPicture(imagePath, graphics, rect);
             Graphics tGraph = Graphics.FromImage(metaFile);
 
             {
@@ -889,7 +888,7 @@ namespace TorleRo.pstReport
                 tGraph.Dispose();
                 // The metafile must be disposed before the file is inserted below, because the EMF
                 // is complete on disk only after it is closed.
-                metaFile.Dispose();
+                closePicture(metaFile);
                 graphics.Dispose();
 
                 image.Dispose();
@@ -929,8 +928,7 @@ namespace TorleRo.pstReport
 
                 Graphics graphics = Graphics.FromImage(image);
                 RectangleF rect = new RectangleF(0, 0, _drawRect.Width / PrimaryScreen.ScaleX, _drawRect.Height / PrimaryScreen.ScaleY);
-                Metafile metaFile = new Metafile(imagePath, graphics.GetHdc(), rect, MetafileFrameUnit.Pixel);
-                graphics.ReleaseHdc();
+                System.Drawing.Image metaFile = createPicture(imagePath, graphics, rect);
                 Graphics tGraph = Graphics.FromImage(metaFile);
 
                 {
@@ -945,7 +943,7 @@ namespace TorleRo.pstReport
                     tGraph.Save();
 
                     tGraph.Dispose();
-                    metaFile.Dispose();
+                    closePicture(metaFile);
                     graphics.Dispose();
                 }
 
@@ -1001,8 +999,7 @@ namespace TorleRo.pstReport
             //---------
             string imagePath = createEmfPath("emf");
             RectangleF rect = new RectangleF(0, 0, _drawRect.Width / PrimaryScreen.ScaleX, _drawRect.Height / PrimaryScreen.ScaleY);
-            Metafile metaFile = new Metafile(imagePath, graphics.GetHdc(), rect, MetafileFrameUnit.Pixel);
-            graphics.ReleaseHdc();
+            System.Drawing.Image metaFile = createPicture(imagePath, graphics, rect);
             Graphics tGraph = Graphics.FromImage(metaFile);
 
             {
@@ -1020,7 +1017,7 @@ namespace TorleRo.pstReport
                 tGraph.Save();
                 //--------
                 tGraph.Dispose();
-                metaFile.Dispose();
+                closePicture(metaFile);
                 
                 image.Dispose();
 
@@ -1058,8 +1055,7 @@ namespace TorleRo.pstReport
 
                 Graphics graphics = Graphics.FromImage(image);
                 RectangleF rect = new RectangleF(0, 0, _drawRect.Width / PrimaryScreen.ScaleX, _drawRect.Height / PrimaryScreen.ScaleY);
-                Metafile metaFile = new Metafile(imagePath, graphics.GetHdc(), rect, MetafileFrameUnit.Pixel);
-                graphics.ReleaseHdc();
+                System.Drawing.Image metaFile = createPicture(imagePath, graphics, rect);
                 Graphics tGraph = Graphics.FromImage(metaFile);
                 
                 {
@@ -1074,7 +1070,7 @@ namespace TorleRo.pstReport
                     tGraph.Save();
                     //--------
                     tGraph.Dispose();
-                    metaFile.Dispose();
+                    closePicture(metaFile);
                 }
             }
             else if (LayoutArgs.WaveList_GreyDefinition == 1)//bmp格式

@@ -144,11 +144,6 @@ namespace Xceed.Document.NET
 
         private static PictureType Detect(byte[] d, string path)
         {
-            // Mono's GDI+ records no metafile: the EMF it leaves behind is empty.
-            if (d.Length == 0 && Path.GetExtension(path).Equals(".emf", StringComparison.OrdinalIgnoreCase))
-            {
-                return PictureType.EMF;
-            }
             if (d.Length >= 44 && d[0] == 1 && d[1] == 0 && d[2] == 0 && d[3] == 0
                 && d[40] == 0x20 && d[41] == 0x45 && d[42] == 0x4D && d[43] == 0x46)
             {

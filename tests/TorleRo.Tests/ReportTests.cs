@@ -134,7 +134,10 @@ namespace TorleRo.Tests
             string text;
             using (FileStream fs = File.OpenRead(doc))
             {
-                text = new XWPFWordExtractor(new XWPFDocument(fs)).Text;
+                XWPFDocument word = new XWPFDocument(fs);
+                text = new XWPFWordExtractor(word).Text;
+                // Each chart is drawn into its picture: none is left empty.
+                Assert.All(word.AllPictures, p => Assert.NotEmpty(p.Data));
             }
             Assert.All(expected, s => Assert.Contains(s, text));
             // The project report's template keeps none of its placeholders.
