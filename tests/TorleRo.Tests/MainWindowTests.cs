@@ -235,5 +235,26 @@ namespace TorleRo.Tests
                 }
             }
         }
+
+        /// <summary>
+        /// Save As with a bare name: the dialog's filter adds the program's own .PSS suffix, so the
+        /// PSS writer is chosen.
+        /// </summary>
+        [Fact]
+        public void SaveAsABareNameWritesAPssThatOpensAgain()
+        {
+            using (GarneNix form = Open("Pile2.PST", out string path))
+            {
+                string dir = Path.GetDirectoryName(path);
+                CusSaveOpen.DicFilter[(int)CusSaveOpen.KGF_HOW_OPENSAVE.KGF_DATA_PST_2_OPEN] = dir;
+                Answering(DialogResult.Yes, () => Click(form, "tsmSaveAs"), f =>
+                {
+                    MenuTests.All(f).OfType<ComboBox>().First(c => c.GetType() == typeof(ComboBox) && c.DropDownStyle == ComboBoxStyle.DropDown).Text = "Z1";
+                    ((Button)f.AcceptButton).PerformClick();
+                });
+                // The root element (pss) chooses PssOpr.
+                Assert.IsType<PssOpr>(new CPSTData(Path.Combine(dir, "Z1.PSS")).DataOpr);
+            }
+        }
     }
 }

@@ -34,7 +34,7 @@ namespace TorleRo.Tests
             };
         }
 
-        static IEnumerable<Control> All(Control c)
+        internal static IEnumerable<Control> All(Control c)
         {
             return c.Controls.Cast<Control>().SelectMany(x => new[] { x }.Concat(All(x)));
         }
