@@ -89,22 +89,31 @@ namespace TorleRo
         /// </summary>
         private bool ShowBak
         {
-            get { return _isbakdatashow && PstData.PstFileData.bakSectData.Count > 0; }
+            get { return _isbakdatashow && FileData.bakSectData.Count > 0; }
+        }
+
+        /// <summary>
+        /// The file's data; a controller whose file gave none (or was closed) answers with empty
+        /// data, so views that still hold it draw nothing.
+        /// </summary>
+        private CPstFileData FileData
+        {
+            get { return PstData?.PstFileData ?? new CPstFileData(); }
         }
 
         public CPstPrjCfg PrjCfg
         {
-            get { return ShowBak ? PstData.PstFileData.bakPstCfg.PrjCfg : PstData.PstFileData.PstCfg.PrjCfg; }
+            get { return ShowBak ? FileData.bakPstCfg.PrjCfg : FileData.PstCfg.PrjCfg; }
         }
 
         public CPstFileInfo FileInfo
         {
-            get { return ShowBak ? PstData.PstFileData.bakPstCfg.FileInfo : PstData.PstFileData.PstCfg.FileInfo; }
+            get { return ShowBak ? FileData.bakPstCfg.FileInfo : FileData.PstCfg.FileInfo; }
         }
 
         public List<CPstSectData> ListSectData
         {
-            get { return ShowBak ? PstData.PstFileData.bakSectData : PstData.PstFileData.SectData; }
+            get { return ShowBak ? FileData.bakSectData : FileData.SectData; }
         }
 
         public List<CPstSectInfo> ListSectInfo

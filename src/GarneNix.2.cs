@@ -407,6 +407,9 @@ namespace TorleRo
             toolStripSeparator11.Visible = false;
             tmsRecoverCurSect.Visible = false;
             tmsRecoverAllSect.Visible = false;
+            // A file that gave no data leaves no controller; its items are disabled above.
+            if (Ctrller == null)
+                return;
             tsmVAJoint.Checked = Ctrller.UIParam.BVAJoint;
             tsmASJoint.Checked = Ctrller.UIParam.BASJoint;
             tsmDelayNormalized.Checked = Ctrller.UIParam.BDelayNormalized;
@@ -616,7 +619,8 @@ namespace TorleRo
             // The menu check state is copied into the parameter first. The standard test below may
             // then clear both together, so the view never shows the category index under another
             // standard.
-            Ctrller.UIParam.IsShowIntegrityCategoryIndex = tsmIntegrityCategoryIndex.Checked;
+            if (Ctrller != null)
+                Ctrller.UIParam.IsShowIntegrityCategoryIndex = tsmIntegrityCategoryIndex.Checked;
             if (Ctrller?.PstData != null)
             {
                 // Only standards 3 and 5 allow the integrity count and the category index. For any
@@ -730,6 +734,9 @@ namespace TorleRo
                     tsmPileDefect.Checked = true;
                     break;
             }
+            // A file that gave no data leaves no controller; its items are disabled above.
+            if (Ctrller == null)
+                return;
             // IsfreqView chooses between the curve and frequency items, and exactly one of them is
             // checked.
             var flag = Ctrller.UIParam.IsfreqView;

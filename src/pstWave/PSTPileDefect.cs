@@ -237,6 +237,8 @@ namespace TorleRo.pstWave
         private void pictureBox1_Paint(object sender, PaintEventArgs e)
         {
             if (_listDefectH == null || _listDefectX1 == null || _listDefectX2 == null) return;
+            // A page takes three sections; a controller whose file gave no data has none.
+            if (_controller.ListSectData.Count < 3) return;
 
             Pen pen = new Pen(Color.Black, 1);
             SolidBrush brush1 = new SolidBrush(Color.Black);

@@ -237,6 +237,39 @@ namespace TorleRo.Tests
         }
 
         /// <summary>
+        /// A file that gives no data leaves the no-file state, in which the menus open and the
+        /// multi-section views stay; a good file loads again afterwards. Pile5 has the P, X, X
+        /// sections that the pile defect view takes.
+        /// </summary>
+        [Theory]
+        [InlineData("Pile1.PSS", "tsmMultiView")]
+        [InlineData("Pile5.PSS", "tsmPileDefect")]
+        public void ABrokenFileLeavesTheNoFileState(string sample, string view)
+        {
+            using (GarneNix form = Open(sample, out string path))
+            {
+                File.WriteAllText(Path.Combine(Path.GetDirectoryName(path), "Bad.PSS"), "no test data");
+                // The file list is read again, as choosing the project does.
+                typeof(GarneNix).GetMethod("cmbPrjList_SelectedIndexChanged", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { null, null });
+                ListView piles = Find<ListView>(form, "lvPileList");
+                Click(form, view);
+                Answering(DialogResult.OK, () => piles.Items.Cast<ListViewItem>().Single(i => ((string)i.Tag).EndsWith("Bad.PSS")).Selected = true);
+                Application.DoEvents();
+                Assert.Null(form.Ctrller);
+                foreach (string menu in new[] { "tsmView", "tsmEdit" })
+                {
+                    ToolStripMenuItem item = (ToolStripMenuItem)form.MainMenuStrip.Items[menu];
+                    item.ShowDropDown();
+                    Assert.All(item.DropDownItems.OfType<ToolStripMenuItem>(), i => Assert.False(i.Enabled));
+                    item.HideDropDown();
+                }
+                piles.SelectedItems.Cast<ListViewItem>().ToList().ForEach(i => i.Selected = false);
+                piles.Items.Cast<ListViewItem>().Single(i => (string)i.Tag == path).Selected = true;
+                Assert.Equal(path, form.Ctrller.CurFileName);
+            }
+        }
+
+        /// <summary>
         /// Save As with a bare name: the dialog's filter adds the program's own .PSS suffix, so the
         /// PSS writer is chosen.
         /// </summary>
