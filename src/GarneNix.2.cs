@@ -587,6 +587,8 @@ namespace TorleRo
         {
             Ctrller.UIParam.BVAJoint = !Ctrller.UIParam.BVAJoint;
             tsmVAJoint.Checked = Ctrller.UIParam.BVAJoint;
+            pstAnalyserWave.Repaint();
+            pstMultiAnaView.Repaint();
         }
 
         private void tsmDelayNormalized_Click(object sender, EventArgs e)

@@ -75,13 +75,13 @@ namespace TorleRo
         /// <summary>
         /// The amplitude factor is kept per section (above 0 it enlarges, below 0 it shrinks, so
         /// -1, 0 and 1 all draw at scale 1 and a step passes over them); the multi-section wave
-        /// view scales every section at once.
+        /// view, and 波幅同步缩放 in any view, scale every section at once.
         /// </summary>
         private void ChangeWaveAmp(int step)
         {
             for (int i = 0; i < Ctrller.ListSectData.Count; i++)
             {
-                if (showMode == 4 || i == Ctrller.CurSectNo)
+                if (showMode == 4 || Ctrller.UIParam.BASJoint || i == Ctrller.CurSectNo)
                 {
                     CPstStandardJudge judge = Ctrller.ListSectData[i].StandardJudge;
                     int f = judge.ListWaveAmpFactor;

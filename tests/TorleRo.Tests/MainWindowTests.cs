@@ -236,6 +236,21 @@ namespace TorleRo.Tests
             }
         }
 
+        [Fact]
+        public void JointAmplitudeScalingStepsEverySection()
+        {
+            using (GarneNix form = Open("Pile1.PSS", out string path))
+            {
+                Func<List<int>> factors = () => form.Ctrller.ListSectData.Select(s => s.StandardJudge.ListWaveAmpFactor).ToList();
+                Click(form, "tsmASJoint");
+                Click(form, "tsmWaveAmpEnlarge");
+                Assert.Equal(new[] { 2, 2 }, factors());
+                Click(form, "tsmASJoint");
+                Click(form, "tsmWaveAmpEnlarge");
+                Assert.Equal(new[] { 3, 2 }, factors());
+            }
+        }
+
         /// <summary>
         /// A file that gives no data leaves the no-file state, in which the menus open and the
         /// multi-section views stay; a good file loads again afterwards. Pile5 has the P, X, X
