@@ -31,7 +31,8 @@ namespace TorleRo
             string strOldPath = Application.StartupPath + "\\ver_analyse.json";
             Thread thrTemp = new Thread(DownloadFile);
             thrTemp.Start();
-            Thread.Sleep(500);
+            // The download ends with the answer or the request's timeout.
+            thrTemp.Join();
             if (!File.Exists(strOldPath)) return;
             StreamReader mReader1 = new StreamReader(strOldPath);
             JsonTextReader mJsonReader = new JsonTextReader(mReader1);

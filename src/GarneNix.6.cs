@@ -445,7 +445,7 @@ namespace TorleRo
 
         private void tsmCalc_Click(object sender, EventArgs e)
         {
-            Process.Start("calc.exe");
+            pstReport.CPSTReport.openReport("calc.exe");
         }
 
         #endregion

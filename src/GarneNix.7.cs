@@ -396,7 +396,7 @@ namespace TorleRo
 
         private void tsmContactUs_Click(object sender, EventArgs e)
         {
-            Process.Start("http://www.vendor.example");
+            pstReport.CPSTReport.openReport("http://www.vendor.example");
         }
 
         #endregion

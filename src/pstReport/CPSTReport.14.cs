@@ -65,10 +65,11 @@ namespace TorleRo.pstReport
         }
 
         /// <summary>
-        /// Opens a saved report with the program the system gives its type. Mono starts only
-        /// executables so and throws for a document: the report then stays saved, unopened.
+        /// Opens a saved report with the program the system gives its type, or starts a host
+        /// program (the calculator, the browser). Mono starts only executables so and throws for
+        /// a document, and where the host program is missing: nothing is opened then.
         /// </summary>
-        private static void openReport(string fileName)
+        internal static void openReport(string fileName)
         {
             try
             {

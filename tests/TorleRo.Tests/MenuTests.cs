@@ -97,6 +97,19 @@ namespace TorleRo.Tests
         }
 
         /// <summary>
+        /// The calculator is a host program, missing here: the item leaves the window up.
+        /// </summary>
+        [Fact]
+        public void CalculatorItemLeavesTheWindowUp()
+        {
+            using (GarneNix form = Open("Pile1.PSS", out string path))
+            {
+                Click(form, "tsmCalc");
+                Assert.True(form.Visible);
+            }
+        }
+
+        /// <summary>
         /// The version check and the cloud upload reach the stand-in server through the proxy of
         /// App.config, which sees the fixed addresses the code names.
         /// </summary>
