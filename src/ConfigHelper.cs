@@ -1,4 +1,5 @@
 using System.Configuration;
+using System.Reflection;
 
 namespace TorleRo
 {
@@ -22,6 +23,10 @@ namespace TorleRo
             config.AppSettings.Settings.Add(key, value);
             config.Save(ConfigurationSaveMode.Modified);
             ConfigurationManager.RefreshSection("appSettings");
+            // Mono's RefreshSection renews nothing: its configuration system keeps the file as it
+            // read it first (field cfg), so that copy is dropped and the next read takes the file.
+            object system = typeof(ConfigurationManager).GetField("configSystem", BindingFlags.NonPublic | BindingFlags.Static)?.GetValue(null);
+            system?.GetType().GetField("cfg", BindingFlags.NonPublic | BindingFlags.Instance)?.SetValue(system, null);
         }
     }
 }

@@ -285,10 +285,14 @@ namespace TorleRo
 
         /// <summary>
         /// Chinese and English take turns; the choice is kept in the MultLan setting and the window
-        /// and its views are labelled anew at once.
+        /// and its views are labelled anew at once. The texts the window sets at run time (the
+        /// file in the title and the status bar, the analysed count) are set again after.
         /// </summary>
         private void tsmLan_Click(object sender, EventArgs e)
         {
+            string title = Text.Substring(Resources.GarneNix_title.Length);
+            string file = statusBarInfo.Text.Substring(Resources.GarneNix_tsmOpen_Click_BarInfo.Length);
+            string count = lbAnaCnt.Text;
             string lang = ConstantVal.MulLan == Resources.Lan_EN ? "zh-CN" : Resources.Lan_EN;
             ConfigHelper.SetAppConfig(ConstantVal.Lan, lang);
             Program.SetLang(lang, this);
@@ -296,6 +300,9 @@ namespace TorleRo
             {
                 Program.SetUserCtrlLang(lang, ctrl);
             }
+            Text = Resources.GarneNix_title + title;
+            statusBarInfo.Text = Resources.GarneNix_tsmOpen_Click_BarInfo + file;
+            lbAnaCnt.Text = count;
         }
 
         /// <summary>

@@ -259,6 +259,7 @@ namespace TorleRo
             columnHeader1.Name = "columnHeader1";
             columnHeader2.Name = "columnHeader2";
             columnHeader3.Name = "columnHeader3";
+            columnHeader4.Name = "columnHeader4";
             Program.SetLang(ConstantVal.MulLan, this);
             Program.SetUserCtrlLang(ConstantVal.MulLan, pstPointWave);
             Program.SetUserCtrlLang(ConstantVal.MulLan, pstAnalyserWave);

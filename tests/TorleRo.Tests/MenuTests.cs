@@ -97,6 +97,27 @@ namespace TorleRo.Tests
         }
 
         /// <summary>
+        /// The language item takes turns between English and Chinese within one run, and the
+        /// title keeps the file.
+        /// </summary>
+        [Fact]
+        public void LanguageSwitchesTheMenusToEnglishAndBack()
+        {
+            using (GarneNix form = Open("Pile1.PSS", out string path))
+            {
+                ToolStripItem file = form.MainMenuStrip.Items["tsmFile"];
+                string chinese = file.Text;
+                Click(form, "tsmLan");
+                Assert.Equal("en-US", ConstantVal.MulLan);
+                Assert.Equal("File", file.Text);
+                Assert.EndsWith(" - Pile1.PSS", form.Text);
+                Click(form, "tsmLan");
+                Assert.Equal("zh-CN", ConstantVal.MulLan);
+                Assert.Equal(chinese, file.Text);
+            }
+        }
+
+        /// <summary>
         /// The calculator is a host program, missing here: the item leaves the window up.
         /// </summary>
         [Fact]
