@@ -295,11 +295,7 @@ namespace TorleRo.Tests
             {
                 string dir = Path.GetDirectoryName(path);
                 CusSaveOpen.DicFilter[(int)CusSaveOpen.KGF_HOW_OPENSAVE.KGF_DATA_PST_2_OPEN] = dir;
-                Answering(DialogResult.Yes, () => Click(form, "tsmSaveAs"), f =>
-                {
-                    MenuTests.All(f).OfType<ComboBox>().First(c => c.GetType() == typeof(ComboBox) && c.DropDownStyle == ComboBoxStyle.DropDown).Text = "Z1";
-                    ((Button)f.AcceptButton).PerformClick();
-                });
+                Answering(DialogResult.Yes, () => Click(form, "tsmSaveAs"), MenuTests.ChooseFile("Z1"));
                 // The root element (pss) chooses PssOpr.
                 Assert.IsType<PssOpr>(new CPSTData(Path.Combine(dir, "Z1.PSS")).DataOpr);
             }

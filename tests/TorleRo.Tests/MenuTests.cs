@@ -34,9 +34,21 @@ namespace TorleRo.Tests
             };
         }
 
-        internal static IEnumerable<Control> All(Control c)
+        static IEnumerable<Control> All(Control c)
         {
             return c.Controls.Cast<Control>().SelectMany(x => new[] { x }.Concat(All(x)));
+        }
+
+        /// <summary>
+        /// Mono's file dialog: types the name into the file name box and presses its Open or Save.
+        /// </summary>
+        internal static Action<Form> ChooseFile(string name)
+        {
+            return f =>
+            {
+                All(f).OfType<ComboBox>().First(c => c.GetType() == typeof(ComboBox) && c.DropDownStyle == ComboBoxStyle.DropDown).Text = name;
+                ((Button)f.AcceptButton).PerformClick();
+            };
         }
 
         [Fact]
@@ -79,16 +91,10 @@ namespace TorleRo.Tests
         {
             using (GarneNix form = Open("Pile2.PST", out string path))
             {
-                // Mono's file dialog: the file name box and its Open button.
-                Action<Form> choose = f =>
-                {
-                    All(f).OfType<ComboBox>().First(c => c.GetType() == typeof(ComboBox) && c.DropDownStyle == ComboBoxStyle.DropDown).Text = path;
-                    ((Button)f.AcceptButton).PerformClick();
-                };
                 // The dialog starts in the remembered folder (Mono's own memory of the last folder
                 // may name one that is gone, where its dialog never opens).
                 CusSaveOpen.DicFilter[0] = Path.GetDirectoryName(path);
-                List<string> texts = Answering(DialogResult.OK, () => Click(form, "tsDataFmtConvert"), choose);
+                List<string> texts = Answering(DialogResult.OK, () => Click(form, "tsDataFmtConvert"), ChooseFile(path));
                 Assert.Equal(new[] { string.Format(Res.GarneNix_DataFmtConvert_Done, 1) }, texts);
                 CPSTData pst1s = new CPSTData(Path.ChangeExtension(path, ".pst1s"));
                 Assert.IsType<Pst1sOpr>(pst1s.DataOpr);
