@@ -90,7 +90,7 @@ namespace TorleRo.Algorithm
 
         /// <summary>
         /// The coefficient is looked up by sample count in steps of 2, then 5, then 10. Any count
-        /// above 160 falls back to 2.40, which is lower than the 2.50 used for 151 to 160.
+        /// above 160 keeps the 2.50 of the last band, so the table never falls.
         /// </summary>
         private float getCalLambd(int dataCnt)
         {
@@ -145,7 +145,7 @@ namespace TorleRo.Algorithm
             else if (dataCnt <= 140) lambd = 2.45f;
             else if (dataCnt <= 150) lambd = 2.48f;
             else if (dataCnt <= 160) lambd = 2.50f;
-            else lambd = 2.40f;
+            else lambd = 2.50f;
 
             return lambd;
         }

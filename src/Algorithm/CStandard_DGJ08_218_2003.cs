@@ -26,17 +26,16 @@ namespace TorleRo.Algorithm
             float tC1 = data.Average();
             float tSD = 0f;
 
-            // This is a sum of squares. The SD is taken from Σx² − n·mean² rather than from
-            // deviations, so there is a single pass over the data.
+            // This is the sum of squared deviations from the mean, so large readings with a small
+            // spread lose no precision.
             for (int i = 0; i < data.Count; i++)
             {
-                tSD += data[i] * data[i];
+                tSD += (data[i] - tC1) * (data[i] - tC1);
             }
 
-            // This is the sample SD, with n − 1 in the denominator. Abs keeps float rounding from
-            // producing a small negative value under the square root. For example, {2, 4, 6}: Σx²
-            // = 56, n·mean² = 48, 8 / 2 = 4, so the SD is 2.
-            tSD = (float)System.Math.Sqrt(System.Math.Abs(tSD - data.Count * tC1 * tC1) / (data.Count - 1));
+            // This is the sample SD, with n − 1 in the denominator. For example, {2, 4, 6}: the
+            // squared deviations add up to 8, 8 / 2 = 4, so the SD is 2.
+            tSD = (float)System.Math.Sqrt(tSD / (data.Count - 1));
             // For {2, 4, 6}, λ1 for 3 readings is 1.65, so the critical value is 4 − 3.3 = 0.7.
             float tCritical = tC1 - getCalLambd1(data.Count) * tSD;//用λ1计算满足参数规格的
 

@@ -83,9 +83,9 @@ namespace TorleRo.Tests
 
         // CECS21: n = 19, mean 4.0158, SD 0.3074, lambda 1.65: 3.5085 cuts 3.2 and 3.5; n = 17, mean
         // 4.0941, SD 0.2039: 4.0941 - 1.65 * 0.2039 = 3.7576, nothing below it. Over 160 values
-        // CECS21 falls back to lambda 2.40 where DGJ08 keeps 2.50.
+        // CECS21 and DGJ08 both keep the 2.50 of their last band.
         [Theory]
-        [InlineData(0, 3.7576, 3.7308, 54.7593)]
+        [InlineData(0, 3.7576, 3.7207, 54.7593)]
         [InlineData(1, 3.7597, 3.7166, 52.4211)]
         [InlineData(2, 3.9722, 3.7166, 52.4211)]
         [InlineData(3, 3.8938, 3.7166, 52.4211)]
