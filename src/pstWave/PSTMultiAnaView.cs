@@ -29,7 +29,8 @@ namespace TorleRo.pstWave
             _controller = (CPSTController)ctrl;
             if (_controller == null)
                 return;
-            // Init can run again, so the previous waves are dropped before new ones are built.
+            // Init can run again, so the previous waves are disposed before new ones are built.
+            _analist.ForEach(v => v.Dispose());
             _analist.Clear();
             WavePane.Controls.Clear();
             int nSect = _controller.ListSectData.Count;

@@ -46,6 +46,12 @@ namespace TorleRo.pstWave
         {
             _controller = (CPSTController)ctrl;
             if (_controller == null) return;
+            foreach (PSTPileDefect old in _defectlist)
+            {
+                DefectVScroll.Scroll -= old.PileDefect_vScroll;
+                this.MouseWheel -= old.PileDefect_MouseWheel;
+                old.Dispose();
+            }
             _defectlist.Clear();
             DefectPane.Controls.Clear();
 
@@ -178,7 +184,7 @@ namespace TorleRo.pstWave
             string temp = items[items.Length - 1];
             // The default name is the current file name without folder or extension, so
             // "a\b\p1.dat" gives "p1".
-            sf.FileName = temp.Substring(0, temp.LastIndexOf('.'));
+            sf.FileName = temp.LastIndexOf('.') < 0 ? temp : temp.Substring(0, temp.LastIndexOf('.'));
             sf.Filter = "保存BMP图片文件(*.png)|*.png";
             if (sf.ShowDialog() == DialogResult.Cancel)
                 return;
@@ -205,7 +211,10 @@ namespace TorleRo.pstWave
                 g.CompositingQuality = CompositingQuality.HighQuality;
                 GC.Collect();
                 btp.Save(sf.FileName);
+                g.Dispose();
+                btp.Dispose();
             }
+            defectImageBmpList.ForEach(b => b.Dispose());
         }
 
         protected override void Dispose(bool disposing)

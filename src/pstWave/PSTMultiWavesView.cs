@@ -62,6 +62,7 @@ namespace TorleRo.pstWave
         {
             _controller = (CPSTController)ctrl;
             if (_controller == null) return;
+            _analist.ForEach(v => v.Dispose());
             _analist.Clear();
             WavePane.Controls.Clear();
 
@@ -287,6 +288,7 @@ namespace TorleRo.pstWave
             this.Name = "PSTMultiWavesView";
             this.Size = new Size(611, 356);
             this.UseWaitCursor = true;
+            this.Resize += new EventHandler(this.PSTMultiAnaView_Resize);
             this.ResumeLayout(false);
         }
     }

@@ -75,7 +75,7 @@ namespace TorleRo.pstWave
             CurPage = curpage;
 
             PileLen_ = _controller.PrjCfg.JobInfo.PileLen;
-            PileDia_ = _controller.ListSectInfo[curpage].PipeSpacing / 1000f;
+            PileDia_ = _controller.ListSectInfo[curpage * 3].PipeSpacing / 1000f;
 
             HeightDifference_ = _controller.PrjCfg.JobInfo.heightDiffer;
             if (PileLen_ > MeterCtrlH)
@@ -124,7 +124,8 @@ namespace TorleRo.pstWave
             }
             if (rg != null)
             {
-                RectangleF bound = rg.GetBounds(pictureBox1.CreateGraphics());
+                RectangleF bound;
+                using (Graphics g = pictureBox1.CreateGraphics()) bound = rg.GetBounds(g);
                 // Inverse of the paint mapping (y - 22) / PixelPerMeter_ + StartPileScale_, using
                 // the values from the last rendering.
                 float defectS = (bound.Y - PixelOffetH_) / PixelPerMeter_ + StartPileScale_;

@@ -161,6 +161,28 @@ namespace TorleRo.Tests
             List<PSTListWave> columns = view.Controls[0].Controls.OfType<PSTListWave>().ToList();
             Assert.Equal(new[] { 2, 0, 1 }, columns.Select(l => l.GetgCurPage()));
             Assert.True(columns[0].Width < columns[1].Width);
+            // Resizing the view lays the columns out again.
+            int width = columns[1].Width;
+            view.Width = 1200;
+            Assert.True(columns[1].Width > width);
+        }
+
+        [Fact]
+        public void PileDefectChartsShowTheirOwnPagesTubeSpacing()
+        {
+            // Two pages of three sections: 600 mm on the first, 900 mm on the second.
+            CPSTController c = ControllerTests.Open("Pile5.PSS");
+            List<CPstSectData> more = ControllerTests.Open("Pile5.PSS").ListSectData;
+            more.ForEach(s => s.SectInfo.PipeSpacing = 900);
+            c.ListSectData.AddRange(more);
+            object o = c;
+            PSTMultiPileDefectView view = new PSTMultiPileDefectView { Size = new Size(600, 400) };
+            view.Init(ref o);
+            PSTPileDefect page1 = view.Controls[0].Controls.OfType<PSTPileDefect>().Last();
+            typeof(Control).GetMethod("OnMouseMove", BindingFlags.NonPublic | BindingFlags.Instance)
+                .Invoke(Box(page1), new object[] { new MouseEventArgs(MouseButtons.None, 0, 10, 50, 0) });
+            ToolTip tip = (ToolTip)typeof(PSTPileDefect).GetField("_toolTipDefect", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(page1);
+            Assert.Contains("0.90", tip.GetToolTip(Box(page1)));
         }
     }
 }
