@@ -167,6 +167,7 @@ namespace TorleRo.pstReport
                         systemFontBounds, format);
                     P0.DashStyle = System.Drawing.Drawing2D.DashStyle.Solid;
                 }
+                systemfont.Dispose();
 
                 format.Alignment = (StringAlignment.Center);
                 P0.Width = 0.1F * zoom;
@@ -772,6 +773,13 @@ namespace TorleRo.pstReport
                 // This moves to the next section's column, past the gap.
                 wavePicStartXPoint += rightRuleBarWidth + wavePicWidth;
             }
+            font.Dispose();
+            waveFont.Dispose();
+            axisValueFont.Dispose();
+            P0.Dispose();
+            brs_black.Dispose();
+            format.Dispose();
+            stringFormat.Dispose();
         }
         /// <summary>
         /// Lays out the data table page. The cell width comes from how many sections this table

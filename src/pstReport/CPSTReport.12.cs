@@ -451,6 +451,13 @@ namespace TorleRo.pstReport
 				// right.
 				f_depth_width += f_peak_name_width + f_wavelet_width;
 			}
+			drawFont.Dispose();
+			panelFont.Dispose();
+			nameFont.Dispose();
+			blackPen.Dispose();
+			blackBrush.Dispose();
+			format.Dispose();
+			formatName.Dispose();
 		}
     }
 }

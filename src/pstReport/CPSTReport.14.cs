@@ -239,11 +239,13 @@ namespace TorleRo.pstReport
                 // The binder limits which types the file may create. A rejected type throws, and
                 // the catch below reports it.
                 formatter.Binder = new LayoutBinder();
-                FileStream fs = new FileStream(fileName, FileMode.Open, FileAccess.Read);
-                // If the file holds some other type, the result is null but the method still
-                // returns true, so callers must check for null.
-                layoutArgs = formatter.Deserialize(fs) as CReportLayoutArgs;
-                fs.Close();
+                using (FileStream fs = new FileStream(fileName, FileMode.Open, FileAccess.Read))
+                {
+                    // If the file holds some other type, the result is null but the method still
+                    // returns true, so callers must check for null.
+                    layoutArgs = formatter.Deserialize(fs) as CReportLayoutArgs;
+                    fs.Close();
+                }
             }
             catch (Exception ex)
             {

@@ -373,6 +373,7 @@ namespace TorleRo.pstReport
             g.Save();
             g.Dispose();
             closePicture(metafile);
+            grapImage.Dispose();
             bitImage.Dispose();
 
             Paragraph waveCellParagraph = cellWaveData.Paragraphs[0];
@@ -582,39 +583,39 @@ namespace TorleRo.pstReport
             Xceed.Document.NET.Font cnFonts = new Xceed.Document.NET.Font((TorleRo.Properties.Resources.Fenrozo_Font_0));
             try
             {
-                DocX document = DocX.Create(fileName, DocumentTypes.Document);
-
-                insertHeaderFooter(document);
-
-                //循环读取数据
-                for (int i = 0; i < dataFileNames.Count(); i++)
+                using (DocX document = DocX.Create(fileName, DocumentTypes.Document))
                 {
-                    // Each file gets a new controller, which all page-building methods read
-                    // through _controller.
-                    _controller = new CPSTController(dataFileNames[i]);
-                    if (_controller?.PstData == null)
+                    insertHeaderFooter(document);
+
+                    //循环读取数据
+                    for (int i = 0; i < dataFileNames.Count(); i++)
                     {
-                        MessageBox.Show(dataFileNames[i] + TorleRo.Properties.Resources.Fenrozo_String_FileError,
-                            TorleRo.Properties.Resources.Fenrozo_String_ErrorPrompt,
-                            MessageBoxButtons.OK, MessageBoxIcon.Error);
-                        continue;
+                        // Each file gets a new controller, which all page-building methods read
+                        // through _controller.
+                        _controller = new CPSTController(dataFileNames[i]);
+                        if (_controller?.PstData == null)
+                        {
+                            MessageBox.Show(dataFileNames[i] + TorleRo.Properties.Resources.Fenrozo_String_FileError,
+                                TorleRo.Properties.Resources.Fenrozo_String_ErrorPrompt,
+                                MessageBoxButtons.OK, MessageBoxIcon.Error);
+                            continue;
+                        }
+                        if (false == exportWordModel61_Do(document, i, fileName))
+                            continue;
                     }
-                    if (false == exportWordModel61_Do(document, i, fileName))
-                        continue;
+
+                    // The page counter is reset only after all files, so page numbers keep counting
+                    // across files in one document.
+                    _curPageIndex = 0;
+
+                    // A trailing paragraph in 1pt font is added at the end of the document, which
+                    // keeps the extra space small.
+                    Paragraph stest6Paragraph = document.InsertParagraph("");
+                    stest6Paragraph.FontSize(1.0);
+
+                    document.Save();
+                    bret = true;
                 }
-
-                // The page counter is reset only after all files, so page numbers keep counting
-                // across files in one document.
-                _curPageIndex = 0;
-
-                // A trailing paragraph in 1pt font is added at the end of the document, which
-                // keeps the extra space small.
-                Paragraph stest6Paragraph = document.InsertParagraph("");
-                stest6Paragraph.FontSize(1.0);
-
-                document.Save();
-                bret = true;
-
             }
             catch (Exception ex)
             {
@@ -684,17 +685,23 @@ namespace TorleRo.pstReport
             FENROZOFrmProgress frmProgress = new FENROZOFrmProgress(0, nPages, indx +1);
             frmProgress.Show();
 
-            for (int k = 0; k < nPages; ++k)//计算出的应该的页数
+            try
             {
-                ++_curPageIndex;
-                insertTitle(document, TorleRo.Properties.Resources.CPSTReport_ReportTitle_1);
-              reportWordPileUltrasonicTestingReport_Do(document);
+                for (int k = 0; k < nPages; ++k)//计算出的应该的页数
+                {
+                    ++_curPageIndex;
+                    insertTitle(document, TorleRo.Properties.Resources.CPSTReport_ReportTitle_1);
+                    reportWordPileUltrasonicTestingReport_Do(document);
 
-                _curAnaViewIndex++;       //增加一个波形图
+                    _curAnaViewIndex++;       //增加一个波形图
 
-                frmProgress.SetProgressBarPos(k + 1);
+                    frmProgress.SetProgressBarPos(k + 1);
+                }
             }
-            frmProgress.Close();
+            finally
+            {
+                frmProgress.Close();
+            }
 
             bret = true;
 

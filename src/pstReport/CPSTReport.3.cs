@@ -399,6 +399,7 @@ namespace TorleRo.pstReport
             // The metafile must be disposed so the file at emfPath is complete before
             // document.AddImage reads it.
             closePicture(mf);
+            g.Dispose();
             bmp.Dispose();
             Paragraph paragraph = cell.Paragraphs[0];
             paragraph.Font(fontF);
@@ -624,27 +625,28 @@ namespace TorleRo.pstReport
             initFactor(_dpi);
             try
             {
-                DocX document = DocX.Create(fileName, Xceed.Document.NET.DocumentTypes.Document);
-
-                insertHeaderFooter(document);
-
-                for (int i = 0; i < dataFileNames.Count(); i++)
+                using (DocX document = DocX.Create(fileName, Xceed.Document.NET.DocumentTypes.Document))
                 {
-                    // _controller is replaced for each file, and all per-file report code reads
-                    // from it.
-                    _controller = new CPSTController(dataFileNames[i]);
-                    if (_controller?.PstData == null)
+                    insertHeaderFooter(document);
+
+                    for (int i = 0; i < dataFileNames.Count(); i++)
                     {
-                        MessageBox.Show(dataFileNames[i] + Resources.Fenrozo_String_FileError, Resources.Fenrozo_String_ErrorPrompt, MessageBoxButtons.OK, MessageBoxIcon.Error);
-                        continue;
+                        // _controller is replaced for each file, and all per-file report code reads
+                        // from it.
+                        _controller = new CPSTController(dataFileNames[i]);
+                        if (_controller?.PstData == null)
+                        {
+                            MessageBox.Show(dataFileNames[i] + Resources.Fenrozo_String_FileError, Resources.Fenrozo_String_ErrorPrompt, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                            continue;
+                        }
+                        exportFile(document, i);
                     }
-                    exportFile(document, i);
+                    _curPageIndex = 0;
+                    // Ends the body with a 1-point empty paragraph after the last inserted content.
+                    document.InsertParagraph("").FontSize(1.0d);
+                    document.Save();
+                    result = true;
                 }
-                _curPageIndex = 0;
-                // Ends the body with a 1-point empty paragraph after the last inserted content.
-                document.InsertParagraph("").FontSize(1.0d);
-                document.Save();
-                result = true;
             }
             catch (Exception ex)
             {

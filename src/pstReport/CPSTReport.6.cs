@@ -29,6 +29,7 @@ namespace TorleRo.pstReport
         public bool ExportWordMode8_Do(CPstJobInfo jobInfo, string[] dataFileNames, string docFileName)
         {
             bool bRet = false;
+            FENROZOFrmProgress progressbar = null;
 
             initFactor(_dpi);
             try
@@ -40,7 +41,7 @@ namespace TorleRo.pstReport
                     // The progress range is 2n+2 for n data files. Step 1 marks the results table,
                     // steps 2..n+1 mark the time-domain pass, and steps n+2..2n+1 mark the
                     // wave-list pass.
-                    FENROZOFrmProgress progressbar = new FENROZOFrmProgress(0, dataFileNames.Count() * 2 + 2, 0);
+                    progressbar = new FENROZOFrmProgress(0, dataFileNames.Count() * 2 + 2, 0);
                     progressbar.Show();
 
                     _curPageIndex = -1;//打印当前页
@@ -170,6 +171,7 @@ namespace TorleRo.pstReport
             catch (Exception ex)
             {
                 bRet = false;
+                progressbar?.Close();
                 MessageBox.Show(ex.Message, Resources.Fenrozo_String_ErrorPrompt, MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
             finally
@@ -513,6 +515,7 @@ namespace TorleRo.pstReport
                 //释放资源
                 g.Dispose();
                 closePicture(metaImg);
+                imageG.Dispose();
                 image.Dispose();
 
                 // Each page's EMF is inserted at paragraph indx.
@@ -600,6 +603,7 @@ namespace TorleRo.pstReport
                 //释放资源
                 g.Dispose();
                 closePicture(metaImg);
+                imageG.Dispose();
                 image.Dispose();
 
                 wordMode1EditTableHeadEx(document, emfPath, indx);

@@ -334,6 +334,7 @@ namespace TorleRo.pstReport
                 graph.Save();
                 graph.Dispose();
                 closePicture(mf);
+                g.Dispose();
                 img.Dispose();
 
                 // Merge columns 4–6 before 0–1 for the same reason: each merge renumbers the cells
@@ -604,7 +605,7 @@ namespace TorleRo.pstReport
                 printReportFooter(ref graph, factor);//设计版本信息
                 printReportPage(ref graph, i + 1, factor);
 
-                img.Save(fileName + _headerTextSuffix + " - " + (i + 1) + ".bmp", ImageFormat.Jpeg);
+                img.Save(fileName + _headerTextSuffix + " - " + (i + 1) + ".bmp", ImageFormat.Bmp);
                 graph.Dispose();
                 img.Dispose();
                 process.SetProgressBarPos(i + 1);
@@ -637,6 +638,7 @@ namespace TorleRo.pstReport
                         string fileNameTmp = fileName + _headerTextSuffix + " - " + (i + 1) + ".emf";
                         RectangleF rectTmp = new RectangleF(0, 0, img.Width, img.Height);
                         mf = createPicture(fileNameTmp, graphTmp, rectTmp);
+                        graphTmp.Dispose();
 
                         graph = Graphics.FromImage(mf);
                         graph.Clear(Color.White);
@@ -654,6 +656,7 @@ namespace TorleRo.pstReport
                         string fileNameTmpWaveList = fileName + _headerTextSuffix + " - " + (i + 1) + ".emf";
                         RectangleF rectTmpWaveList = new RectangleF(0, 0, img.Width, img.Height);
                         mf = createPicture(fileNameTmpWaveList, graphTmpWaveList, rectTmpWaveList);
+                        graphTmpWaveList.Dispose();
 
                         graph = Graphics.FromImage(mf);
                         graph.Clear(Color.White);
@@ -673,6 +676,7 @@ namespace TorleRo.pstReport
                         string fileNameTmpDataTable = fileName + _headerTextSuffix + " - " + (i + 1) + ".emf";
                         RectangleF rectTmpDataTable = new RectangleF(0, 0, img.Width, img.Height);
                         mf = createPicture(fileNameTmpDataTable, graphTmpDataTable, rectTmpDataTable);
+                        graphTmpDataTable.Dispose();
 
                         graph = Graphics.FromImage(mf);
                         graph.Clear(Color.White);
@@ -690,6 +694,7 @@ namespace TorleRo.pstReport
                         string fileNameTmpGreyPic = fileName + _headerTextSuffix + " - " + (i + 1) + ".emf";
                         RectangleF rectTmpGreyPic = new RectangleF(0, 0, img.Width, img.Height);
                         mf = createPicture(fileNameTmpGreyPic, graphTmpGreyPic, rectTmpGreyPic);
+                        graphTmpGreyPic.Dispose();
 
                         graph = Graphics.FromImage(mf);
                         graph.Clear(Color.White);
@@ -705,6 +710,7 @@ namespace TorleRo.pstReport
                         string fileNameTmpNull = fileName + _headerTextSuffix + " - " + (i + 1) + ".emf";
                         RectangleF rectTmpNull = new RectangleF(0, 0, img.Width, img.Height);
                         mf = createPicture(fileNameTmpNull, graphTmpNull, rectTmpNull);
+                        graphTmpNull.Dispose();
 
                         graph = Graphics.FromImage(mf);
                         graph.Clear(Color.White);

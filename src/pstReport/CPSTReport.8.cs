@@ -98,12 +98,15 @@ namespace TorleRo.pstReport
                 strHeight);
 
             // 报告页眉
+            Font txtFont = new Font(TorleRo.Properties.Resources.Fenrozo_Font_0, LayoutArgs.Header.Size * cur_zoom, System.Drawing.FontStyle.Regular, GraphicsUnit.Pixel);
             graph.DrawString(
                 LayoutArgs.Header.Text,
-                new Font(TorleRo.Properties.Resources.Fenrozo_Font_0, LayoutArgs.Header.Size * cur_zoom, System.Drawing.FontStyle.Regular, GraphicsUnit.Pixel),
+                txtFont,
                 System.Drawing.Brushes.Black,
                 rect,
                 txtFormat);
+            txtFont.Dispose();
+            txtFormat.Dispose();
         }
 
         /// <summary>
@@ -123,20 +126,23 @@ namespace TorleRo.pstReport
             txtFormat.LineAlignment = StringAlignment.Center;
             txtFormat.Alignment = (StringAlignment)LayoutArgs.Footer.Align;
 
-            // The X offset is one fifth of the left margin plus the report width, all scaled.
+            // The footer spans the report width from the left margin, like the header.
             RectangleF rect = new RectangleF(
-                (LayoutArgs.MarginLeft * cur_zoom + LayoutArgs.Layout.ReportWidth * cur_zoom) / 5,
+                LayoutArgs.MarginLeft * cur_zoom,
                 LayoutArgs.PaperHeight * cur_zoom - LayoutArgs.MarginBottom * cur_zoom,
                 LayoutArgs.Layout.ReportWidth * cur_zoom,
                 (LayoutArgs.Footer.Size + 10) * cur_zoom);
 
             // 报告页脚
+            Font txtFont = new Font(TorleRo.Properties.Resources.Fenrozo_Font_0, LayoutArgs.Footer.Size * cur_zoom, System.Drawing.FontStyle.Regular, GraphicsUnit.Pixel);
             graph.DrawString(
                 LayoutArgs.Footer.Text,
-                new Font(TorleRo.Properties.Resources.Fenrozo_Font_0, LayoutArgs.Footer.Size * cur_zoom, System.Drawing.FontStyle.Regular, GraphicsUnit.Pixel),
+                txtFont,
                 System.Drawing.Brushes.Black,
                 rect,
                 txtFormat);
+            txtFont.Dispose();
+            txtFormat.Dispose();
         }
 
         /// <summary>
@@ -185,12 +191,15 @@ namespace TorleRo.pstReport
                 (LayoutArgs.Footer.Size + 10) * cur_zoom);
 
             // 报告页码
+            Font txtFont = new Font(TorleRo.Properties.Resources.Fenrozo_Font_0, LayoutArgs.Layout.BodySize * cur_zoom, System.Drawing.FontStyle.Regular, GraphicsUnit.Pixel);
             graph.DrawString(
                 sPageNum,
-                new Font(TorleRo.Properties.Resources.Fenrozo_Font_0, LayoutArgs.Layout.BodySize * cur_zoom, System.Drawing.FontStyle.Regular, GraphicsUnit.Pixel),
+                txtFont,
                 System.Drawing.Brushes.Black,
                 rect,
                 txtFormat);
+            txtFont.Dispose();
+            txtFormat.Dispose();
         }
 
         /// <summary>
@@ -212,12 +221,15 @@ namespace TorleRo.pstReport
                 LayoutArgs.Layout.TitleHeight * cur_zoom);
 
             // 报告标题
+            Font txtFont = new Font(TorleRo.Properties.Resources.Fenrozo_Font_0, LayoutArgs.Layout.TitleSize * cur_zoom, System.Drawing.FontStyle.Bold, GraphicsUnit.Pixel);
             graph.DrawString(
                 LayoutArgs.Title.Text + _headerTextSuffix,
-                new Font(TorleRo.Properties.Resources.Fenrozo_Font_0, LayoutArgs.Layout.TitleSize * cur_zoom, System.Drawing.FontStyle.Bold, GraphicsUnit.Pixel),
+                txtFont,
                 System.Drawing.Brushes.Black,
                 rect,
                 txtFormat);
+            txtFont.Dispose();
+            txtFormat.Dispose();
         }
 
         /// <summary>
@@ -440,6 +452,10 @@ namespace TorleRo.pstReport
             {
                 graph.DrawLine(drawPen, _drawRect.X, _drawRect.Y + _drawRect.Height - 1, _drawRect.X + _drawRect.Width + 29, _drawRect.Y + _drawRect.Height - 1);
             }
+            drawFont.Dispose();
+            drawPen.Dispose();
+            txtFormat.Dispose();
+            brush.Dispose();
         }
 
         /// <summary>

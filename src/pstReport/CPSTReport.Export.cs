@@ -148,14 +148,15 @@ namespace TorleRo.pstReport
             int sn = 0;
             int seq = 0;
 
-            // sn indexes ListSectData, while seq picks the column block. A disabled section still
-            // advances seq, so its block stays empty.
+            // sn indexes ListSectData, while seq picks the column block. A disabled section takes
+            // no block, so the enabled sections sit side by side.
             while (sn < _controller.ListSectData.Count)
             {
                 //跳过启用状态为假的截面
                 if (!_controller.ListSectData[sn].SectInfo.Enable)
                 {
-                    seq++;
+                    sn++;
+                    continue;
                 }
                 else
                 {
@@ -732,22 +733,23 @@ namespace TorleRo.pstReport
             try
             {
                 //编辑word文档
-                DocX document0 = DocX.Create(fileName, DocumentTypes.Document);
-
-                //编辑页眉页脚
-                insertHeaderFooter(document0);
+                using (DocX document0 = DocX.Create(fileName, DocumentTypes.Document))
+                {
+                    //编辑页眉页脚
+                    insertHeaderFooter(document0);
                 
-                wordMode1Pages(document0, progress);
+                    wordMode1Pages(document0, progress);
 
-                // Resets the page index for the next run.
-                _curPageIndex = 0;
+                    // Resets the page index for the next run.
+                    _curPageIndex = 0;
 
-                // A 1-point empty paragraph ends the document after the last inserted content.
-                document0.InsertParagraph("").FontSize(1);
+                    // A 1-point empty paragraph ends the document after the last inserted content.
+                    document0.InsertParagraph("").FontSize(1);
 
-                document0.Save();
+                    document0.Save();
 
-                retval = true;
+                    retval = true;
+                }
             }
             catch (Exception e2)
             {

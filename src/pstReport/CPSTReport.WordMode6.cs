@@ -273,19 +273,25 @@ namespace TorleRo.pstReport
 
             // Each page starts with its own title, then the test-result content. The analysis view
             // index is advanced after each page so the next page shows the next view.
-            for (int i = 0; i < _pageCount; i++)
+            try
             {
-                _curPageIndex++;
+                for (int i = 0; i < _pageCount; i++)
+                {
+                    _curPageIndex++;
 
-                // 插入标题
-                insertTitle(document, Properties.Resources.CPSTReport_ReportTitle_1);
+                    // 插入标题
+                    insertTitle(document, Properties.Resources.CPSTReport_ReportTitle_1);
 
-                reportWordPileUltrasonicTestingReport_Do(document);
+                    reportWordPileUltrasonicTestingReport_Do(document);
 
-                _curAnaViewIndex++;
-                f1.SetProgressBarPos(i + 1);
+                    _curAnaViewIndex++;
+                    f1.SetProgressBarPos(i + 1);
+                }
             }
-            f1.Close();
+            finally
+            {
+                f1.Close();
+            }
 
             result = true;
             return result;

@@ -36,7 +36,6 @@ namespace TorleRo.pstReport
             {
                 lblName.Text = _str + (value * 100 / pbExport.Maximum) + "%";
                 pbExport.Value = value;
-                pbExport.PerformStep();
             }
             Application.DoEvents();
         }

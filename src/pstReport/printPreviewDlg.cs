@@ -14,7 +14,10 @@ namespace TorleRo.pstReport
         {
             base.OnPaint(e);
             Graphics gg = e.Graphics;
-            gg.DrawRectangle(new Pen(borderColor), 0, 3, Width - 1, Height - 6);
+            using (Pen borderPen = new Pen(borderColor))
+            {
+                gg.DrawRectangle(borderPen, 0, 3, Width - 1, Height - 6);
+            }
         }
 
         private Color borderColor = Color.Gray;
