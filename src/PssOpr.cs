@@ -573,9 +573,9 @@ namespace TorleRo
 
         public void SaveAsFile(TorleRo.CPstFileData pst, string file)
         {
-            // The format is chosen by a case-sensitive check on the end of the path. "x.PSS" takes
-            // the PSS writer, while "x.pss" or any other ending takes the PST writer.
-            if (file.EndsWith("PSS"))
+            // The format is chosen by the end of the path in any case: "x.PSS" and "x.pss" take
+            // the PSS writer, any other ending takes the PST writer.
+            if (file.EndsWith("PSS", StringComparison.OrdinalIgnoreCase))
             {
                 SaveNewPssFile(pst, file);
             }

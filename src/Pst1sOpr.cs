@@ -204,8 +204,8 @@ namespace TorleRo
                                 {
                                     val = 0;
                                 }
-                                // Samples are clamped into [-MaxPointVal, MaxPointVal]. The main
-                                // pass uses the raw Int16 value, so only values beyond that bound
+                                // Samples are clamped into [-MaxPointVal, MaxPointVal]. Both
+                                // passes use the raw Int16 value, so only values beyond that bound
                                 // change.
                                 if (val > PSTConstant.MaxPointVal)
                                 {
@@ -350,10 +350,8 @@ namespace TorleRo
                                 {
                                     val = 0;
                                 }
-                                // Unlike the main pass, backup samples are scaled by AdjustParam
-                                // before clamping, so the backup waveform need not equal the
-                                // displayed one.
-                                val *= PSTConstant.AdjustParam;
+                                // The backup samples are read as the main pass reads them, so
+                                // the backup waveform equals the displayed one.
                                 if (val > PSTConstant.MaxPointVal)
                                 {
                                     val = PSTConstant.MaxPointVal;

@@ -141,15 +141,7 @@ namespace TorleRo
                 bool isAbort = chInfoList.Where((t, j) => t.PipeIdx != j && t.Enable).Any();
                 if (isAbort)
                 {
-                    for (int i = 0; i < chInfoList.Count; i++)
-                    {
-                        if (chInfoList[i].PipeIdx != i)
-                        {
-                            CPstChnnelInfo chInfo = chInfoList[i];
-                            chInfoList.RemoveAt(i);
-                            chInfoList.Add(chInfo);
-                        }
-                    }
+                    chInfoList.Sort((a, b) => a.PipeIdx.CompareTo(b.PipeIdx));
                 }
                 // 管道名称信息
                 List<string> pipeNameList = new List<string>();
@@ -268,7 +260,7 @@ namespace TorleRo
 
         public void SaveAsFile(CPstFileData pst, string file)
         {
-            if (file.EndsWith("PSS"))
+            if (file.EndsWith("PSS", StringComparison.OrdinalIgnoreCase))
             {
                 this.SaveNewPssFile(pst, file);
             }

@@ -124,21 +124,9 @@ namespace TorleRo
                 if (flagChAdjust)
                 {
                     //检测到通道信息配置错误，开始调整
-                    for (int i = 0; i < chInfoList.Count; i++)
-                    {
-                        if (chInfoList[i].PipeIdx == i)
-                        {
-                            continue;
-                        }
-
-                        // Moves the mismatched channel to the end of the list. Because removal
-                        // shifts later entries down and i still advances, the entry that slides
-                        // into slot i is not rechecked in this pass, so one pass does not
-                        // guarantee every PipeIdx matches its position.
-                        CPstChnnelInfo pstchnnelInfo = chInfoList[i];
-                        chInfoList.RemoveAt(i);
-                        chInfoList.Add(pstchnnelInfo);
-                    }
+                    // The channels are put in PipeIdx order, so each one's position is its pipe
+                    // number whatever order the file lists them in.
+                    chInfoList.Sort((a, b) => a.PipeIdx.CompareTo(b.PipeIdx));
                 }
 
                 string channelNames = pipeInfoNode.SelectSingleNode("ChannelNames")?.InnerText.Trim();
@@ -260,9 +248,8 @@ namespace TorleRo
                         //standarJudge
                         CPstStandardJudge basejudge = data.StandardJudge;
                         var judgeNode = item.SelectSingleNode("StandardJudge");
-                        // The judge flags and values may be missing. The later singleSect and
-                        // listWaveAmpFactor lookups do not guard judgeNode, though, so a section
-                        // with no StandardJudge element throws there.
+                        // The judge element and each of its values may be missing; a missing one
+                        // reads as 0 or false.
                         basejudge.IsManualVC = CPSTGlobal.ToInt32(judgeNode?.SelectSingleNode("isManualVC")?.InnerText.Trim()) == 1;
                         basejudge.StandradVC = CPSTGlobal.ToSingle(judgeNode?.SelectSingleNode("standradVC")?.InnerText.Trim());
                         basejudge.ManualVC = CPSTGlobal.ToSingle(judgeNode?.SelectSingleNode("manualVC")?.InnerText.Trim());
@@ -276,9 +263,9 @@ namespace TorleRo
                         basejudge.StandradHF = CPSTGlobal.ToSingle(judgeNode?.SelectSingleNode("standradHF")?.InnerText.Trim());
                         basejudge.ManualHF = CPSTGlobal.ToSingle(judgeNode?.SelectSingleNode("manualHF")?.InnerText.Trim());
                         basejudge.IsJoinCal = judgeNode?.SelectSingleNode("isJoinCal")?.InnerText.Trim() == "1";
-                        basejudge.SingleSectStandradVc = CPSTGlobal.ToSingle(judgeNode.SelectSingleNode("singleSectStandradVc")?.InnerText.Trim());
-                        basejudge.SingleSectManualVc = CPSTGlobal.ToSingle(judgeNode.SelectSingleNode("singleSectManualVc")?.InnerText.Trim());
-                        basejudge.ListWaveAmpFactor = CPSTGlobal.ToInt32(judgeNode.SelectSingleNode("listWaveAmpFactor")?.InnerText.Trim());
+                        basejudge.SingleSectStandradVc = CPSTGlobal.ToSingle(judgeNode?.SelectSingleNode("singleSectStandradVc")?.InnerText.Trim());
+                        basejudge.SingleSectManualVc = CPSTGlobal.ToSingle(judgeNode?.SelectSingleNode("singleSectManualVc")?.InnerText.Trim());
+                        basejudge.ListWaveAmpFactor = CPSTGlobal.ToInt32(judgeNode?.SelectSingleNode("listWaveAmpFactor")?.InnerText.Trim());
 
 
                         //pointData 

@@ -58,6 +58,39 @@ namespace TorleRo.Tests
             SamePoints(new CPSTData(DataFile("Pile1.PSS")).PstFileData, f);
         }
 
+        /// <summary>
+        /// A file of the pst layout listing its channels in the order pipe 1, 2, 0 (each one's
+        /// start depth its pipe number), and with no StandardJudge in its sections, as a .PST
+        /// never has: the channels are read in pipe order.
+        /// </summary>
+        [Theory]
+        [InlineData("Pile2.PST", "Pile2.PSD")]
+        [InlineData("Pile4.PSS", "Pile4.PSR")]
+        public void ChannelsListedOutOfOrderAreReadInPipeOrder(string name, string wave)
+        {
+            string dir = NewDir();
+            File.Copy(DataFile(wave), Path.Combine(dir, wave));
+            XmlDocument xml = new XmlDocument();
+            xml.Load(DataFile(name));
+            XmlNodeList channels = xml.SelectNodes("//chInfo");
+            foreach (XmlNode ch in channels)
+            {
+                ch["startDepth"].InnerText = ch["pipeNo"].InnerText;
+            }
+            channels[0].ParentNode.InsertAfter(channels[0], channels[2]);
+            foreach (XmlNode judge in xml.SelectNodes("//StandardJudge"))
+            {
+                judge.ParentNode.RemoveChild(judge);
+            }
+            xml.Save(Path.Combine(dir, name));
+
+            CPstFileData f = new CPSTData(Path.Combine(dir, name)).PstFileData;
+            Assert.Equal(new[] { 0, 1, 2 }, f.PstCfg.PrjCfg.ChInfoList.Select(c => c.PipeIdx));
+            Assert.Equal(new[] { 0f, 1f, 2f }, f.PstCfg.PrjCfg.ChInfoList.Select(c => c.StartDepth));
+            Assert.Equal(new[] { "1-2", "2-3" }, f.SectData.Select(s => s.SectInfo.SectName));
+            SamePoints(new CPSTData(DataFile(name)).PstFileData, f);
+        }
+
         [Fact]
         public void UnreadableFilesAreRefused()
         {
@@ -94,21 +127,26 @@ namespace TorleRo.Tests
             return text.Substring(0, text.IndexOf("<bakInfo>"));
         }
 
+        /// <summary>
+        /// The suffix chooses the PSS writer in either case.
+        /// </summary>
         [Theory]
-        [InlineData("Pile1.PSS")]
-        [InlineData("Pile2.PST")]
-        [InlineData("Pile3.pst1s")]
-        [InlineData("Pile4.PSS")]
-        public void EachKindSavedAsPssReopensTheSame(string name)
+        [InlineData("Pile1.PSS", "Saved.PSS")]
+        [InlineData("Pile1.PSS", "Saved.pss")]
+        [InlineData("Pile2.PST", "Saved.PSS")]
+        [InlineData("Pile2.PST", "Saved.pss")]
+        [InlineData("Pile3.pst1s", "Saved.PSS")]
+        [InlineData("Pile4.PSS", "Saved.PSS")]
+        public void EachKindSavedAsPssReopensTheSame(string name, string saved)
         {
             string dir = NewDir();
             CPSTData data = new CPSTData(DataFile(name));
-            data.DataOpr.SaveAsFile(data.PstFileData, Path.Combine(dir, "Saved.PSS"));
+            data.DataOpr.SaveAsFile(data.PstFileData, Path.Combine(dir, saved));
 
-            CPSTData again = new CPSTData(Path.Combine(dir, "Saved.PSS"));
+            CPSTData again = new CPSTData(Path.Combine(dir, saved));
             Assert.IsType<PssOpr>(again.DataOpr);
             SamePoints(data.PstFileData, again.PstFileData);
-            Assert.Equal(MainPart(Path.Combine(dir, "Saved.PSS")), PssText(again.PstFileData, Path.Combine(dir, "Again.PSS")));
+            Assert.Equal(MainPart(Path.Combine(dir, saved)), PssText(again.PstFileData, Path.Combine(dir, "Again.PSS")));
             Assert.Equal(data.PstFileData.bakSectData.Count, again.PstFileData.bakSectData.Count);
         }
 
@@ -132,6 +170,8 @@ namespace TorleRo.Tests
             CPSTData pst1s = new CPSTData(Path.Combine(dir, "Cvt.pst1s"));
             Assert.IsType<Pst1sOpr>(pst1s.DataOpr);
             SamePoints(pst.PstFileData, pst1s.PstFileData);
+            // The backup waves, shown as the original data, are those loaded.
+            Assert.Equal(pst1s.PstFileData.SectData.SelectMany(s => s.Points).SelectMany(p => p.Data), pst1s.PstFileData.bakSectData.SelectMany(s => s.Points).SelectMany(p => p.Data));
             Assert.Equal("P12", pst1s.PstFileData.PstCfg.PrjCfg.JobInfo.PileNO);
         }
     }
