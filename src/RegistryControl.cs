@@ -43,7 +43,7 @@ namespace TorleRo
             RegistryKey YLPSTOPER = YLPSTSHELL.CreateSubKey("open");
             RegistryKey YLPSTCOMM = YLPSTOPER.CreateSubKey("command");
             // The link URL is handed to the executable as %1.
-            YLPSTCOMM.SetValue("", string.Format("\"{0}\",\"%1\"", path));
+            YLPSTCOMM.SetValue("", string.Format("\"{0}\" \"%1\"", path));
 
             YLPSTCOMM.Close();
             YLPSTOPER.Close();
@@ -63,10 +63,12 @@ namespace TorleRo
             try
             {
                 RegistryKey root = Registry.ClassesRoot;
-                RegistryKey FENROZO = root.OpenSubKey("FENROZO", true);
-                RegistryKey YLPSTICO = FENROZO.OpenSubKey("DefaultIcon", true);
-                imagepath = YLPSTICO.GetValue("path").ToString();
-                return imagepath;
+                using (RegistryKey FENROZO = root.OpenSubKey("FENROZO"))
+                using (RegistryKey YLPSTICO = FENROZO.OpenSubKey("DefaultIcon"))
+                {
+                    imagepath = YLPSTICO.GetValue("path").ToString();
+                    return imagepath;
+                }
             }
             catch (Exception)
             {

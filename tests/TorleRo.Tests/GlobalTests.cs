@@ -1,7 +1,10 @@
+using System;
 using System.Collections.Generic;
 using System.Drawing;
+using System.IO;
 using System.Linq;
 using System.Windows.Forms;
+using Microsoft.Win32;
 using Xunit;
 
 namespace TorleRo.Tests
@@ -35,6 +38,22 @@ namespace TorleRo.Tests
             Assert.Equal("A1B2C3", string.Concat(lv.Items.Cast<ListViewItem>().Select(i => i.Text)));
             ListViewSortCtrl.ListView_ColumnClick(lv, click);
             Assert.Equal("C3B2A1", string.Concat(lv.Items.Cast<ListViewItem>().Select(i => i.Text)));
+        }
+
+        /// <summary>
+        /// The link protocol's command line hands the link to the program as its own argument.
+        /// </summary>
+        [Fact]
+        public void ProtocolCommandPassesTheLinkAsAnArgument()
+        {
+            // Mono keeps the machine's registry in this folder.
+            Environment.SetEnvironmentVariable("MONO_REGISTRY_PATH", DataFileTests.NewDir());
+            string exe = Path.Combine(DataFileTests.NewDir(), "TorleRo.exe");
+            RegistryControl.CreateMsp(exe);
+            using (RegistryKey command = Registry.ClassesRoot.OpenSubKey(@"FENROZO\shell\open\command"))
+            {
+                Assert.Equal("\"" + exe + "\" \"%1\"", command.GetValue(""));
+            }
         }
 
         [Fact]
