@@ -142,14 +142,14 @@ namespace TorleRo
             cbEnableF_CheckedChanged(null, null);
             cbEnablePSD_CheckedChanged(null, null);
 
-            tbVStart.Enabled = cbSetV.Checked;
-            tbVEnd.Enabled = cbSetV.Checked;
-            tbAStart.Enabled = cbSetA.Checked;
-            tbAEnd.Enabled = cbSetA.Checked;
-            tbFStart.Enabled = cbSetF.Checked;
-            tbFEnd.Enabled = cbSetF.Checked;
-            tbPSDStart.Enabled = cbSetPSD.Checked;
-            tbPSDEnd.Enabled = cbSetPSD.Checked;
+            tbVStart.Enabled = cbSetV.Checked && cbEnableV.Checked;
+            tbVEnd.Enabled = cbSetV.Checked && cbEnableV.Checked;
+            tbAStart.Enabled = cbSetA.Checked && cbEnableA.Checked;
+            tbAEnd.Enabled = cbSetA.Checked && cbEnableA.Checked;
+            tbFStart.Enabled = cbSetF.Checked && cbEnableF.Checked;
+            tbFEnd.Enabled = cbSetF.Checked && cbEnableF.Checked;
+            tbPSDStart.Enabled = cbSetPSD.Checked && cbEnablePSD.Checked;
+            tbPSDEnd.Enabled = cbSetPSD.Checked && cbEnablePSD.Checked;
 
             // A PsdUnit of 0 selects the per-metre unit. Any other value selects per-centimetre.
             if (0 == _controller.PrjCfg.SampleInfo.PsdUnit)
@@ -285,12 +285,12 @@ namespace TorleRo
         }
 
         /// <summary>
-        /// Closing while visible is turned into a hide, so the same instance and its subscribers
-        /// stay alive for reuse.
+        /// The user closing it while visible is turned into a hide, so the same instance and its
+        /// subscribers stay alive for reuse; any other close goes ahead.
         /// </summary>
         private void DalteRo_FormClosing(object sender, FormClosingEventArgs e)
         {
-            if (Visible)
+            if (Visible && e.CloseReason == CloseReason.UserClosing)
             {
                 e.Cancel = true;
                 Hide();

@@ -62,9 +62,9 @@ namespace TorleRo
                 txtTimeAmends[i] = new TextBox();
                 txtTimeAmends[i].Name = "txtTimeAmend" + i;
                 txtTimeAmends[i].Location = new System.Drawing.Point(valueBeginPt.X, valueBeginPt.Y + i * panelHeight);
-                // Offsets are shown rounded to whole numbers, so OK writes back the rounded value
-                // even for rows left untouched.
-                txtTimeAmends[i].Text = string.Format("{0:F0}", _controller.TimeAmend[i]);
+                // Offsets are shown in full, so OK writes back the same value for rows left
+                // untouched.
+                txtTimeAmends[i].Text = string.Format("{0}", _controller.TimeAmend[i]);
                 panelTimeAmend.Controls.Add(txtTimeAmends[i]);
             }
             // Beyond 10 sections, the panel is capped at 13 + 8*30 = 253 px and the buttons are

@@ -82,6 +82,7 @@ namespace TorleRo
                 // constructor requires.
                 FENROZOFrmPrint frmPrint = new FENROZOFrmPrint(ref tmpClass);
                 frmPrint.ShowDialog();
+                frmPrint.Dispose();
                 // Project info is reloaded after the print setup dialog closes, since the dialog
                 // works on the same controller.
                 ProjectInfoLoad();

@@ -304,9 +304,8 @@ namespace TorleRo
         }
         private void GarneNix_FormClosing(object sender, FormClosingEventArgs e)
         {
-            // Yes saves and then closes, No closes without saving, and Cancel keeps the form open.
-            // The recent list is still written and CloseFile still runs on Cancel, even though the
-            // form stays open.
+            // Yes saves and then closes, No closes without saving, and Cancel keeps the form open
+            // with its file.
             if (Ctrller != null && Ctrller.PstData != null)
             {
                 DialogResult result = MessageBox.Show(Properties.Resources.GarneNix_FormClosing, Properties.Resources.GarneNix_Prompt, MessageBoxButtons.YesNoCancel);
@@ -317,6 +316,7 @@ namespace TorleRo
                 else if (result == DialogResult.Cancel)
                 {
                     e.Cancel = true;
+                    return;
                 }
             }
             UpdateRecentFileList();

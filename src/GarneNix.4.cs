@@ -58,7 +58,7 @@ namespace TorleRo
                     // The scroll position maps depth linearly from j through startdepth onto 0
                     // through (max - LargeChange), because a scrollbar's reachable maximum is
                     // Maximum - LargeChange + 1.
-                    sbWaveTrack.Value = (int)(((depth - j) / startdepth) * (max - sbWaveTrack.LargeChange));
+                    sbWaveTrack.Value = (int)(((depth - j) / (startdepth - j)) * (max - sbWaveTrack.LargeChange));
                     Ctrller.UIParam.ScrollPos = sbWaveTrack.Value;
                 }
 
@@ -939,7 +939,6 @@ namespace TorleRo
                 toolStripSpace.ForeColor = Color.Red;
             }
             statusProgressBar.Visible = false;
-            toolStripSpace.Visible = false;
         }
 
     }

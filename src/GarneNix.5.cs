@@ -34,38 +34,50 @@ namespace TorleRo
             // The download ends with the answer or the request's timeout.
             thrTemp.Join();
             if (!File.Exists(strOldPath)) return;
-            StreamReader mReader1 = new StreamReader(strOldPath);
-            JsonTextReader mJsonReader = new JsonTextReader(mReader1);
-            JObject jsonData1 = ((JObject)JToken.ReadFrom(mJsonReader));
-            string strVer1 = jsonData1["UpdateTime"].ToString();
-            mReader1.Close();
-
-            string strPath = Application.StartupPath + "\\ver_analyse_old.json";
-            if (!File.Exists(strPath))
+            // A version file that cannot be read or understood is passed over, as a failed
+            // download is.
+            try
             {
+                string strVer1;
+                using (StreamReader mReader1 = new StreamReader(strOldPath))
+                {
+                    JsonTextReader mJsonReader = new JsonTextReader(mReader1);
+                    JObject jsonData1 = ((JObject)JToken.ReadFrom(mJsonReader));
+                    strVer1 = jsonData1["UpdateTime"].ToString();
+                }
+
+                string strPath = Application.StartupPath + "\\ver_analyse_old.json";
+                if (!File.Exists(strPath))
+                {
+                    if (File.Exists(strOldPath))
+                    {
+                        File.Delete(strOldPath);
+                    }
+                    DialogResult result = MessageBox.Show(Resources.Content167, Resources.Content148, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+                    return;
+                }
+                string strVer;
+                using (StreamReader mReader = new StreamReader(strPath))
+                {
+                    JsonTextReader mJsonReader1 = new JsonTextReader(mReader);
+                    JObject jsonData = ((JObject)JToken.ReadFrom(mJsonReader1));
+                    strVer = jsonData["UpdateTime"].ToString();
+                }
+
+                DateTime dt1 = Convert.ToDateTime(strVer);
+                DateTime dt = Convert.ToDateTime(strVer1);
+                int iRes = DateTime.Compare(dt1, dt);
+                if (iRes < 0)
+                {
+                    DialogResult result = MessageBox.Show(Resources.Content167, Resources.Content148, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+                }
                 if (File.Exists(strOldPath))
                 {
                     File.Delete(strOldPath);
                 }
-                DialogResult result = MessageBox.Show(Resources.Content167, Resources.Content148, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
-                return;
             }
-            StreamReader mReader = new StreamReader(strPath);
-            JsonTextReader mJsonReader1 = new JsonTextReader(mReader);
-            JObject jsonData = ((JObject)JToken.ReadFrom(mJsonReader1));
-            string strVer = jsonData["UpdateTime"].ToString();
-            mReader.Close();
-
-            DateTime dt1 = Convert.ToDateTime(strVer);
-            DateTime dt = Convert.ToDateTime(strVer1);
-            int iRes = DateTime.Compare(dt1, dt);
-            if (iRes < 0)
+            catch (Exception)
             {
-                DialogResult result = MessageBox.Show(Resources.Content167, Resources.Content148, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
-            }
-            if (File.Exists(strOldPath))
-            {
-                File.Delete(strOldPath);
             }
         }
 
@@ -82,11 +94,13 @@ namespace TorleRo
                     MessageBox.Show(Resources.Content168);
                     return;
                 }
-                StreamReader mReader1 = new StreamReader(strOldPath);
-                JsonTextReader mJsonReader = new JsonTextReader(mReader1);
-                JObject jsonData1 = ((JObject)JToken.ReadFrom(mJsonReader));
-                string strVer1 = jsonData1["UpdateTime"].ToString();
-                mReader1.Close();
+                string strVer1;
+                using (StreamReader mReader1 = new StreamReader(strOldPath))
+                {
+                    JsonTextReader mJsonReader = new JsonTextReader(mReader1);
+                    JObject jsonData1 = ((JObject)JToken.ReadFrom(mJsonReader));
+                    strVer1 = jsonData1["UpdateTime"].ToString();
+                }
 
                 strPath = strPath + "\\ver_analyse_old.json";
                 if (!File.Exists(strPath))
@@ -96,11 +110,13 @@ namespace TorleRo
                     System.Diagnostics.Process.Start(strTempPath, strTemp);
                     return;
                 }
-                StreamReader mReader = new StreamReader(strPath);
-                JsonTextReader mJsonReader1 = new JsonTextReader(mReader);
-                JObject jsonData = ((JObject)JToken.ReadFrom(mJsonReader1));
-                string strVer = jsonData["UpdateTime"].ToString();
-                mReader.Close();
+                string strVer;
+                using (StreamReader mReader = new StreamReader(strPath))
+                {
+                    JsonTextReader mJsonReader1 = new JsonTextReader(mReader);
+                    JObject jsonData = ((JObject)JToken.ReadFrom(mJsonReader1));
+                    strVer = jsonData["UpdateTime"].ToString();
+                }
 
                 DateTime dt1 = Convert.ToDateTime(strVer);
                 DateTime dt = Convert.ToDateTime(strVer1);
@@ -124,6 +140,7 @@ namespace TorleRo
             }
             catch (Exception)
             {
+                MessageBox.Show(Resources.Content168);
             }
 
         }

@@ -470,7 +470,7 @@ namespace TorleRo
             if (index < 0) return;
             // When the folder test fails, the entry is removed from both the list and the combo at
             // the same index to keep them aligned, and the handler calls itself to try again.
-            if (!Directory.Exists(Path.GetDirectoryName(Path.GetDirectoryName(_openFileList[index]))))
+            if (!Directory.Exists(Path.GetDirectoryName(_openFileList[index])))
             {
                 MessageBox.Show(Properties.Resources.String169, Properties.Resources.String2, MessageBoxButtons.OK, MessageBoxIcon.Warning);
                 _openFileList.RemoveAt(index);

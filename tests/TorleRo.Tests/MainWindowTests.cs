@@ -285,6 +285,36 @@ namespace TorleRo.Tests
         }
 
         /// <summary>
+        /// Cancel in the save prompt at closing keeps the window and its file.
+        /// </summary>
+        [Fact]
+        public void CancelAtClosingKeepsTheFile()
+        {
+            using (GarneNix form = Open("Pile1.PSS", out string path))
+            {
+                Assert.Single(Answering(DialogResult.Cancel, () => form.Close()));
+                Assert.True(form.Visible);
+                Assert.Equal(path, form.Ctrller.PstData.CurFileName);
+            }
+        }
+
+        /// <summary>
+        /// A project folder deleted while its parent stays is dropped from the project list when
+        /// it is chosen again, and the window stays usable.
+        /// </summary>
+        [Fact]
+        public void ADeletedProjectFolderIsDropped()
+        {
+            using (GarneNix form = Open("Pile1.PSS", out string path))
+            {
+                Directory.Delete(Path.GetDirectoryName(path), true);
+                MethodInfo choose = typeof(GarneNix).GetMethod("cmbPrjList_SelectedIndexChanged", BindingFlags.NonPublic | BindingFlags.Instance);
+                Assert.Equal(Res.String169, Answering(DialogResult.OK, () => choose.Invoke(form, new object[] { null, null }))[0]);
+                Assert.True(form.MainMenuStrip.Enabled && Find<ToolStrip>(form, "toolBar").Enabled);
+            }
+        }
+
+        /// <summary>
         /// Save As with a bare name: the dialog's filter adds the program's own .PSS suffix, so the
         /// PSS writer is chosen.
         /// </summary>

@@ -59,10 +59,14 @@ namespace TorleRo.Tests
                 List<CPstPointData> points = form.Ctrller.ListSectData[0].Points;
                 List<int> firsts = points.Select(p => p.FirstTimeIndex).ToList();
                 List<float> v = form.Ctrller.PstData.GetVData(0);
-                // 10 us is five samples of 2 us.
-                Answering(DialogResult.OK, () => Click(form, "tsmTimeAmend"), Fill("txtTimeAmend0", "10"));
+                // 10.4 us is five samples of 2 us.
+                Answering(DialogResult.OK, () => Click(form, "tsmTimeAmend"), Fill("txtTimeAmend0", "10.4"));
                 Assert.Equal(firsts.Select(i => i - 5), points.Select(p => p.FirstTimeIndex));
                 Assert.All(v.Zip(form.Ctrller.PstData.GetVData(0), (a, b) => b > a), Assert.True);
+                // OK with the row untouched keeps the offset.
+                Answering(DialogResult.OK, () => Click(form, "tsmTimeAmend"), Fill());
+                Assert.Equal(10.4f, form.Ctrller.TimeAmend[0]);
+                Assert.Equal(firsts.Select(i => i - 5), points.Select(p => p.FirstTimeIndex));
 
                 List<float> spacing = points.Select(p => p.PipeSpacing).ToList();
                 Answering(DialogResult.OK, () => Click(form, "tsmLineTiltAmend"), Fill("txtTiltStart", "10", "txtTiltEnd", "50"));
@@ -160,6 +164,9 @@ namespace TorleRo.Tests
                     MethodInfo tick = typeof(GarneNix).GetMethod("timerUpdate_Tick", BindingFlags.NonPublic | BindingFlags.Instance);
                     Assert.Equal(new[] { Res.Content167 }, Answering(DialogResult.OK, () => tick.Invoke(form, new object[] { null, null })));
                     Assert.Contains("GET http://update-server.example/tms_jc/public/pst/ver_analyse.json", server.Requests);
+                    // A version file without its date: the check at start says nothing.
+                    File.WriteAllText(Path.Combine(dir, "ver_analyse.json"), "{}");
+                    Assert.Empty(Answering(DialogResult.OK, () => tick.Invoke(form, new object[] { null, null })));
 
                     List<string> texts = Answering(DialogResult.OK, () => Click(form, "tsmCloudPlatform"), Fill("cbIntegrity", "2", "txtRemark", "ok"));
                     Assert.Equal(new[] { Res.GarneNix_CloudPlatform_OK }, texts);
@@ -172,6 +179,7 @@ namespace TorleRo.Tests
             {
                 server.Stop();
                 File.Delete(old);
+                File.Delete(Path.Combine(Application.StartupPath, "ver_analyse.json"));
             }
         }
     }
