@@ -58,11 +58,11 @@ namespace TorleRo
         }
 
         /// <summary>
-        /// The controller is replaced only while the current one and its data are both non-null.
+        /// The controller is replaced only by one that holds data.
         /// </summary>
         public void InitCtrl(ref Object ctrl)
         {
-            if (null != _controller && null != _controller.PstData)
+            if (null != ctrl && null != ((CPSTController)ctrl).PstData)
                 _controller = (CPSTController)ctrl;
         }
 

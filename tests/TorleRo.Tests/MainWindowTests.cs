@@ -315,6 +315,37 @@ namespace TorleRo.Tests
         }
 
         /// <summary>
+        /// The curve layout panel, once opened, works on the file chosen after it.
+        /// </summary>
+        [Fact]
+        public void CurveLayoutFollowsTheChosenFile()
+        {
+            using (GarneNix form = Open("Pile1.PSS", out string path))
+            {
+                string other = Path.Combine(Path.GetDirectoryName(path), "Pile5.PSS");
+                File.Copy(DataFileTests.DataFile("Pile5.PSS"), other);
+                typeof(GarneNix).GetMethod("cmbPrjList_SelectedIndexChanged", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { null, null });
+                Click(form, "tsmAnaCurveLayout");
+                DalteRo panel = Application.OpenForms.OfType<DalteRo>().Single();
+                try
+                {
+                    panel.Hide();
+                    Find<ListView>(form, "lvPileList").Items.Cast<ListViewItem>().Single(i => (string)i.Tag == other).Selected = true;
+                    Assert.Equal(other, form.Ctrller.CurFileName);
+                    Click(form, "tsmAnaCurveLayout");
+                    Assert.True(panel.Visible);
+                    CheckBox v = (CheckBox)panel.Controls.Find("cbEnableV", true)[0];
+                    v.Checked = !v.Checked;
+                    Assert.Equal(v.Checked, form.Ctrller.UIParam.ShowVH);
+                }
+                finally
+                {
+                    panel.Dispose();
+                }
+            }
+        }
+
+        /// <summary>
         /// Save As with a bare name: the dialog's filter adds the program's own .PSS suffix, so the
         /// PSS writer is chosen.
         /// </summary>
