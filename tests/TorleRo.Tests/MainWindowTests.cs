@@ -285,6 +285,67 @@ namespace TorleRo.Tests
         }
 
         /// <summary>
+        /// Cancel in the save prompt at closing keeps the window and its file.
+        /// </summary>
+        [Fact]
+        public void CancelAtClosingKeepsTheFile()
+        {
+            using (GarneNix form = Open("Pile1.PSS", out string path))
+            {
+                Assert.Single(Answering(DialogResult.Cancel, () => form.Close()));
+                Assert.True(form.Visible);
+                Assert.Equal(path, form.Ctrller.PstData.CurFileName);
+            }
+        }
+
+        /// <summary>
+        /// A project folder deleted while its parent stays is dropped from the project list when
+        /// it is chosen again, and the window stays usable.
+        /// </summary>
+        [Fact]
+        public void ADeletedProjectFolderIsDropped()
+        {
+            using (GarneNix form = Open("Pile1.PSS", out string path))
+            {
+                Directory.Delete(Path.GetDirectoryName(path), true);
+                MethodInfo choose = typeof(GarneNix).GetMethod("cmbPrjList_SelectedIndexChanged", BindingFlags.NonPublic | BindingFlags.Instance);
+                Assert.Equal(Res.String169, Answering(DialogResult.OK, () => choose.Invoke(form, new object[] { null, null }))[0]);
+                Assert.True(form.MainMenuStrip.Enabled && Find<ToolStrip>(form, "toolBar").Enabled);
+            }
+        }
+
+        /// <summary>
+        /// The curve layout panel, once opened, works on the file chosen after it.
+        /// </summary>
+        [Fact]
+        public void CurveLayoutFollowsTheChosenFile()
+        {
+            using (GarneNix form = Open("Pile1.PSS", out string path))
+            {
+                string other = Path.Combine(Path.GetDirectoryName(path), "Pile5.PSS");
+                File.Copy(DataFileTests.DataFile("Pile5.PSS"), other);
+                typeof(GarneNix).GetMethod("cmbPrjList_SelectedIndexChanged", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { null, null });
+                Click(form, "tsmAnaCurveLayout");
+                DalteRo panel = Application.OpenForms.OfType<DalteRo>().Single();
+                try
+                {
+                    panel.Hide();
+                    Find<ListView>(form, "lvPileList").Items.Cast<ListViewItem>().Single(i => (string)i.Tag == other).Selected = true;
+                    Assert.Equal(other, form.Ctrller.CurFileName);
+                    Click(form, "tsmAnaCurveLayout");
+                    Assert.True(panel.Visible);
+                    CheckBox v = (CheckBox)panel.Controls.Find("cbEnableV", true)[0];
+                    v.Checked = !v.Checked;
+                    Assert.Equal(v.Checked, form.Ctrller.UIParam.ShowVH);
+                }
+                finally
+                {
+                    panel.Dispose();
+                }
+            }
+        }
+
+        /// <summary>
         /// Save As with a bare name: the dialog's filter adds the program's own .PSS suffix, so the
         /// PSS writer is chosen.
         /// </summary>
