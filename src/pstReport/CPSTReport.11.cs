@@ -340,9 +340,12 @@ namespace TorleRo.pstReport
                 graph.DrawString(str, font, brushString, rect, format);
                 rect.X += cellWidth;
 
-                // The velocity standard deviation is not scaled by 1000, even when the velocity
-                // rows above are shown in the converted unit.
+                // The velocity standard deviation takes the unit of the velocity rows above.
                 val = CPSTAlgorithm.StDev(listVal);
+                if (LayoutArgs.unitformat.WaveVelocityUnit == 1)
+                {
+                    val *= 1000;//单位切换（y， m/ms）
+                }
                 switch (LayoutArgs.unitformat.SndVelStdDevPlaces)
                 {
                     case 0:

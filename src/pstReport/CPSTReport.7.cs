@@ -370,12 +370,13 @@ namespace TorleRo.pstReport
                     lineHeight = 30;
                     docH = LayoutArgs.Layout.ReportHeight - 45;
                     // This scans forward from the next pile only. If the remaining piles never
-                    // fill the page, the height stays at 30.
+                    // fill the page, the height stays at 30; the piles before the one that fills
+                    // it share the body, or that pile alone when it is the first.
                     for (int i = l + 1; i < singlePileReportInfo.Count; i++)
                     {
                         totalHeight = totalHeight + 1 + 1 + singlePileReportInfo[i].sectNo.Length;
                         if (totalHeight * lineHeight < docH) continue;
-                        lineHeight = ((float)docH) / (totalHeight - 1 - 1 - singlePileReportInfo[i].sectNo.Length);
+                        lineHeight = ((float)docH) / (i == l + 1 ? totalHeight : totalHeight - 1 - 1 - singlePileReportInfo[i].sectNo.Length);
                         break;
                     }
 

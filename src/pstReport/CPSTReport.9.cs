@@ -534,7 +534,7 @@ namespace TorleRo.pstReport
 							{
 								float average = vData.Average();
 								// Velocities are kept in km/s; unit 1 shows them multiplied by
-								// 1000, i.e. m/s. The standard deviation is not rescaled.
+								// 1000, i.e. m/s. The standard deviation is rescaled alike.
 								if (LayoutArgs.unitformat.WaveVelocityUnit == 1)
 								{
 									average *= 1000f;
@@ -554,19 +554,26 @@ namespace TorleRo.pstReport
 								break;
 							}
 							case 1:
+							{
+								float stDev = CPSTAlgorithm.StDev(vData);
+								if (LayoutArgs.unitformat.WaveVelocityUnit == 1)
+								{
+									stDev *= 1000f;
+								}
 								if (LayoutArgs.unitformat.SndVelStdDevPlaces == 0)
 								{
-									cellText = string.Format("{0:f1}", CPSTAlgorithm.StDev(vData));
+									cellText = string.Format("{0:f1}", stDev);
 								}
 								else if (LayoutArgs.unitformat.SndVelStdDevPlaces == 1)
 								{
-									cellText = string.Format("{0:f2}", CPSTAlgorithm.StDev(vData));
+									cellText = string.Format("{0:f2}", stDev);
 								}
 								else
 								{
-									cellText = string.Format("{0:f3}", CPSTAlgorithm.StDev(vData));
+									cellText = string.Format("{0:f3}", stDev);
 								}
 								break;
+							}
 							case 2:
 							{
 								float min = vData.Min();

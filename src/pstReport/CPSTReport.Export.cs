@@ -133,10 +133,10 @@ namespace TorleRo.pstReport
 
             float interval = _controller.Gap / 1000.0f;
 
-            // All rows are created up front from the first section's depth, plus 20 rows of
+            // All rows are created up front from the deepest section's depth, plus 20 rows of
             // headroom for the header and statistics rows. The later editors only index into this
-            // list, so a deeper section is cut off at rowList.Count rather than growing the sheet.
-            int rowCnt = (int)Math.Round(listSect[0].SectInfo.DestStartDepth / interval) + 20;
+            // list, so every section's rows fit in it.
+            int rowCnt = (int)Math.Round(listSect.Max(s => s.SectInfo.DestStartDepth) / interval) + 20;
 
             List<IRow> rowList = new List<IRow>();
 
@@ -289,8 +289,8 @@ namespace TorleRo.pstReport
             col++;
             val = vData.Max();
 
-            // Unit 1 multiplies the stored velocity by 1000 for display in m/s. The SD row below
-            // does not apply this scaling.
+            // Unit 1 multiplies the stored velocity by 1000 for display in m/s, in the SD row
+            // below too.
             if (LayoutArgs.unitformat.WaveVelocityUnit == 1)//m/s
                 val *= 1000;
 
@@ -458,6 +458,9 @@ namespace TorleRo.pstReport
             // The SD row has no PSD column, so the PSD entry of this row stays empty.
             val = CPSTAlgorithm.StDev(vData);
 
+            if (LayoutArgs.unitformat.WaveVelocityUnit == 1)//m/s
+                val *= 1000;
+
             //标准差
             if (LayoutArgs.unitformat.SndVelStdDevPlaces == 0)
                 strVal = val.ToString("F1");
@@ -588,6 +591,8 @@ namespace TorleRo.pstReport
             // Criteria exist only for velocity and amplitude; the dB and PSD cells of this row
             // stay empty.
             val = criV;
+            if (LayoutArgs.unitformat.WaveVelocityUnit == 1)//m/s
+                val *= 1000;
             strVal = val.ToString("F3");
             cell = tmpRow.CreateCell(col);
             cell.SetCellValue(strVal);
@@ -614,7 +619,7 @@ namespace TorleRo.pstReport
             string strVal;
             int baseRow=9;
             if (!LayoutArgs.dataTable.showStatistic)
-                baseRow = 0;
+                baseRow = 1;
 
             row = baseRow;
 
@@ -670,8 +675,8 @@ namespace TorleRo.pstReport
 
             float fTmp = 0.0f;
 
-            // The loop also stops at the preallocated row count, so rows past the first section's
-            // depth are dropped.
+            // The loop also stops at the preallocated row count, which the deepest section's
+            // depth sets.
             for (int iRow = 0; iRow < rowCnt && (row + iRow + 1) < rowList.Count; iRow++)
             {
                 tmpRow = rowList[row + iRow + 1];

@@ -591,13 +591,13 @@ namespace TorleRo.pstReport
 
                     paragraph = table.Rows[iRow].Cells[4].Paragraphs[0];
                     string temp = paramList[i].pileD.ToString("F0");
-                    // Only shape 1 repeats the first size. Every other shape, round included,
-                    // prints "D*D2" here, unlike the table in mode three.
+                    // As in the table of mode three, shape 0 prints the one size, shape 1 repeats
+                    // it, and any other shape prints "D*D2".
                     if (paramList[i].PileShape == 1)
                     {
                         temp = string.Format("{0:F0}*{0:F0}", paramList[i].pileD);
                     }
-                    else
+                    else if (paramList[i].PileShape != 0)
                     {
                         temp = string.Format("{0:F0}*{1:F0}", paramList[i].pileD, paramList[i].pileD2);
 

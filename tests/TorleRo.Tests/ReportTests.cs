@@ -1,15 +1,19 @@
 using System;
 using System.Collections.Generic;
 using System.Drawing;
+using System.Drawing.Imaging;
 using System.Drawing.Printing;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Runtime.InteropServices;
+using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using NPOI.HSSF.UserModel;
 using NPOI.SS.UserModel;
 using NPOI.XWPF.Extractor;
 using NPOI.XWPF.UserModel;
+using TorleRo.Algorithm;
 using TorleRo.pstReport;
 using Xunit;
 using static TorleRo.Tests.DataFileTests;
@@ -144,13 +148,30 @@ namespace TorleRo.Tests
             Assert.DoesNotContain("{", text);
         }
 
-        [Fact]
-        public void ExcelExportHoldsEachSectionsPoints()
+        /// <summary>
+        /// The Excel sheet with or without its statistics, with the second section moved deeper as
+        /// the depth amendment of the analysis menu moves it, and with velocities in m/s.
+        /// </summary>
+        [Theory]
+        [InlineData(true, 0f, 0)]
+        [InlineData(false, 0f, 0)]
+        [InlineData(true, 3f, 0)]
+        [InlineData(true, 0f, 1)]
+        public void ExcelExportHoldsEachSectionsPoints(bool statistics, float deeper, int unit)
         {
             string xls = Path.Combine(NewDir(), "data.xls");
-            Assert.True(PrintForm(Piles[0]).createReport().ExportExcelMode1(true, xls));
+            CPSTController c = new CPSTController(Piles[0]);
+            CPstSectData second = c.ListSectData[1];
+            second.SectInfo.SourStartDepth += deeper;
+            second.SectInfo.DestStartDepth += deeper;
+            second.Points.ForEach(p => { p.SourDepth += deeper; p.DestDepth += deeper; });
+            object ctrl = c;
+            CPSTReport report = new FENROZOFrmPrint(ref ctrl).createReport();
+            report.LayoutArgs.dataTable.showStatistic = statistics;
+            report.LayoutArgs.unitformat.WaveVelocityUnit = unit;
+            Assert.True(report.ExportExcelMode1(true, xls));
 
-            CPSTData data = new CPSTData(Piles[0]);
+            float factor = unit == 1 ? 1000 : 1;
             using (FileStream fs = File.OpenRead(xls))
             {
                 ISheet sheet = new HSSFWorkbook(fs).GetSheetAt(0);
@@ -158,11 +179,22 @@ namespace TorleRo.Tests
                 {
                     // Each section a block of 5 columns and a spare one: its name, statistics, then a row per depth.
                     int col = s * 6;
-                    Assert.StartsWith(data.PstFileData.SectData[s].SectInfo.SectName, sheet.GetRow(0).GetCell(col).StringCellValue);
-                    Assert.Equal(data.GetVData(s).Max().ToString("F3"), sheet.GetRow(2).GetCell(col + 1).StringCellValue);
-                    List<double> velocities = Enumerable.Range(10, sheet.LastRowNum - 9).Select(r => sheet.GetRow(r)?.GetCell(col + 1))
-                        .Where(c => c != null && c.CellType == CellType.Numeric).Select(c => Math.Round(c.NumericCellValue, 3)).ToList();
-                    Assert.All(data.GetVData(s), v => Assert.Contains(Math.Round(v, 3), velocities));
+                    List<float> v = c.PstData.GetVData(s);
+                    Assert.StartsWith(c.ListSectData[s].SectInfo.SectName, sheet.GetRow(0).GetCell(col).StringCellValue);
+                    if (statistics)
+                    {
+                        Assert.Equal((v.Max() * factor).ToString("F3"), sheet.GetRow(2).GetCell(col + 1).StringCellValue);
+                        Assert.Equal((CPSTAlgorithm.StDev(v) * factor).ToString("F3"), sheet.GetRow(5).GetCell(col + 1).StringCellValue);
+                        Assert.Equal((c.ListSectData[s].StandardJudge.VC * factor).ToString("F3"), sheet.GetRow(7).GetCell(col + 1).StringCellValue);
+                    }
+                    // The points from the top down, one a row; a depth with no point has 0.
+                    List<double> velocities = Enumerable.Range(0, sheet.LastRowNum + 1).Select(r => sheet.GetRow(r)?.GetCell(col + 1))
+                        .Where(cell => cell != null && cell.CellType == CellType.Numeric && cell.NumericCellValue != 0).Select(cell => cell.NumericCellValue).ToList();
+                    Assert.Equal(v.Count, velocities.Count);
+                    for (int i = 0; i < v.Count; i++)
+                    {
+                        Assert.Equal(v[i] * factor, velocities[i], 0.0011 * factor);
+                    }
                 }
             }
         }
@@ -187,10 +219,11 @@ namespace TorleRo.Tests
             }
         }
 
-        [Fact]
-        public void PrintPreviewDrawsEveryPage()
+        /// <summary>
+        /// Every page of the report as the print preview draws it.
+        /// </summary>
+        static List<Bitmap> PreviewPages(CPSTReport report)
         {
-            CPSTReport report = PrintForm(Piles[0]).createReport();
             typeof(CPSTReport).GetMethod("calPageCount", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(report, null);
             PrintDocument printDoc = (PrintDocument)Field(report, "_printDoc");
             MethodInfo onPrintPage = typeof(PrintDocument).GetMethod("OnPrintPage", BindingFlags.NonPublic | BindingFlags.Instance);
@@ -209,10 +242,107 @@ namespace TorleRo.Tests
                 }
             }
             while (e.HasMorePages && pages.Count < 100);
+            return pages;
+        }
+
+        [Fact]
+        public void PrintPreviewDrawsEveryPage()
+        {
+            CPSTReport report = PrintForm(Piles[0]).createReport();
+            List<Bitmap> pages = PreviewPages(report);
 
             Assert.Equal((int)Field(report, "_pageCount"), pages.Count);
             // Every page has drawing on it beside its blank margins.
             Assert.All(pages, p => Assert.Contains(Enumerable.Range(0, p.Height / 4).SelectMany(y => Enumerable.Range(0, p.Width / 4).Select(x => p.GetPixel(x * 4, y * 4))), c => c.R < 128));
+        }
+
+        /// <summary>
+        /// The velocity standard deviation in the tables of the curve page and of the data table
+        /// page: the pixels that change between one and three decimals of it in km/s are its
+        /// cells, and these change again in m/s.
+        /// </summary>
+        [Fact]
+        public void VelocityStandardDeviationIsDrawnInTheVelocityUnit()
+        {
+            List<int[]> Pages(int unit, int places, out List<int> kinds)
+            {
+                CPSTReport report = PrintForm(Piles[0]).createReport();
+                report.LayoutArgs.unitformat.WaveVelocityUnit = unit;
+                report.LayoutArgs.unitformat.SndVelStdDevPlaces = places;
+                List<int[]> pixels = PreviewPages(report).Select(page =>
+                {
+                    BitmapData bits = page.LockBits(new Rectangle(Point.Empty, page.Size), ImageLockMode.ReadOnly, PixelFormat.Format32bppArgb);
+                    int[] argb = new int[page.Width * page.Height];
+                    Marshal.Copy(bits.Scan0, argb, 0, argb.Length);
+                    page.UnlockBits(bits);
+                    return argb;
+                }).ToList();
+                kinds = new List<int>((List<int>)Field(report, "_dataSeq"));
+                return pixels;
+            }
+            List<int[]> oneDecimal = Pages(0, 0, out List<int> seq);
+            List<int[]> kms = Pages(0, 2, out _);
+            List<int[]> ms = Pages(1, 2, out _);
+
+            List<int> withDeviation = new List<int>();
+            for (int p = 0; p < seq.Count; p++)
+            {
+                List<int> cells = Enumerable.Range(0, kms[p].Length).Where(i => oneDecimal[p][i] != kms[p][i]).ToList();
+                if (cells.Count == 0) continue;
+                withDeviation.Add(seq[p]);
+                Assert.Contains(cells, i => ms[p][i] != kms[p][i]);
+            }
+            // The curve page (1) and the data table page with its statistics (3).
+            Assert.Equal(new[] { 1, 3 }, withDeviation.Distinct().OrderBy(k => k));
+        }
+
+        [Fact]
+        public void TrafficSummaryGivesARoundPileOneDiameter()
+        {
+            string doc = Path.Combine(NewDir(), "summary.docx");
+            Assert.True(new CPSTReport(new CPSTController(Piles[0])).ExportWordMode4(true, Piles, doc));
+
+            using (FileStream fs = File.OpenRead(doc))
+            {
+                XWPFTable table = new XWPFDocument(fs).Tables[0];
+                // Both piles are round, 800 mm across.
+                Assert.Equal("800", table.GetRow(1).GetCell(4).GetText());
+                Assert.Equal("800", table.GetRow(2).GetCell(4).GetText());
+            }
+        }
+
+        /// <summary>
+        /// The project report of six small piles and one of 30 sections: the small ones fill
+        /// the first page of pile tables and part of the next, and the large one alone fills the
+        /// page after.
+        /// </summary>
+        [Fact]
+        public void ProjectReportFitsAPileThatFillsAPageAlone()
+        {
+            string dir = NewDir();
+            string pss = File.ReadAllText(Piles[0]);
+            foreach (string list in new[] { "sectInfos", "sects" })
+            {
+                pss = new Regex("<" + list + ">(.*?)</" + list + ">").Replace(pss, m => "<" + list + ">" + string.Concat(Enumerable.Repeat(m.Groups[1].Value, 15)) + "</" + list + ">", 1);
+            }
+            string big = Path.Combine(dir, "Big.PSS");
+            File.WriteAllText(big, pss);
+            Assert.Equal(30, new CPSTData(big).PstFileData.SectData.Count);
+            string doc = Path.Combine(dir, "project.docx");
+            bool ok = false;
+
+            List<string> messages = ClosingMessageBoxes(() =>
+                ok = new FENROZOFrmProjectReport().ExportProjectReport(Enumerable.Repeat(Piles[0], 6).Append(big).ToArray(), doc));
+
+            Assert.Empty(messages);
+            Assert.True(ok);
+            using (FileStream fs = File.OpenRead(doc))
+            {
+                // The large pile's table comes last: its 32 rows share the page body.
+                XWPFTable table = new XWPFDocument(fs).Tables.Last();
+                Assert.Equal(32, table.Rows.Count);
+                Assert.All(table.Rows, r => Assert.InRange(r.Height, 400, 800));
+            }
         }
 
         [Fact]
