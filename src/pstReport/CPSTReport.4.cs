@@ -405,6 +405,7 @@ namespace TorleRo.pstReport
             // The metafile must be disposed before AddImage reads the EMF file, so that the file
             // is fully flushed.
             closePicture(metaFile);
+            dc.Dispose();
             bitmap.Dispose();
             para = cell.Paragraphs[0];
             //设置段落字体样式
@@ -436,6 +437,7 @@ namespace TorleRo.pstReport
             graph.Save();
             graph.Dispose();
             closePicture(metaFile);
+            dc.Dispose();
             bitmap.Dispose();
             // Merging rows 0-7 of the last column must come after the per-row merges below are
             // planned. Merging cells 5-6 shifts later cell indices, so the map is anchored by

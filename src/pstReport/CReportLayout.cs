@@ -124,8 +124,8 @@ namespace TorleRo.pstReport
         public SReportTableHead(string name, List<List<string>> itme, int size)
         {
             tableName = name;
-            headItem = new List<List<string>>();
-            headItemVal = new List<List<string>>();
+            headItem = itme ?? new List<List<string>>();
+            headItemVal = headItem.ConvertAll(row => row.ConvertAll(item => "0"));
         }
     }
 
