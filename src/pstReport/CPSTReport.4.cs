@@ -535,7 +535,9 @@ namespace TorleRo.pstReport
                     //声速
                     var vc = _controller.PstData.GetVData(_sectList[loopSectCount]);
                     para = sectInfoTable.Rows[pos].Cells[col].Paragraphs[0];
-                    // LayoutArgs is dereferenced here with no null check, unlike at 23.
+                    // LayoutArgs is dereferenced here with no null check, unlike at 23. Unit 1
+                    // shows the velocities below multiplied by 1000, in m/s.
+                    float vFactor = LayoutArgs.unitformat.WaveVelocityUnit == 1 ? 1000 : 1;
                     if (LayoutArgs.unitformat.WaveVelocityUnit == 0)
                     {
                         para.Append(Properties.Resources.CPSTReport_Vs);
@@ -551,18 +553,18 @@ namespace TorleRo.pstReport
                     para = sectInfoTable.Rows[pos+1].Cells[col].Paragraphs[0];
                     // Average throws on an empty sequence, so a profile with no samples aborts the
                     // export.
-                    para.Append(vc.Average().ToString("f3"));
+                    para.Append((vc.Average() * vFactor).ToString("f3"));
                     para.Font(defFont);
                     para.FontSize(defFontSize);
                     para.Alignment = Alignment.center;
                     para = sectInfoTable.Rows[pos+2].Cells[col].Paragraphs[0];
-                    para.Append(_controller.PstData.PstFileData.SectData[_sectList[loopSectCount]].StandardJudge.VC.ToString("f3"));
+                    para.Append((_controller.PstData.PstFileData.SectData[_sectList[loopSectCount]].StandardJudge.VC * vFactor).ToString("f3"));
                     para.Font(defFont);
                     para.FontSize(defFontSize);
                     para.Alignment = Alignment.center;
                     var sd = CPSTAlgorithm.StDev(vc);
                     para = sectInfoTable.Rows[pos+3].Cells[col].Paragraphs[0];
-                    para.Append(sd.ToString("f3"));
+                    para.Append((sd * vFactor).ToString("f3"));
                     para.Font(defFont);
                     para.FontSize(defFontSize);
                     para.Alignment = Alignment.center;

@@ -297,6 +297,27 @@ namespace TorleRo.Tests
         }
 
         [Fact]
+        public void WordResultTableGivesVelocitiesInMetresPerSecond()
+        {
+            string doc = Path.Combine(NewDir(), "report.docx");
+            CPSTReport report = PrintForm(Piles[0]).createReport();
+            report.LayoutArgs.unitformat.WaveVelocityUnit = 1;
+            bool ok = false;
+            Assert.Empty(ClosingMessageBoxes(() => ok = report.ExportWordMode8(true, new[] { Piles[0] }, doc)));
+            Assert.True(ok);
+
+            CPSTData data = new CPSTData(Piles[0]);
+            List<float> v = data.GetVData(0);
+            using (FileStream fs = File.OpenRead(doc))
+            {
+                string text = new XWPFWordExtractor(new XWPFDocument(fs)).Text;
+                Assert.Contains((v.Average() * 1000).ToString("f3"), text);
+                Assert.Contains((data.PstFileData.SectData[0].StandardJudge.VC * 1000).ToString("f3"), text);
+                Assert.Contains((CPSTAlgorithm.StDev(v) * 1000).ToString("f3"), text);
+            }
+        }
+
+        [Fact]
         public void TrafficSummaryGivesARoundPileOneDiameter()
         {
             string doc = Path.Combine(NewDir(), "summary.docx");
