@@ -405,6 +405,7 @@ namespace TorleRo.pstReport
             // The metafile must be disposed before AddImage reads the EMF file, so that the file
             // is fully flushed.
             closePicture(metaFile);
+            dc.Dispose();
             bitmap.Dispose();
             para = cell.Paragraphs[0];
             //设置段落字体样式
@@ -436,6 +437,7 @@ namespace TorleRo.pstReport
             graph.Save();
             graph.Dispose();
             closePicture(metaFile);
+            dc.Dispose();
             bitmap.Dispose();
             // Merging rows 0-7 of the last column must come after the per-row merges below are
             // planned. Merging cells 5-6 shifts later cell indices, so the map is anchored by
@@ -533,7 +535,9 @@ namespace TorleRo.pstReport
                     //声速
                     var vc = _controller.PstData.GetVData(_sectList[loopSectCount]);
                     para = sectInfoTable.Rows[pos].Cells[col].Paragraphs[0];
-                    // LayoutArgs is dereferenced here with no null check, unlike at 23.
+                    // LayoutArgs is dereferenced here with no null check, unlike at 23. Unit 1
+                    // shows the velocities below multiplied by 1000, in m/s.
+                    float vFactor = LayoutArgs.unitformat.WaveVelocityUnit == 1 ? 1000 : 1;
                     if (LayoutArgs.unitformat.WaveVelocityUnit == 0)
                     {
                         para.Append(Properties.Resources.CPSTReport_Vs);
@@ -549,18 +553,18 @@ namespace TorleRo.pstReport
                     para = sectInfoTable.Rows[pos+1].Cells[col].Paragraphs[0];
                     // Average throws on an empty sequence, so a profile with no samples aborts the
                     // export.
-                    para.Append(vc.Average().ToString("f3"));
+                    para.Append((vc.Average() * vFactor).ToString("f3"));
                     para.Font(defFont);
                     para.FontSize(defFontSize);
                     para.Alignment = Alignment.center;
                     para = sectInfoTable.Rows[pos+2].Cells[col].Paragraphs[0];
-                    para.Append(_controller.PstData.PstFileData.SectData[_sectList[loopSectCount]].StandardJudge.VC.ToString("f3"));
+                    para.Append((_controller.PstData.PstFileData.SectData[_sectList[loopSectCount]].StandardJudge.VC * vFactor).ToString("f3"));
                     para.Font(defFont);
                     para.FontSize(defFontSize);
                     para.Alignment = Alignment.center;
                     var sd = CPSTAlgorithm.StDev(vc);
                     para = sectInfoTable.Rows[pos+3].Cells[col].Paragraphs[0];
-                    para.Append(sd.ToString("f3"));
+                    para.Append((sd * vFactor).ToString("f3"));
                     para.Font(defFont);
                     para.FontSize(defFontSize);
                     para.Alignment = Alignment.center;
