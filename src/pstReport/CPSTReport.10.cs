@@ -325,7 +325,7 @@ namespace TorleRo.pstReport
                 P0.Width = 0.1F * zoom;
                 // The depth ruler is drawn once per page, in the left margin shared by all
                 // columns.
-                if (curWave == sectIndex)
+                if (curWave == j)
                 {
                     float axisHeight = 15 * zoom;
                     float axisHeight1 = 8 * zoom;

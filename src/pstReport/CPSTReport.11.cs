@@ -583,9 +583,7 @@ namespace TorleRo.pstReport
 
                 if (curSectIdx < _sectList.Count)
                 {
-                    // The pipe spacing is read by report position from ListSectInfo, while the
-                    // name is read by the mapped index sct.
-                    str = _controller.GetSectName(sct) + Resources.CPSTReport_54 + _controller.ListSectInfo[curSectIdx].PipeSpacing + " mm";
+                    str = _controller.GetSectName(sct) + Resources.CPSTReport_54 + _controller.ListSectInfo[sct].PipeSpacing + " mm";
                     graph.DrawRectangle(pe, rect.X, rect.Y, rect.Width, rect.Height);
                     graph.DrawString(str, font, brushString, rect, format);
                     rect.X += rect.Width;

@@ -137,7 +137,7 @@ namespace TorleRo.pstReport
 					float curDepth1 = System.Convert.ToSingle(curDepth.ToString("f2"));
 					List<float> points1 = new List<float>();
 					int pointIndex = _controller.GetDepthIdx(SectIdx, curDepth1);
-					float pointDelay = _controller.ListSectInfo[j].Delay;
+					float pointDelay = _controller.ListSectInfo[SectIdx].Delay;
 
 					float test_delay1 = pointDelay;
 					// A depth with no recorded point leaves its row blank, but the loop still
@@ -168,9 +168,9 @@ namespace TorleRo.pstReport
 								int sampleArrayIdx = System.Convert.ToInt32(timePerWidth * curY / sampleInterval);
 								if (_controller.UIParam.BDelayNormalized)
 								{
-									// Subtracting the delay difference shifts each waveform so
-									// that all rows share the base delay as time zero.
-									sampleArrayIdx -= System.Convert.ToInt32(_controller.ListSectData[SectIdx].Points[pointIndex].Delay - base_delay);
+									// Subtracting the delay difference, in samples, shifts each
+									// waveform so that all rows share the base delay as time zero.
+									sampleArrayIdx -= System.Convert.ToInt32((_controller.ListSectData[SectIdx].Points[pointIndex].Delay - base_delay) / sampleInterval);
 								}
 								float pointValue = 0f;
 
@@ -222,7 +222,7 @@ namespace TorleRo.pstReport
 								int sampleArrayIdx = System.Convert.ToInt32(timePerWidth * curY / sampleInterval);
 								if (_controller.UIParam.BDelayNormalized)
 								{
-									sampleArrayIdx -= System.Convert.ToInt32(_controller.ListSectData[SectIdx].Points[pointIndex].Delay - base_delay);
+									sampleArrayIdx -= System.Convert.ToInt32((_controller.ListSectData[SectIdx].Points[pointIndex].Delay - base_delay) / sampleInterval);
 								}
 								float pointValue = 0f;
 
@@ -265,9 +265,8 @@ namespace TorleRo.pstReport
 					curDepth += gap / 1000f;
 				}
 				blackPen.Color = Color.Black;
-				// The depth scale is drawn only when the page's first list position equals the
-				// data index of the current section.
-				if (threeWaveTotal == SectIdx )
+				// The depth scale is drawn only beside the page's first section.
+				if (threeWaveTotal == j)
 				{
 					//绘制参考线
 					float f_tick_width = 15f * a;
@@ -349,7 +348,7 @@ namespace TorleRo.pstReport
 					val_two_centerline = 10;
 				}
 
-				float single = _controller.ListSectInfo[j].Delay;
+				float single = _controller.ListSectInfo[SectIdx].Delay;
 				if (_controller.UIParam.BDelayNormalized)
 				{
 					single = base_delay;

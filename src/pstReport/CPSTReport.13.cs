@@ -264,7 +264,7 @@ namespace TorleRo.pstReport
 					float factorW = everPoints * everSamp / sect_width1;					//宽度伸缩系数
 					float ampHei = 30.0f / PSTConstant.MaxPointVal;
 					//绘制产检标尺
-					if (curPageStartNo == j)
+					if (curPageStartNo == i)
 					{
 						float rule_dash_hei = 15 * factor;
 						float rule_small_hei = 8 * factor;
@@ -499,12 +499,12 @@ namespace TorleRo.pstReport
 						pointf2.Y = wave_y_list[j1];
 						amp2_list.Add(pointf2);
 					}
-					if (LayoutArgs.JudgeLine)
+					// DrawCurve needs at least two points, so a section with fewer drawn traces
+					// gets no judge lines.
+					if (LayoutArgs.JudgeLine && amp1_list.Count >= 2)
 					{
 						if (_controller.PstData.PstFileData.SectData[k].SectInfo.Empty == false)
 						{
-							// DrawCurve raises an exception for fewer than two points, so a
-							// section that yields only one drawn trace fails here.
 							graph.DrawCurve(pen, amp1_list.ToArray());
 							graph.DrawCurve(pen, amp2_list.ToArray());
 						}
@@ -535,7 +535,7 @@ namespace TorleRo.pstReport
 						rule_factor1 = 10;
 					}
 
-					float uiDelay = _controller.ListSectInfo[i].Delay;
+					float uiDelay = _controller.ListSectInfo[j].Delay;
 					if (_controller.UIParam.BDelayNormalized)
 					{
 						uiDelay = sectMinDelay;
@@ -665,7 +665,7 @@ namespace TorleRo.pstReport
 					float factorW = everPoints * everSamp / sect_width1;					//宽度伸缩系数
 					float ampHei = 30.0f / PSTConstant.MaxPointVal;
 					//绘制产检标尺
-					if (curPageStartNo == j)
+					if (curPageStartNo == i)
 					{
 						float rule_dash_hei = 15 * factor;
 						float rule_small_hei = 8 * factor;
@@ -863,7 +863,7 @@ namespace TorleRo.pstReport
 						pointf2.Y = wave_y_list[j1];
 						amp2_list.Add(pointf2);
 					}
-					if (LayoutArgs.JudgeLine)
+					if (LayoutArgs.JudgeLine && amp1_list.Count >= 2)
 					{
 						if (_controller.PstData.PstFileData.SectData[k].SectInfo.Empty == false)
 						{
@@ -895,7 +895,7 @@ namespace TorleRo.pstReport
 						rule_factor1 = 10;
 					}
 
-					float uiDelay = _controller.ListSectInfo[i].Delay;
+					float uiDelay = _controller.ListSectInfo[j].Delay;
 					if (_controller.UIParam.BDelayNormalized)
 					{
 						uiDelay = sectMinDelay;

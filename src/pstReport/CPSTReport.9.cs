@@ -372,7 +372,7 @@ namespace TorleRo.pstReport
 				graph.DrawLine(pen, _drawRect.X + columnX, _drawRect.Y + 0f + (headerHeight - 20 * scale) / headerRows, _drawRect.X + columnX + (showSectMap ? (columnWidth * 2f / 3f) : columnWidth), _drawRect.Y + (headerHeight - 20 * scale) / headerRows);
 				headerRect.X = _drawRect.X + columnX;
 				headerRect.Y = _drawRect.Y + (headerHeight - 20 * scale) / headerRows;
-				graph.DrawString(string.Format(Resources.CPSTReport_51, _controller.ListSectInfo[sectPos].PipeSpacing), textFont, brush, headerRect, centerFormat);
+				graph.DrawString(string.Format(Resources.CPSTReport_51, _controller.ListSectInfo[dataIndex].PipeSpacing), textFont, brush, headerRect, centerFormat);
 				graph.DrawLine(pen, _drawRect.X + columnX, _drawRect.Y + 2f * (headerHeight - 20 * scale) / headerRows, _drawRect.X + columnX + (showSectMap ? (columnWidth * 2f / 3f) : columnWidth), _drawRect.Y + 2f * (headerHeight - 20 * scale) / headerRows);
 				headerRect.X = _drawRect.X + columnX;
 				// The section name, pipe spacing and optional PSD row each take one header band;
@@ -463,10 +463,8 @@ namespace TorleRo.pstReport
 				graph.DrawLine(pen, _drawRect.X + columnX + columnWidth / 2f, chartTop + chartHeight + 40 * scale, _drawRect.X + columnX + columnWidth / 2f, chartTop + chartHeight + 40 * scale + (footerHeight - 60 * scale));
 				graph.DrawLine(pen, _drawRect.X + columnX + columnWidth * 3f / 4f, chartTop + chartHeight + 40 * scale, _drawRect.X + columnX + columnWidth * 3f / 4f, chartTop + chartHeight + 40 * scale + (footerHeight - 60 * scale));
 				graph.DrawRectangle(pen, _drawRect.X + columnX, chartTop + chartHeight + 40 * scale, columnWidth, footerHeight - 60 * scale);
-				// Row captions in the left strip are drawn only when the column's data index
-				// equals firstSect. This compares a data index with a slot position, so it depends
-				// on selected and data order lining up.
-				if (dataIndex == firstSect)
+				// Row captions in the left strip are drawn only beside the page's first column.
+				if (sectPos == firstSect)
 				{
 					Font rowFont = new Font(Resources.Fenrozo_Font_0, (float)(9 * scale), FontStyle.Regular, GraphicsUnit.Pixel);
 					RectangleF rowRect = new RectangleF(_drawRect.X + columnX - 30 * scale, chartTop + chartHeight + 40 * scale, (float)(30 * scale), (footerHeight - 60 * scale) / 3f);
@@ -941,7 +939,7 @@ namespace TorleRo.pstReport
 				}
 				pen.DashStyle = DashStyle.Solid;
 				pen.Width = 0.1f * scale;
-				if (firstSect == dataIndex)
+				if (firstSect == sectPos)
 				{
 					float majorTick = 15 * scale;
 					float minorTick = 8 * scale;

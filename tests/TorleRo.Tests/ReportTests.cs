@@ -5,6 +5,7 @@ using System.Drawing.Printing;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using NPOI.HSSF.UserModel;
 using NPOI.SS.UserModel;
@@ -187,10 +188,21 @@ namespace TorleRo.Tests
             }
         }
 
-        [Fact]
-        public void PrintPreviewDrawsEveryPage()
+        /// <summary>
+        /// A copy of the data file with its text changed as given.
+        /// </summary>
+        static string ChangedFile(string file, Func<string, string> change)
         {
-            CPSTReport report = PrintForm(Piles[0]).createReport();
+            string copy = Path.Combine(NewDir(), Path.GetFileName(file));
+            File.WriteAllText(copy, change(File.ReadAllText(file)));
+            return copy;
+        }
+
+        /// <summary>
+        /// The print preview's pages of the report, each drawn onto a bitmap of the paper's size.
+        /// </summary>
+        static List<Bitmap> PreviewPages(CPSTReport report)
+        {
             typeof(CPSTReport).GetMethod("calPageCount", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(report, null);
             PrintDocument printDoc = (PrintDocument)Field(report, "_printDoc");
             MethodInfo onPrintPage = typeof(PrintDocument).GetMethod("OnPrintPage", BindingFlags.NonPublic | BindingFlags.Instance);
@@ -209,10 +221,144 @@ namespace TorleRo.Tests
                 }
             }
             while (e.HasMorePages && pages.Count < 100);
+            return pages;
+        }
+
+        [Fact]
+        public void PrintPreviewDrawsEveryPage()
+        {
+            CPSTReport report = PrintForm(Piles[0]).createReport();
+            List<Bitmap> pages = PreviewPages(report);
 
             Assert.Equal((int)Field(report, "_pageCount"), pages.Count);
             // Every page has drawing on it beside its blank margins.
             Assert.All(pages, p => Assert.Contains(Enumerable.Range(0, p.Height / 4).SelectMany(y => Enumerable.Range(0, p.Width / 4).Select(x => p.GetPixel(x * 4, y * 4))), c => c.R < 128));
+        }
+
+        /// <summary>
+        /// The report of the file with every kind of page: curves, waves and grey scale, two
+        /// sections a page.
+        /// </summary>
+        static CPSTReport EveryKindOfPage(string file, bool zeroWave)
+        {
+            CPSTReport report = PrintForm(file).createReport();
+            report.LayoutArgs.dataWaveList.show = true;
+            report.LayoutArgs.dataGreyScale.show = true;
+            report.LayoutArgs.option.showZeroWave = zeroWave;
+            report.LayoutArgs.WavePerPageIndex = 1;
+            return report;
+        }
+
+        /// <summary>
+        /// Indexes of the pages that differ between the two lists, in the given part of the page
+        /// (all of it when none is given).
+        /// </summary>
+        static List<int> DifferentPages(List<Bitmap> a, List<Bitmap> b, Rectangle? part = null)
+        {
+            Assert.Equal(a.Count, b.Count);
+            Rectangle r = part ?? new Rectangle(Point.Empty, a[0].Size);
+            return Enumerable.Range(0, a.Count).Where(i => Enumerable.Range(r.Left, r.Width)
+                .Any(x => Enumerable.Range(r.Top, r.Height).Any(y => a[i].GetPixel(x, y) != b[i].GetPixel(x, y)))).ToList();
+        }
+
+        static readonly string Numbered = DataFile("Pile5.PSS");
+
+        /// <summary>
+        /// Sections written without a number all take number 0, so a column's place in the list
+        /// is not its section's place in the data; the report still draws each page's depth
+        /// ruler and row captions once, beside the page's first column, as for the numbered file.
+        /// </summary>
+        [Theory]
+        [InlineData(true)]
+        [InlineData(false)]
+        public void EveryPageHasItsDepthRulerWhenSectionsShareANumber(bool zeroWave)
+        {
+            string unnumbered = ChangedFile(Numbered, t => Regex.Replace(t, "<sectNo>\\d+</sectNo>", ""));
+            CPSTReport report = EveryKindOfPage(Numbered, zeroWave);
+            List<Bitmap> pages = PreviewPages(report);
+
+            Assert.Equal(new[] { 1, 1, 2, 2, 3, 3, 4, 4 }, (List<int>)Field(report, "_dataSeq"));
+            Assert.Empty(DifferentPages(pages, PreviewPages(EveryKindOfPage(unnumbered, zeroWave)), new Rectangle(0, 0, report.LayoutArgs.MarginLeft + 15, pages[0].Height)));
+        }
+
+        /// <summary>
+        /// Each column's pipe spacing and time scale come from the section it draws: where the
+        /// later sections carry the first one's number, their own spacing and delay change no page.
+        /// </summary>
+        [Theory]
+        [InlineData(true)]
+        [InlineData(false)]
+        public void ColumnsTakeSpacingAndDelayOfTheSectionTheyDraw(bool zeroWave)
+        {
+            string unnumbered = ChangedFile(Numbered, t => Regex.Replace(t, "<sectNo>\\d+</sectNo>", ""));
+            int sect = 0;
+            string others = ChangedFile(unnumbered, t => Regex.Replace(t, "<pipeSpacing>600</pipeSpacing><delay>0</delay>",
+                m => sect++ == 0 ? m.Value : "<pipeSpacing>700</pipeSpacing><delay>8</delay>"));
+            Assert.Equal(3, sect);
+
+            Assert.Empty(DifferentPages(PreviewPages(EveryKindOfPage(unnumbered, zeroWave)), PreviewPages(EveryKindOfPage(others, zeroWave))));
+        }
+
+        /// <summary>
+        /// With judge lines on, a section with no records gives no first-arrival line, and its
+        /// wave page is drawn all the same.
+        /// </summary>
+        [Theory]
+        [InlineData(true)]
+        [InlineData(false)]
+        public void WavePagesWithJudgeLinesDrawASectionWithoutRecords(bool zeroWave)
+        {
+            int sect = 0;
+            string file = ChangedFile(Piles[0], t => Regex.Replace(t, "<ps>.*?</ps>", m => sect++ == 0 ? m.Value : "<ps></ps>"));
+            CPSTReport report = PrintForm(file).createReport();
+            report.LayoutArgs.dataSummary.show = false;
+            report.LayoutArgs.dataTable.show = false;
+            report.LayoutArgs.dataWaveList.show = true;
+            report.LayoutArgs.dataGreyScale.show = false;
+            report.LayoutArgs.JudgeLine = true;
+            report.LayoutArgs.option.showZeroWave = zeroWave;
+
+            List<Bitmap> pages = PreviewPages(report);
+
+            Assert.Equal(2, sect);
+            Assert.Equal(new[] { 2 }, (List<int>)Field(report, "_dataSeq"));
+            Assert.Single(pages);
+        }
+
+        /// <summary>
+        /// With delays normalised, a wave recorded 20 µs late, and so missing its first ten
+        /// samples 2 µs apart, gives the grey scale page the same row as that wave recorded on time.
+        /// </summary>
+        [Fact]
+        public void NormalisedGreyScaleShiftsEachWaveByItsDelay()
+        {
+            int top = 0;
+            List<Bitmap>[] pages = new[] { false, true }.Select(late =>
+            {
+                CPSTController ctrl = new CPSTController(Piles[0]);
+                List<CPstPointData> points = ctrl.ListSectData[0].Points;
+                Assert.Equal(2f, ctrl.SampleInterval);
+                Assert.All(points[1].Data.Take(10), v => Assert.Equal(0f, v));
+                points[0].Delay = 20f;
+                if (late)
+                {
+                    points[1].Delay = 20f;
+                    points[1].Data = points[1].Data.Skip(10).Concat(new float[10]).ToList();
+                }
+                ctrl.UIParam.BDelayNormalized = true;
+                object c = ctrl;
+                CPSTReport report = new FENROZOFrmPrint(ref c).createReport();
+                report.LayoutArgs.dataSummary.show = false;
+                report.LayoutArgs.dataTable.show = false;
+                report.LayoutArgs.dataWaveList.show = false;
+                report.LayoutArgs.dataGreyScale.show = true;
+                List<Bitmap> drawn = PreviewPages(report);
+                top = (int)((RectangleF)Field(report, "_drawRect")).Top;
+                return drawn;
+            }).ToArray();
+
+            // The page below its head, whose pile velocity takes the later first arrival.
+            Assert.Empty(DifferentPages(pages[0], pages[1], new Rectangle(0, top, pages[0][0].Width, pages[0][0].Height - top)));
         }
 
         [Fact]
