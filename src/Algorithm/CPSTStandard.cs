@@ -29,11 +29,7 @@ namespace TorleRo.Algorithm
         /// </summary>
         public override float getAC(List<float> aData)
         {
-            float Qc = 0.0f;
-
-            Qc = CalCritical(aData);
-
-            return Qc;
+            return CalCritical(aData);
         }
 
         public override float getVC(List<float> vData)
@@ -42,11 +38,7 @@ namespace TorleRo.Algorithm
             // value" result.
             if (vData.Count <= 1) return 0.0f;
 
-            float Qc = 0.0f;
-
-            Qc = CalCritical(vData);
-
-            return Qc;
+            return CalCritical(vData);
         }
 
         /// <summary>
@@ -159,19 +151,14 @@ namespace TorleRo.Algorithm
         /// </summary>
         public override float getAC(List<float> aData)
         {
-            float Qc = 0.0f;
-
-            Qc = aData.Average() - 6.0f;
-            return Qc;
+            return aData.Average() - 6.0f;
         }
 
         public override float getVC(List<float> vData)
         {
             if (vData.Count <= 1) return 0.0f;
 
-            float Qc = CalVCritical(vData);
-
-            return Qc;
+            return CalVCritical(vData);
         }
 
         /// <summary>
@@ -278,19 +265,14 @@ namespace TorleRo.Algorithm
     {
         public override float getAC(List<float> aData)
         {
-            float Qc = 0.0f;
-
-            Qc = aData.Average() - 6.0f;
-            return Qc;
+            return aData.Average() - 6.0f;
         }
 
         public override float getVC(List<float> vData)
         {
             if (vData.Count <= 1) return 0.0f;
 
-            float Qc = CalVCritical(vData);
-
-            return Qc;
+            return CalVCritical(vData);
         }
 
         /// <summary>
@@ -479,19 +461,14 @@ namespace TorleRo.Algorithm
     {
         public override float getAC(List<float> aData)
         {
-            float Qc = 0.0f;
-
-            Qc = aData.Average() - 6.0f;
-            return Qc;
+            return aData.Average() - 6.0f;
         }
 
         public override float getVC(List<float> vData)
         {
             if (vData.Count <= 1) return 0.0f;
 
-            float Qc = CalVCritical(vData);
-
-            return Qc;
+            return CalVCritical(vData);
         }
 
         /// <summary>

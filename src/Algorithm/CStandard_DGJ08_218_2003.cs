@@ -72,8 +72,7 @@ namespace TorleRo.Algorithm
                     tCalData.Add(data[i]);
                 }
 
-                tCritical = calCritical(tCalData);
-                return tCritical;
+                return calCritical(tCalData);
             }
 
         }
@@ -84,214 +83,212 @@ namespace TorleRo.Algorithm
         /// </summary>
         private float getCalLambd1(int dataCnt)
         {
-            float tResult = 0;
             if (dataCnt <= 20)
             {
-                tResult = 1.65f; return tResult;
+                return 1.65f;
             }
             if (dataCnt <= 22)
             {
-                tResult = 1.69f; return tResult;
+                return 1.69f;
             }
             else if (dataCnt <= 24)
             {
-                tResult = 1.73f; return tResult;
+                return 1.73f;
             }
             else if (dataCnt <= 26)
             {
-                tResult = 1.77f; return tResult;
+                return 1.77f;
             }
             else if (dataCnt <= 28)
             {
-                tResult = 1.80f; return tResult;
+                return 1.80f;
             }
             else if (dataCnt <= 30)
             {
-                tResult = 1.83f; return tResult;
+                return 1.83f;
             }
             else if (dataCnt <= 32)
             {
-                tResult = 1.86f; return tResult;
+                return 1.86f;
             }
             else if (dataCnt <= 34)
             {
-                tResult = 1.89f; return tResult;
+                return 1.89f;
             }
             else if (dataCnt <= 36)
             {
-                tResult = 1.92f; return tResult;
+                return 1.92f;
             }
             else if (dataCnt <= 38)
             {
-                tResult = 1.94f; return tResult;
+                return 1.94f;
             }
             else if (dataCnt <= 40)
             {
-                tResult = 1.96f; return tResult;
+                return 1.96f;
             }
             else if (dataCnt <= 42)
             {
-                tResult = 1.98f; return tResult;
+                return 1.98f;
             }
             else if (dataCnt <= 44)
             {
-                tResult = 2.00f; return tResult;
+                return 2.00f;
             }
             else if (dataCnt <= 46)
             {
-                tResult = 2.02f; return tResult;
+                return 2.02f;
             }
             else if (dataCnt <= 48)
             {
-                tResult = 2.04F; return tResult;
+                return 2.04F;
             }
             else if (dataCnt <= 50)
             {
-                tResult = 2.05F; return tResult;
+                return 2.05F;
             }
             else if (dataCnt <= 52)
             {
-                tResult = 2.07F; return tResult;
+                return 2.07F;
             }
             else if (dataCnt <= 54)
             {
-                tResult = 2.09F; return tResult;
+                return 2.09F;
             }
             else if (dataCnt <= 56)
             {
-                tResult = 2.10F; return tResult;
+                return 2.10F;
             }
             else if (dataCnt <= 58)
             {
-                tResult = 2.12F; return tResult;
+                return 2.12F;
             }
             else if (dataCnt <= 60)
             {
-                tResult = 2.13F; return tResult;
+                return 2.13F;
             }
             else if (dataCnt <= 62)
             {
-                tResult = 2.14F; return tResult;
+                return 2.14F;
             }
             else if (dataCnt <= 64)
             {
-                tResult = 2.15F; return tResult;
+                return 2.15F;
             }
             else if (dataCnt <= 66)
             {
-                tResult = 2.17F; return tResult;
+                return 2.17F;
             }
             else if (dataCnt <= 68)
             {
-                tResult = 2.18F; return tResult;
+                return 2.18F;
             }
             else if (dataCnt <= 70)
             {
-                tResult = 2.19F; return tResult;
+                return 2.19F;
             }
             else if (dataCnt <= 72)
             {
-                tResult = 2.20F; return tResult;
+                return 2.20F;
             }
             else if (dataCnt <= 74)
             {
-                tResult = 2.21F; return tResult;
+                return 2.21F;
             }
             else if (dataCnt <= 76)
             {
-                tResult = 2.22F; return tResult;
+                return 2.22F;
             }
             else if (dataCnt <= 78)
             {
-                tResult = 2.23f; return tResult;
+                return 2.23f;
             }
             else if (dataCnt <= 80)
             {
-                tResult = 2.24f; return tResult;
+                return 2.24f;
             }
             else if (dataCnt <= 82)
             {
-                tResult = 2.25f; return tResult;
+                return 2.25f;
             }
             else if (dataCnt <= 84)
             {
-                tResult = 2.26f; return tResult;
+                return 2.26f;
             }
             else if (dataCnt <= 86)
             {
-                tResult = 2.27f; return tResult;
+                return 2.27f;
             }
             else if (dataCnt <= 88)
             {
-                tResult = 2.28f; return tResult;
+                return 2.28f;
             }
             else if (dataCnt <= 90)
             {
-                tResult = 2.29f; return tResult;
+                return 2.29f;
             }
             else if (dataCnt <= 92)
             {
                 // The bands ending at 92 and 94 share 2.3, and those ending at 96 and 98 share
                 // 2.31.
-                tResult = 2.3f; return tResult;
+                return 2.3f;
             }
             else if (dataCnt <= 94)
             {
-                tResult = 2.3f; return tResult;
+                return 2.3f;
             }
             else if (dataCnt <= 96)
             {
-                tResult = 2.31f; return tResult;
+                return 2.31f;
             }
             else if (dataCnt <= 98)
             {
-                tResult = 2.31f; return tResult;
+                return 2.31f;
             }
             else if (dataCnt <= 100)
             {
-                tResult = 2.32f; return tResult;
+                return 2.32f;
             }
             else if (dataCnt <= 105)
             {
-                tResult = 2.35f; return tResult;
+                return 2.35f;
             }
             else if (dataCnt <= 110)
             {
-                tResult = 2.36f; return tResult;
+                return 2.36f;
             }
             else if (dataCnt <= 115)
             {
-                tResult = 2.38f; return tResult;
+                return 2.38f;
             }
             else if (dataCnt <= 120)
             {
-                tResult = 2.4f; return tResult;
+                return 2.4f;
             }
             else if (dataCnt <= 125)
             {
-                tResult = 2.41f; return tResult;
+                return 2.41f;
             }
             else if (dataCnt <= 130)
             {
-                tResult = 2.43f; return tResult;
+                return 2.43f;
             }
             else if (dataCnt <= 140)
             {
-                tResult = 2.45f; return tResult;
+                return 2.45f;
             }
             else if (dataCnt <= 150)
             {
-                tResult = 2.48f; return tResult;
+                return 2.48f;
             }
             else if (dataCnt <= 160)
             {
-                tResult = 2.50f; return tResult;
+                return 2.50f;
             }
             else
             {
                 // Counts above 160 keep the last coefficient, 2.50.
-                tResult = 2.50f;
-                return tResult;
+                return 2.50f;
             }
         }
 
@@ -301,212 +298,210 @@ namespace TorleRo.Algorithm
         /// </summary>
         private float getCalLambd3(int dataCnt)
         {
-            float tResult = 0;
             if (dataCnt <= 20)
             {
-                tResult = 1.05f; return tResult;
+                return 1.05f;
             }
             if (dataCnt <= 22)
             {
-                tResult = 1.07f; return tResult;
+                return 1.07f;
             }
             else if (dataCnt <= 24)
             {
-                tResult = 1.09f; return tResult;
+                return 1.09f;
             }
             else if (dataCnt <= 26)
             {
-                tResult = 1.11f; return tResult;
+                return 1.11f;
             }
             else if (dataCnt <= 28)
             {
-                tResult = 1.12f; return tResult;
+                return 1.12f;
             }
             else if (dataCnt <= 30)
             {
-                tResult = 1.14f; return tResult;
+                return 1.14f;
             }
             else if (dataCnt <= 32)
             {
-                tResult = 1.16f; return tResult;
+                return 1.16f;
             }
             else if (dataCnt <= 34)
             {
-                tResult = 1.18f; return tResult;
+                return 1.18f;
             }
             else if (dataCnt <= 38)
             {
-                tResult = 1.19f; return tResult;
+                return 1.19f;
             }
             else if (dataCnt <= 40)
             {
-                tResult = 1.20f; return tResult;
+                return 1.20f;
             }
             else if (dataCnt <= 42)
             {
-                tResult = 1.22f; return tResult;
+                return 1.22f;
             }
             else if (dataCnt <= 44)
             {
-                tResult = 1.23f; return tResult;
+                return 1.23f;
             }
             else if (dataCnt <= 46)
             {
-                tResult = 1.25f; return tResult;
+                return 1.25f;
             }
             else if (dataCnt <= 48)
             {
-                tResult = 1.26F; return tResult;
+                return 1.26F;
             }
             else if (dataCnt <= 50)
             {
-                tResult = 1.27F; return tResult;
+                return 1.27F;
             }
             else if (dataCnt <= 52)
             {
-                tResult = 1.28F; return tResult;
+                return 1.28F;
             }
             else if (dataCnt <= 54)
             {
-                tResult = 1.29F; return tResult;
+                return 1.29F;
             }
             else if (dataCnt <= 56)
             {
-                tResult = 1.30F; return tResult;
+                return 1.30F;
             }
             else if (dataCnt <= 58)
             {
-                tResult = 1.31F; return tResult;
+                return 1.31F;
             }
             else if (dataCnt <= 60)
             {
-                tResult = 1.31F; return tResult;
+                return 1.31F;
             }
             else if (dataCnt <= 62)
             {
-                tResult = 1.32F; return tResult;
+                return 1.32F;
             }
             else if (dataCnt <= 64)
             {
-                tResult = 1.33F; return tResult;
+                return 1.33F;
             }
             else if (dataCnt <= 66)
             {
-                tResult = 1.34F; return tResult;
+                return 1.34F;
             }
             else if (dataCnt <= 68)
             {
-                tResult = 1.35F; return tResult;
+                return 1.35F;
             }
             else if (dataCnt <= 70)
             {
-                tResult = 1.36F; return tResult;
+                return 1.36F;
             }
             else if (dataCnt <= 72)
             {
-                tResult = 1.36F; return tResult;
+                return 1.36F;
             }
             else if (dataCnt <= 74)
             {
-                tResult = 1.37F; return tResult;
+                return 1.37F;
             }
             else if (dataCnt <= 76)
             {
-                tResult = 1.38F; return tResult;
+                return 1.38F;
             }
             else if (dataCnt <= 78)
             {
-                tResult = 1.39f; return tResult;
+                return 1.39f;
             }
             else if (dataCnt <= 80)
             {
-                tResult = 1.39f; return tResult;
+                return 1.39f;
             }
             else if (dataCnt <= 82)
             {
-                tResult = 1.40f; return tResult;
+                return 1.40f;
             }
             else if (dataCnt <= 84)
             {
-                tResult = 1.41f; return tResult;
+                return 1.41f;
             }
             else if (dataCnt <= 86)
             {
-                tResult = 1.42f; return tResult;
+                return 1.42f;
             }
             else if (dataCnt <= 88)
             {
-                tResult = 1.42f; return tResult;
+                return 1.42f;
             }
             else if (dataCnt <= 90)
             {
-                tResult = 1.43f; return tResult;
+                return 1.43f;
             }
             else if (dataCnt <= 92)
             {
-                tResult = 1.44f; return tResult;
+                return 1.44f;
             }
             else if (dataCnt <= 94)
             {
-                tResult = 1.45f; return tResult;
+                return 1.45f;
             }
             else if (dataCnt <= 96)
             {
-                tResult = 1.45f; return tResult;
+                return 1.45f;
             }
             else if (dataCnt <= 98)
             {
-                tResult = 1.45f; return tResult;
+                return 1.45f;
             }
             else if (dataCnt <= 100)
             {
-                tResult = 1.46f; return tResult;
+                return 1.46f;
             }
             else if (dataCnt <= 105)
             {
-                tResult = 1.47f; return tResult;
+                return 1.47f;
             }
             else if (dataCnt <= 110)
             {
-                tResult = 1.48f; return tResult;
+                return 1.48f;
             }
             else if (dataCnt <= 115)
             {
-                tResult = 1.49f; return tResult;
+                return 1.49f;
             }
             else if (dataCnt <= 120)
             {
-                tResult = 1.51f; return tResult;
+                return 1.51f;
             }
             else if (dataCnt <= 125)
             {
-                tResult = 1.53f; return tResult;
+                return 1.53f;
             }
             else if (dataCnt <= 130)
             {
-                tResult = 1.53f; return tResult;
+                return 1.53f;
             }
             else if (dataCnt <= 135)
             {
-                tResult = 1.54f; return tResult;
+                return 1.54f;
             }
             else if (dataCnt <= 140)
             {
-                tResult = 1.56f; return tResult;
+                return 1.56f;
             }
             else if (dataCnt <= 150)
             {
-                tResult = 1.58f; return tResult;
+                return 1.58f;
             }
             else if (dataCnt <= 160)
             {
-                tResult = 1.59f; return tResult;
+                return 1.59f;
             }
             else
             {
                 // Counts above 160 keep 1.59.
-                tResult = 1.59F;
-                return tResult;
+                return 1.59F;
             }
         }
 
@@ -516,15 +511,13 @@ namespace TorleRo.Algorithm
         /// </summary>
         public override float getAC(List<float> aData)
         {
-            float tAC = 0;
             if (aData.Count <= 1)
             {
                 return 0;
             }
            
             // The caller's list is sorted in place.
-            tAC = calCritical(aData);
-            return tAC;
+            return calCritical(aData);
         }
 
         public override float getVC(List<float> vData)
@@ -534,11 +527,8 @@ namespace TorleRo.Algorithm
                return 0;
             }
 
-                float tVC = 0;
                 // The caller's list is sorted in place, as with the A data.
-                tVC = calCritical(vData);
-
-                return tVC;
+                return calCritical(vData);
         }
     }
 }

@@ -17,11 +17,7 @@ namespace TorleRo.Algorithm
         /// </summary>
         public override float getAC(List<float> aData)
         {
-            float tAC = 0;
-
-            tAC = aData.Average() - 6f;
-
-            return tAC;
+            return aData.Average() - 6f;
         }
 
         /// <summary>
@@ -37,9 +33,7 @@ namespace TorleRo.Algorithm
 
             // The caller's list is sorted in place by CalVCritical, so callers see their data
             // reordered after this call.
-            float tVC = CalVCritical(vData);
-
-            return tVC;
+            return CalVCritical(vData);
         }
 
 
@@ -113,512 +107,411 @@ namespace TorleRo.Algorithm
             // Maps a sample size to the λ coefficient, using step-wise bands. Each band covers
             // counts up to and including its upper bound. For example, 19 and 20 both fall in the
             // "≤ 20" band and get 1.64.
-            float tResult = 0;
             // All counts of 10 or fewer, including 0 and 1, share the smallest coefficient. Bands
             // are one count wide from 11 to 18, two wide up to 100, then five, ten, twenty and
             // larger, as the table flattens.
             if (dataCnt <= 10)
             {
-                tResult = 1.28F;
-                return tResult;
+                return 1.28F;
             }
             else if (dataCnt <= 11)
             {
-                tResult = 1.33F;
-                return tResult;
+                return 1.33F;
             }
             else if (dataCnt <= 12)
             {
-                tResult = 1.38F;
-                return tResult;
+                return 1.38F;
             }
             else if (dataCnt <= 13)
             {
-                tResult = 1.43F;
-                return tResult;
+                return 1.43F;
             }
             else if (dataCnt <= 14)
             {
-                tResult = 1.47F;
-                return tResult;
+                return 1.47F;
             }
             else if (dataCnt <= 15)
             {
-                tResult = 1.50F;
-                return tResult;
+                return 1.50F;
             }
             else if (dataCnt <= 16)
             {
-                tResult = 1.53F;
-                return tResult;
+                return 1.53F;
             }
             else if (dataCnt <= 17)
             {
-                tResult = 1.56F;
-                return tResult;
+                return 1.56F;
             }
             else if (dataCnt <= 18)
             {
-                tResult = 1.59F;
-                return tResult;
+                return 1.59F;
             }
             else if (dataCnt <= 20)
             {
-                tResult = 1.64F;
-                return tResult;
+                return 1.64F;
             }
             else if (dataCnt <= 22)
             {
-                tResult = 1.69F;
-                return tResult;
+                return 1.69F;
             }
             else if (dataCnt <= 24)
             {
-                tResult = 1.73F;
-                return tResult;
+                return 1.73F;
             }
             else if (dataCnt <= 26)
             {
-                tResult = 1.77F;
-                return tResult;
+                return 1.77F;
             }
             else if (dataCnt <= 28)
             {
-                tResult = 1.80F;
-                return tResult;
+                return 1.80F;
             }
             else if (dataCnt <= 30)
             {
-                tResult = 1.83F;
-                return tResult;
+                return 1.83F;
             }
             else if (dataCnt <= 32)
             {
-                tResult = 1.86F;
-                return tResult;
+                return 1.86F;
             }
             else if (dataCnt <= 34)
             {
-                tResult = 1.89F;
-                return tResult;
+                return 1.89F;
             }
             else if (dataCnt <= 36)
             {
-                tResult = 1.91F;
-                return tResult;
+                return 1.91F;
             }
             else if (dataCnt <= 38)
             {
-                tResult = 1.94F;
-                return tResult;
+                return 1.94F;
             }
             else if (dataCnt <= 40)
             {
-                tResult = 1.96F;
-                return tResult;
+                return 1.96F;
             }
             else if (dataCnt <= 42)
             {
-                tResult = 1.98F;
-                return tResult;
+                return 1.98F;
             }
             else if (dataCnt <= 44)
             {
-                tResult = 2.00F;
-                return tResult;
+                return 2.00F;
             }
             else if (dataCnt <= 46)
             {
-                tResult = 2.02F;
-                return tResult;
+                return 2.02F;
             }
             else if (dataCnt <= 48)
             {
-                tResult = 2.04F;
-                return tResult;
+                return 2.04F;
             }
             else if (dataCnt <= 50)
             {
-                tResult = 2.05F;
-                return tResult;
+                return 2.05F;
             }
             else if (dataCnt <= 52)
             {
-                tResult = 2.07F;
-                return tResult;
+                return 2.07F;
             }
             else if (dataCnt <= 54)
             {
-                tResult = 2.09F;
-                return tResult;
+                return 2.09F;
             }
             else if (dataCnt <= 56)
             {
-                tResult = 2.10F;
-                return tResult;
+                return 2.10F;
             }
             else if (dataCnt <= 58)
             {
-                tResult = 2.11F;
-                return tResult;
+                return 2.11F;
             }
             else if (dataCnt <= 60)
             {
-                tResult = 2.13F;
-                return tResult;
+                return 2.13F;
             }
             else if (dataCnt <= 62)
             {
-                tResult = 2.14F;
-                return tResult;
+                return 2.14F;
             }
             else if (dataCnt <= 64)
             {
-                tResult = 2.15F;
-                return tResult;
+                return 2.15F;
             }
             else if (dataCnt <= 66)
             {
-                tResult = 2.17F;
-                return tResult;
+                return 2.17F;
             }
             else if (dataCnt <= 68)
             {
-                tResult = 2.18F;
-                return tResult;
+                return 2.18F;
             }
             else if (dataCnt <= 70)
             {
-                tResult = 2.19F;
-                return tResult;
+                return 2.19F;
             }
             else if (dataCnt <= 72)
             {
-                tResult = 2.20F;
-                return tResult;
+                return 2.20F;
             }
             else if (dataCnt <= 74)
             {
-                tResult = 2.21F;
-                return tResult;
+                return 2.21F;
             }
             else if (dataCnt <= 76)
             {
-                tResult = 2.22F;
-                return tResult;
+                return 2.22F;
             }
             else if (dataCnt <= 78)
             {
-                tResult = 2.23F;
-                return tResult;
+                return 2.23F;
             }
             else if (dataCnt <= 80)
             {
-                tResult = 2.24F;
-                return tResult;
+                return 2.24F;
             }
             else if (dataCnt <= 82)
             {
-                tResult = 2.25F;
-                return tResult;
+                return 2.25F;
             }
             else if (dataCnt <= 84)
             {
-                tResult = 2.26F;
-                return tResult;
+                return 2.26F;
             }
             else if (dataCnt <= 86)
             {
-                tResult = 2.27F;
-                return tResult;
+                return 2.27F;
             }
             else if (dataCnt <= 88)
             {
-                tResult = 2.28F;
-                return tResult;
+                return 2.28F;
             }
             else if (dataCnt <= 90)
             {
                 // The bands ending at 90 and 92 both give 2.29.
-                tResult = 2.29F;
-                return tResult;
+                return 2.29F;
             }
             else if (dataCnt <= 92)
             {
-                tResult = 2.29F;
-                return tResult;
+                return 2.29F;
             }
             else if (dataCnt <= 94)
             {
-                tResult = 2.30F;
-                return tResult;
+                return 2.30F;
             }
             else if (dataCnt <= 96)
             {
-                tResult = 2.31F;
-                return tResult;
+                return 2.31F;
             }
             else if (dataCnt <= 98)
             {
-                tResult = 2.32F;
-                return tResult;
+                return 2.32F;
             }
             else if (dataCnt <= 100)
             {
-                tResult = 2.33F;
-                return tResult;
+                return 2.33F;
             }
             else if (dataCnt <= 105)
             {
-                tResult = 2.34F;
-                return tResult;
+                return 2.34F;
             }
             else if (dataCnt <= 110)
             {
-                tResult = 2.36F;
-                return tResult;
+                return 2.36F;
             }
             else if (dataCnt <= 115)
             {
-                tResult = 2.38F;
-                return tResult;
+                return 2.38F;
             }
             else if (dataCnt <= 120)
             {
-                tResult = 2.39F;
-                return tResult;
+                return 2.39F;
             }
             else if (dataCnt <= 125)
             {
-                tResult = 2.41F;
-                return tResult;
+                return 2.41F;
             }
             else if (dataCnt <= 130)
             {
-                tResult = 2.42F;
-                return tResult;
+                return 2.42F;
             }
             else if (dataCnt <= 135)
             {
-                tResult = 2.43F;
-                return tResult;
+                return 2.43F;
             }
             else if (dataCnt <= 140)
             {
-                tResult = 2.45F;
-                return tResult;
+                return 2.45F;
             }
             else if (dataCnt <= 145)
             {
-                tResult = 2.46F;
-                return tResult;
+                return 2.46F;
             }
             else if (dataCnt <= 150)
             {
-                tResult = 2.47F;
-                return tResult;
+                return 2.47F;
             }
             else if (dataCnt <= 160)
             {
-                tResult = 2.50F;
-                return tResult;
+                return 2.50F;
             }
             else if (dataCnt <= 170)
             {
-                tResult = 2.52F;
-                return tResult;
+                return 2.52F;
             }
             else if (dataCnt <= 180)
             {
-                tResult = 2.54F;
-                return tResult;
+                return 2.54F;
             }
             else if (dataCnt <= 190)
             {
-                tResult = 2.56F;
-                return tResult;
+                return 2.56F;
             }
             else if (dataCnt <= 200)
             {
-                tResult = 2.58F;
-                return tResult;
+                return 2.58F;
             }
             else if (dataCnt <= 220)
             {
-                tResult = 2.61F;
-                return tResult;
+                return 2.61F;
             }
             else if (dataCnt <= 240)
             {
-                tResult = 2.64F;
-                return tResult;
+                return 2.64F;
             }
             else if (dataCnt <= 260)
             {
-                tResult = 2.67F;
-                return tResult;
+                return 2.67F;
             }
             else if (dataCnt <= 280)
             {
-                tResult = 2.69F;
-                return tResult;
+                return 2.69F;
             }
             else if (dataCnt <= 300)
             {
-                tResult = 2.72F;
-                return tResult;
+                return 2.72F;
             }
             else if (dataCnt <= 320)
             {
-                tResult = 2.74F;
-                return tResult;
+                return 2.74F;
             }
             else if (dataCnt <= 340)
             {
-                tResult = 2.76F;
-                return tResult;
+                return 2.76F;
             }
             else if (dataCnt <= 360)
             {
-                tResult = 2.77F;
-                return tResult;
+                return 2.77F;
             }
             else if (dataCnt <= 380)
             {
-                tResult = 2.79F;
-                return tResult;
+                return 2.79F;
             }
             else if (dataCnt <= 400)
             {
-                tResult = 2.81F;
-                return tResult;
+                return 2.81F;
             }
             else if (dataCnt <= 420)
             {
-                tResult = 2.82F;
-                return tResult;
+                return 2.82F;
             }
             else if (dataCnt <= 440)
             {
-                tResult = 2.84F;
-                return tResult;
+                return 2.84F;
             }
             else if (dataCnt <= 470)
             {
-                tResult = 2.86F;
-                return tResult;
+                return 2.86F;
             }
             else if (dataCnt <= 500)
             {
-                tResult = 2.88F;
-                return tResult;
+                return 2.88F;
             }
             else if (dataCnt <= 550)
             {
-                tResult = 2.91F;
-                return tResult;
+                return 2.91F;
             }
             else if (dataCnt <= 600)
             {
-                tResult = 2.94F;
-                return tResult;
+                return 2.94F;
             }
             else if (dataCnt <= 650)
             {
-                tResult = 2.96F;
-                return tResult;
+                return 2.96F;
             }
             else if (dataCnt <= 700)
             {
-                tResult = 2.98F;
-                return tResult;
+                return 2.98F;
             }
             else if (dataCnt <= 750)
             {
-                tResult = 3.00F;
-                return tResult;
+                return 3.00F;
             }
             else if (dataCnt <= 800)
             {
-                tResult = 3.02F;
-                return tResult;
+                return 3.02F;
             }
             else if (dataCnt <= 850)
             {
-                tResult = 3.04F;
-                return tResult;
+                return 3.04F;
             }
             else if (dataCnt <= 900)
             {
-                tResult = 3.06F;
-                return tResult;
+                return 3.06F;
             }
             else if (dataCnt <= 950)
             {
-                tResult = 3.08F;
-                return tResult;
+                return 3.08F;
             }
             else if (dataCnt <= 1000)
             {
-                tResult = 3.09F;
-                return tResult;
+                return 3.09F;
             }
             else if (dataCnt <= 1100)
             {
-                tResult = 3.12F;
-                return tResult;
+                return 3.12F;
             }
             else if (dataCnt <= 1200)
             {
-                tResult = 3.14F;
-                return tResult;
+                return 3.14F;
             }
             else if (dataCnt <= 1300)
             {
-                tResult = 3.17F;
-                return tResult;
+                return 3.17F;
             }
             else if (dataCnt <= 1400)
             {
-                tResult = 3.19F;
-                return tResult;
+                return 3.19F;
             }
             else if (dataCnt <= 1500)
             {
-                tResult = 3.21F;
-                return tResult;
+                return 3.21F;
             }
             else if (dataCnt <= 1600)
             {
-                tResult = 3.23F;
-                return tResult;
+                return 3.23F;
             }
             else if (dataCnt <= 1700)
             {
-                tResult = 3.24F;
-                return tResult;
+                return 3.24F;
             }
             else if (dataCnt <= 1800)
             {
-                tResult = 3.26F;
-                return tResult;
+                return 3.26F;
             }
             else if (dataCnt <= 1900)
             {
-                tResult = 3.28F;
-                return tResult;
+                return 3.28F;
             }
             else if (dataCnt <= 2000)
             {
-                tResult = 3.29F;
-                return tResult;
+                return 3.29F;
             }
             else
             {
                 // Counts above 2000 keep the last coefficient, 3.29, so the table never grows past
                 // that value.
-                tResult = 3.29F;
-                return tResult;
+                return 3.29F;
             }
         }
     }

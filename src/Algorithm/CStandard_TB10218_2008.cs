@@ -16,11 +16,7 @@ namespace TorleRo.Algorithm
         /// </summary>
         public override float getAC(List<float> aData)
         {
-            float tAC = 0;
-
-            tAC = aData.Average() - 6f;
-
-            return tAC;
+            return aData.Average() - 6f;
         }
 
         public override float getVC(List<float> vData)
@@ -36,9 +32,7 @@ namespace TorleRo.Algorithm
             float tSD = CPSTAlgorithm.StDev(vData);
             // A single pass with no sorting, so the caller's list is left in its original order.
             // For example, mean 50 and SD 4 give 42.
-            float tVC = tAve - 2f * tSD;
-
-            return tVC;
+            return tAve - 2f * tSD;
         }
     }
 }

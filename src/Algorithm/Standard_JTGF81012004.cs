@@ -16,11 +16,7 @@ namespace TorleRo.Algorithm
         /// </summary>
         public override float getAC(List<float> aData)
         {
-            float tAC = 0;
-
-            tAC = aData.Average() - 6f;
-
-            return tAC;
+            return aData.Average() - 6f;
         }
 
         public override float getVC(List<float> vData)
