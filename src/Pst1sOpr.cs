@@ -50,7 +50,7 @@ namespace TorleRo
                     jobinfo.PileNO = jobInfoNode.SelectSingleNode("pileNo")?.InnerText.Trim() ?? "";
                     jobinfo.SerialNo = jobInfoNode.SelectSingleNode("serialNo")?.InnerText.Trim() ?? "";
                     // pileLen is stored in millimetres and kept in metres, e.g. 15000 becomes 15.
-                    jobinfo.PileLen = (float)CPSTGlobal.ToSingle(jobInfoNode.SelectSingleNode("pileLen")?.InnerText.Trim()) / 1000;
+                    jobinfo.PileLen = CPSTGlobal.ToSingle(jobInfoNode.SelectSingleNode("pileLen")?.InnerText.Trim()) / 1000;
                     jobinfo.PileD = CPSTGlobal.ToSingle(jobInfoNode.SelectSingleNode("pileD")?.InnerText.Trim());
                     jobinfo.PileD2 = CPSTGlobal.ToSingle(jobInfoNode.SelectSingleNode("pileD2")?.InnerText.Trim());
                     jobinfo.DeviceNo = jobInfoNode.SelectSingleNode("deviceNo")?.InnerText.Trim() ?? "";
@@ -139,8 +139,8 @@ namespace TorleRo
                             sect.DestNO = CPSTGlobal.ToInt32(xSectInfo.SelectSingleNode("destNO")?.InnerText.Trim());
                             // Section start depths use the same millimetre-to-metre scaling as the
                             // point depths.
-                            sect.SourStartDepth = (float)CPSTGlobal.ToSingle(xSectInfo.SelectSingleNode("sourStartDepth")?.InnerText.Trim()) / 1000;
-                            sect.DestStartDepth = (float)CPSTGlobal.ToSingle(xSectInfo.SelectSingleNode("destStartDepth")?.InnerText.Trim()) / 1000;
+                            sect.SourStartDepth = CPSTGlobal.ToSingle(xSectInfo.SelectSingleNode("sourStartDepth")?.InnerText.Trim()) / 1000;
+                            sect.DestStartDepth = CPSTGlobal.ToSingle(xSectInfo.SelectSingleNode("destStartDepth")?.InnerText.Trim()) / 1000;
                             sect.SectName = xSectInfo.SelectSingleNode("sectName")?.InnerText.Trim() ?? "";
                             sect.JudgeType = CPSTGlobal.ToInt32(xSectInfo.SelectSingleNode("judgeType")?.InnerText.Trim());
                             sect.JudgeLiminalVal = CPSTGlobal.ToSingle(xSectInfo.SelectSingleNode("judgeLiminalVal")?.InnerText.Trim());
@@ -251,7 +251,7 @@ namespace TorleRo
                     bakJob.PrjName = jobInfoNode.SelectSingleNode("prjName")?.InnerText.Trim() ?? "";
                     bakJob.PileNO = jobInfoNode.SelectSingleNode("pileNo")?.InnerText.Trim() ?? "";
                     bakJob.SerialNo = jobInfoNode.SelectSingleNode("serialNo")?.InnerText.Trim() ?? "";
-                    bakJob.PileLen = (float)CPSTGlobal.ToSingle(jobInfoNode.SelectSingleNode("pileLen")?.InnerText.Trim()) / 1000;
+                    bakJob.PileLen = CPSTGlobal.ToSingle(jobInfoNode.SelectSingleNode("pileLen")?.InnerText.Trim()) / 1000;
                     bakJob.PileD = CPSTGlobal.ToSingle(jobInfoNode.SelectSingleNode("pileD")?.InnerText.Trim());
                     bakJob.PileD2 = CPSTGlobal.ToSingle(jobInfoNode.SelectSingleNode("pileD2")?.InnerText.Trim());
                     bakJob.DeviceNo = jobInfoNode.SelectSingleNode("deviceNo")?.InnerText.Trim() ?? "";
