@@ -59,15 +59,13 @@ namespace TorleRo
         /// </summary>
         private static string getRegistYLPITpath()
         {
-            string imagepath;
             try
             {
                 RegistryKey root = Registry.ClassesRoot;
                 using (RegistryKey FENROZO = root.OpenSubKey("FENROZO"))
                 using (RegistryKey YLPSTICO = FENROZO.OpenSubKey("DefaultIcon"))
                 {
-                    imagepath = YLPSTICO.GetValue("path").ToString();
-                    return imagepath;
+                    return YLPSTICO.GetValue("path").ToString();
                 }
             }
             catch (Exception)
