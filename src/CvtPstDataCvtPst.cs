@@ -320,16 +320,16 @@ namespace TorleRo
 
             Byte[] byteData = new Byte[len * 4];
             fs.Seek(seek, SeekOrigin.Begin);
-            int i_byte = fs.Read(byteData, 0, len * 4);
+            int bytesRead = fs.Read(byteData, 0, len * 4);
             // A short read throws here without closing the stream.
-            if (i_byte != len * 4)
+            if (bytesRead != len * 4)
             {
                 throw new ArgumentException("数据文件异常", "NULL");
             }
 
             // Samples are clamped to plus or minus 2048 and NaN becomes 0 before scaling by 4, so
             // stored values stay within plus or minus 8192; e.g. 3000 is stored as 8192.
-            float dividend = 2048.0f;
+            float maxSample = 2048.0f;
 
             for (int i = 0; i < len * 4; i += 4)
             {
@@ -341,13 +341,13 @@ namespace TorleRo
                 {
                     floatVal = 0;
                 }
-                else if (floatVal > dividend)
+                else if (floatVal > maxSample)
                 {
-                    floatVal = dividend;
+                    floatVal = maxSample;
                 }
-                else if (floatVal < dividend*-1.0f)
+                else if (floatVal < maxSample*-1.0f)
                 {
-                    floatVal = dividend*-1.0f;
+                    floatVal = maxSample*-1.0f;
                 }
 
                 data.Data.Add(floatVal * 4.0f);

@@ -410,7 +410,7 @@ namespace TorleRo
                         XmlNode sectInfosBakNode = prjBakNode.SelectSingleNode("sectInfos");
                         XmlNodeList sectInfoBakList = sectInfosBakNode.SelectNodes("sectInfo");
                         // 备份段参数配置列表
-                        List<TorleRo.CPstSectInfo> sectInfoBakList1 = new List<TorleRo.CPstSectInfo>();
+                        List<TorleRo.CPstSectInfo> bakSectInfoList = new List<TorleRo.CPstSectInfo>();
                         foreach (XmlNode sectInfoNode in sectInfoBakList)
                         {
                             // The same rule applies as in the main settings: only an enable value
@@ -433,7 +433,7 @@ namespace TorleRo
                                 sectBakinfoItem.SectName = sectInfoNode.SelectSingleNode("sectName")?.InnerText.Trim() ?? "";
                                 sectBakinfoItem.JudgeType = TorleRo.CPSTGlobal.ToInt32(sectInfoNode.SelectSingleNode("judgeType")?.InnerText.Trim());
                                 sectBakinfoItem.JudgeLiminalVal = TorleRo.CPSTGlobal.ToSingle(sectInfoNode.SelectSingleNode("judgeLiminalVal")?.InnerText.Trim());
-                                sectInfoBakList1.Add(sectBakinfoItem);
+                                bakSectInfoList.Add(sectBakinfoItem);
                             }
                         }
 
@@ -547,7 +547,7 @@ namespace TorleRo
                         // backup sectInfo entries. A count mismatch throws here too.
                         for (int i = 0; i < pst.bakSectData.Count; i++)
                         {
-                            pst.bakSectData[i].SectInfo = sectInfoBakList1[i];
+                            pst.bakSectData[i].SectInfo = bakSectInfoList[i];
                         }
                     }
 

@@ -119,16 +119,16 @@ namespace TorleRo
                     }
                     XmlNode sectNode = prjCfgNode.SelectSingleNode("sectInfos");
                     XmlNodeList sectInfoList = sectNode.SelectNodes("sectInfo");
-                    List<CPstSectInfo> SectInfoList = new List<CPstSectInfo>();
+                    List<CPstSectInfo> sectInfos = new List<CPstSectInfo>();
                     foreach (XmlNode xSectInfo in sectInfoList)
                     {
                         // Disabled sectInfo entries are dropped entirely, so only enabled ones
                         // take part in the pairing by position.
-                        bool ben = xSectInfo.SelectSingleNode("enable")?.InnerText.Trim() == "1";
-                        if (ben)
+                        bool enable = xSectInfo.SelectSingleNode("enable")?.InnerText.Trim() == "1";
+                        if (enable)
                         {
                             CPstSectInfo sect = new CPstSectInfo();
-                            sect.Enable = ben;
+                            sect.Enable = enable;
                             sect.SectNo = CPSTGlobal.ToInt32(xSectInfo.SelectSingleNode("sectNo")?.InnerText.Trim());
                             sect.PipeSpacing = CPSTGlobal.ToSingle(xSectInfo.SelectSingleNode("pipeSpacing")?.InnerText.Trim());
                             sect.Delay = CPSTGlobal.ToSingle(xSectInfo.SelectSingleNode("delay")?.InnerText.Trim());
@@ -144,7 +144,7 @@ namespace TorleRo
                             sect.SectName = xSectInfo.SelectSingleNode("sectName")?.InnerText.Trim() ?? "";
                             sect.JudgeType = CPSTGlobal.ToInt32(xSectInfo.SelectSingleNode("judgeType")?.InnerText.Trim());
                             sect.JudgeLiminalVal = CPSTGlobal.ToSingle(xSectInfo.SelectSingleNode("judgeLiminalVal")?.InnerText.Trim());
-                            SectInfoList.Add(sect);
+                            sectInfos.Add(sect);
                         }
                     }
                     XmlNode sysAmendNode = prjCfgNode.SelectSingleNode("sysAmend");
@@ -174,10 +174,10 @@ namespace TorleRo
                         foreach (XmlNode xPoint in pointList)
                         {
                             CPstPointData pointData = new CPstPointData();
-                            string strBase64 = xPoint.InnerText.Trim();
+                            string pointText = xPoint.InnerText.Trim();
                             // Each point is one ';'-separated record. At least 11 fields are
                             // required, or indexing strps throws.
-                            string[] strps = strBase64.Split(';');
+                            string[] strps = pointText.Split(';');
                             pointData.Effectived = strps[0].Trim() == "1";
                             pointData.Index = CPSTGlobal.ToInt32(strps[1].Trim());
                             // Depths are stored as integer millimetres and turned into metres
@@ -234,7 +234,7 @@ namespace TorleRo
                     // error.
                     for (int i = 0; i < pst.SectData.Count; i++)
                     {
-                        pst.SectData[i].SectInfo = SectInfoList[i];
+                        pst.SectData[i].SectInfo = sectInfos[i];
                     }
 
                     //备份数据
@@ -329,8 +329,8 @@ namespace TorleRo
                         foreach (XmlNode xPoint in pointList)
                         {
                             CPstPointData pointData = new CPstPointData();
-                            string strBase64 = xPoint.InnerText.Trim();
-                            string[] strps = strBase64.Split(';');
+                            string pointText = xPoint.InnerText.Trim();
+                            string[] strps = pointText.Split(';');
                             pointData.Effectived = strps[0].Trim() == "1";
                             pointData.Index = CPSTGlobal.ToInt32(strps[1].Trim());
                             pointData.SourDepth = (float)CPSTGlobal.ToInt32(strps[2].Trim()) / 1000;
@@ -373,7 +373,7 @@ namespace TorleRo
                     // sections, so an edit to one section's info is seen through both lists.
                     for (int i = 0; i < pst.bakSectData.Count; i++)
                     {
-                        pst.bakSectData[i].SectInfo = SectInfoList[i];
+                        pst.bakSectData[i].SectInfo = sectInfos[i];
                     }
                 }
             }

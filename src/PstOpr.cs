@@ -138,8 +138,8 @@ namespace TorleRo
                     }
                 }
                 // 管序有变化则重新排序
-                bool isAbort = chInfoList.Where((t, j) => t.PipeIdx != j && t.Enable).Any();
-                if (isAbort)
+                bool outOfOrder = chInfoList.Where((t, j) => t.PipeIdx != j && t.Enable).Any();
+                if (outOfOrder)
                 {
                     chInfoList.Sort((a, b) => a.PipeIdx.CompareTo(b.PipeIdx));
                 }

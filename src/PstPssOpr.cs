@@ -35,7 +35,7 @@ namespace TorleRo
             var fileInfo = root.SelectSingleNode("fileInfo");
             var jobSettingInfo = root.SelectSingleNode("jobSetting");
             var deviceInfo = root.SelectSingleNode("deviceInfo");
-            var sectInfoList = root.SelectSingleNode("sect");
+            var sectNode = root.SelectSingleNode("sect");
             try
             {
                 //pstFileInfo
@@ -178,11 +178,11 @@ namespace TorleRo
                 foreach (XmlNode item in sectInfoNodeList)
                 {
                     // Disabled sections are skipped entirely and never appear in SectData.
-                    var sectffo = item.SelectSingleNode("enable")?.InnerText.Trim() == "1";
-                    if (sectffo)
+                    var enable = item.SelectSingleNode("enable")?.InnerText.Trim() == "1";
+                    if (enable)
                     {
                         CPstSectInfo pstsectInfo = new CPstSectInfo();
-                        pstsectInfo.Enable = sectffo;
+                        pstsectInfo.Enable = enable;
                         pstsectInfo.PipeSpacing = CPSTGlobal.ToSingle(item.SelectSingleNode("pipeSpacing")?.InnerText.Trim());
                         pstsectInfo.Delay = CPSTGlobal.ToSingle(item.SelectSingleNode("delay")?.InnerText.Trim());
                         pstsectInfo.Gain = CPSTGlobal.ToInt32(item.SelectSingleNode("gain")?.InnerText.Trim());
@@ -197,11 +197,11 @@ namespace TorleRo
                 // checks on each point.
                 long psrLength = File.Exists(psrPath) ? new FileInfo(psrPath).Length : -1;
                 int idx = 0;
-                XmlNodeList sectDataList = sectInfoList.SelectNodes("sectData");
+                XmlNodeList sectDataList = sectNode.SelectNodes("sectData");
                 foreach (XmlNode item in sectDataList)
                 {
-                    var sectffo = item.SelectSingleNode("enable")?.InnerText.Trim() == "1";
-                    if (sectffo)
+                    var enable = item.SelectSingleNode("enable")?.InnerText.Trim() == "1";
+                    if (enable)
                     {
                         CPstSectData data = new CPstSectData();
 
