@@ -136,9 +136,9 @@ namespace TorleRo.pstWave
             {
                 return;
             }
-            float cnt = (float)_gSectCount;
+            float cnt = _gSectCount;
             //EEPP检测
-            if (((PSTAnalyserWave)_analist[0]).GetgCurPage() == _controller.ListSectData.Count)
+            if (_analist[0].GetgCurPage() == _controller.ListSectData.Count)
             {
                 // The strip is a tenth of a section wide, so the divisor counts nSect sections
                 // plus 0.1. For example, 3 sections plus the strip in a 620-wide control give cnt
@@ -161,7 +161,7 @@ namespace TorleRo.pstWave
                 }
                 else
                 {
-                    float tempCnt = (float)Width / (float)_minWidth;
+                    float tempCnt = (float)Width / _minWidth;
                     anaScroll.LargeChange = (int)(tempCnt * 300 / cnt);
                 }
             }
@@ -169,7 +169,7 @@ namespace TorleRo.pstWave
             {
                 int height = _gSectCount <= _maxCnt ? this.Height : this.Height - anaScroll.Height;
                 //EEPP检测
-                if (((PSTAnalyserWave)_analist[i]).GetgCurPage() == _controller.ListSectData.Count)
+                if (_analist[i].GetgCurPage() == _controller.ListSectData.Count)
                 {
                     _analist[i].Width = _minWidth / 10;//最后一道焊缝较窄
                 }
@@ -185,7 +185,7 @@ namespace TorleRo.pstWave
                 _controller.UIParam.WaveListHeight = height - _potWaveHeight - _waveListBottomHeight;
                 _controller.UIParam.WaveListBottomHeight = _waveListBottomHeight;
 
-                if (((PSTAnalyserWave)_analist[0]).GetgCurPage() == _controller.ListSectData.Count)
+                if (_analist[0].GetgCurPage() == _controller.ListSectData.Count)
                 {
                     if (i == 0)
                     {
@@ -214,7 +214,7 @@ namespace TorleRo.pstWave
             // 150 and Value 76 give an offset of 400.
             int offset = mode * Width / anaScroll.LargeChange;
             //EEPP检测
-            if (((PSTAnalyserWave)_analist[0]).GetgCurPage() == _controller.ListSectData.Count)
+            if (_analist[0].GetgCurPage() == _controller.ListSectData.Count)
             {
                 _analist[0].Location = new Point(0 - offset, _analist[0].Location.Y);
                 

@@ -116,14 +116,14 @@ namespace TorleRo.pstWave
             }
             //以一列为1个视图，这里表示下来总的大约几个图像的长度
 
-            float leng = (float)_gSectCount;
+            float leng = _gSectCount;
 
             // A first column whose page equals the section count is drawn at a tenth of the width,
             // so it counts as 0.1 of a column: 5 columns give 4.1, and Width 820 then gives
             // 200-pixel columns with a 20-pixel first one.
             if (_analist[0].GetgCurPage() == _controller.ListSectData.Count)
             {
-                leng -= (float)0.9;
+                leng -= 0.9f;
             }
 
             if (_gSectCount <= _maxCnt)     //最多页码数
