@@ -67,7 +67,7 @@ namespace TorleRo.pstWave
             // The thumb covers the visible share of the 100-unit range: 12 charts give 6 * 100 /
             // 12 = 50.
             DefectHScroll.LargeChange = _maxCnt * 100 / count;
-            DefectVScroll.Maximum = 256;
+            DefectVScroll.Maximum = PSTPileDefect.ScrollMax;
             DefectHScroll.Visible = count > _maxCnt;
             for (int i = 0; i < count; i++)
             {
@@ -116,7 +116,7 @@ namespace TorleRo.pstWave
                     DefectVScroll.Visible = true;
                     // The thumb is the shown share of the pile: a pile 20 long gives 10 / 20 * 256
                     // = 128, half the range.
-                    DefectVScroll.LargeChange = Convert.ToInt32((_fixShowPileLen / _controller.PrjCfg.JobInfo.PileLen) * 256);
+                    DefectVScroll.LargeChange = Convert.ToInt32((_fixShowPileLen / _controller.PrjCfg.JobInfo.PileLen) * PSTPileDefect.ScrollMax);
                 }
             }
             else
@@ -134,7 +134,7 @@ namespace TorleRo.pstWave
                     DefectHScroll.LargeChange = (int)(size * 100 / _sectCount);
                 }
 
-                DefectVScroll.LargeChange = Convert.ToInt32((_fixShowPileLen / _controller.PrjCfg.JobInfo.PileLen) * 256);     //设置页码大小
+                DefectVScroll.LargeChange = Convert.ToInt32((_fixShowPileLen / _controller.PrjCfg.JobInfo.PileLen) * PSTPileDefect.ScrollMax);     //设置页码大小
             }
             for (int i = 0; i < _sectCount; i++)
             {

@@ -586,7 +586,7 @@ namespace TorleRo.pstWave
         {
             // The whole pile goes in one bitmap. Its height is scaled by ScrollMax / LargeChange,
             // for example 244 * 256 / 64 = 976 px for 40 m. The caller owns the returned bitmap.
-            Bitmap bt = PileLen_ > 10 ? new Bitmap(pictureBox1.Width, pictureBox1.Height * ScrollMax / vScrollBar1.LargeChange) : new Bitmap(pictureBox1.Width, pictureBox1.Height);
+            Bitmap bt = PileLen_ > MeterCtrlH ? new Bitmap(pictureBox1.Width, pictureBox1.Height * ScrollMax / vScrollBar1.LargeChange) : new Bitmap(pictureBox1.Width, pictureBox1.Height);
 
             Graphics g = Graphics.FromImage(bt);
 
