@@ -114,8 +114,7 @@ namespace TorleRo.pstWave
             {
                 foreach (Region rg1 in _lstDefect)
                 {
-                    bool bDefect = rg1.IsVisible(pos);
-                    if (bDefect)
+                    if (rg1.IsVisible(pos))
                     {
                         rg = rg1;
                     }
