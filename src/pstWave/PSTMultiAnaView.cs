@@ -161,8 +161,8 @@ namespace TorleRo.pstWave
                 }
                 else
                 {
-                    float tempCnt = (float)Width / _minWidth;
-                    anaScroll.LargeChange = (int)(tempCnt * 300 / cnt);
+                    float visibleCnt = (float)Width / _minWidth;
+                    anaScroll.LargeChange = (int)(visibleCnt * 300 / cnt);
                 }
             }
             for (int i = 0; i < _gSectCount; i++)
@@ -209,10 +209,10 @@ namespace TorleRo.pstWave
         }
         private void anaScroll_Scroll(object sender, ScrollEventArgs e)
         {
-            int mode = anaScroll.Value >= 1 ? anaScroll.Value - 1 : 0;
+            int value = anaScroll.Value >= 1 ? anaScroll.Value - 1 : 0;
             // The offset is (Value - 1) * Width / LargeChange. For example, Width 800, LargeChange
             // 150 and Value 76 give an offset of 400.
-            int offset = mode * Width / anaScroll.LargeChange;
+            int offset = value * Width / anaScroll.LargeChange;
             //EEPP检测
             if (_analist[0].GetgCurPage() == _controller.ListSectData.Count)
             {

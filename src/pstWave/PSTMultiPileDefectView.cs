@@ -181,10 +181,10 @@ namespace TorleRo.pstWave
         {
             CusSaveOpen sf = new CusSaveOpen(21, true);
             string[] items = _controller.CurFileName.Split('\\');
-            string temp = items[items.Length - 1];
+            string fileName = items[items.Length - 1];
             // The default name is the current file name without folder or extension, so
             // "a\b\p1.dat" gives "p1".
-            sf.FileName = temp.LastIndexOf('.') < 0 ? temp : temp.Substring(0, temp.LastIndexOf('.'));
+            sf.FileName = fileName.LastIndexOf('.') < 0 ? fileName : fileName.Substring(0, fileName.LastIndexOf('.'));
             sf.Filter = "保存BMP图片文件(*.png)|*.png";
             if (sf.ShowDialog() == DialogResult.Cancel)
                 return;

@@ -112,11 +112,11 @@ namespace TorleRo.pstWave
 
             if (Monitor.TryEnter(_lockObj))
             {
-                foreach (Region rg1 in _lstDefect)
+                foreach (Region zone in _lstDefect)
                 {
-                    if (rg1.IsVisible(pos))
+                    if (zone.IsVisible(pos))
                     {
-                        rg = rg1;
+                        rg = zone;
                     }
                 }
                 Monitor.Exit(_lockObj);
@@ -264,9 +264,9 @@ namespace TorleRo.pstWave
 
             // The left and right tubes sit 30 px either side of the centre; the tooltip's
             // width-to-metres conversion depends on this spacing.
-            int x1 = this.Width / 2;
-            int leftx = x1 - 30;
-            int rightx = x1 + 30;
+            int midx = this.Width / 2;
+            int leftx = midx - 30;
+            int rightx = midx + 30;
 
             // Uses the first and third characters of the section name as tube labels, so the name
             // needs at least three characters.
@@ -274,8 +274,8 @@ namespace TorleRo.pstWave
             char rightPipeNo = _controller.ListSectInfo[CurPage * 3].SectName[2];
 
             Font font1 = new Font(Properties.Resources.Fenrozo_Font_0, 10, FontStyle.Bold);
-            RectangleF f1 = new RectangleF((x1 - 30 - 40), 0, 50, 15);
-            RectangleF f2 = new RectangleF((x1 + 30), 0, 50, 15);
+            RectangleF f1 = new RectangleF((midx - 30 - 40), 0, 50, 15);
+            RectangleF f2 = new RectangleF((midx + 30), 0, 50, 15);
 
             g.DrawString(Properties.Resources.PSTPileDefect_PipeNo + $"{leftPipeNo}", font1, brush1, f1, format);
             g.DrawString(Properties.Resources.PSTPileDefect_PipeNo + $"{rightPipeNo}", font1, brush1, f2, format1);
@@ -326,12 +326,12 @@ namespace TorleRo.pstWave
             foreach (var defect in _listDefectX2)  //2
             {
                 PointF[] pts = new PointF[4];
-                float pixW = PixelPerMeter_ * Math.Abs(defect.EndDepth - defect.StartDepth);
+                float pixH = PixelPerMeter_ * Math.Abs(defect.EndDepth - defect.StartDepth);
 
                 pts[0] = new PointF(rightx, (defect.StartDepth - StartPileScale_) * PixelPerMeter_ + PixelOffetH_);
                 pts[1] = new PointF(leftx, (defect.StartDepth - StartPileScale_ - HeightDifference_) * PixelPerMeter_ + PixelOffetH_);
-                pts[2] = new PointF(leftx, (defect.StartDepth - StartPileScale_ - HeightDifference_) * PixelPerMeter_ + pixW + PixelOffetH_);
-                pts[3] = new PointF(rightx, (defect.StartDepth - StartPileScale_) * PixelPerMeter_ + pixW + PixelOffetH_);
+                pts[2] = new PointF(leftx, (defect.StartDepth - StartPileScale_ - HeightDifference_) * PixelPerMeter_ + pixH + PixelOffetH_);
+                pts[3] = new PointF(rightx, (defect.StartDepth - StartPileScale_) * PixelPerMeter_ + pixH + PixelOffetH_);
 
                 g.DrawPolygon(p1, pts);
 
@@ -420,7 +420,7 @@ namespace TorleRo.pstWave
             RectangleF rect1 = new RectangleF(0, 0, 30, 15);
             RectangleF rect2 = new RectangleF(0, 0, 30, 15);
 
-            float tmpPixel = PixelOffetH_;
+            float pixelY = PixelOffetH_;
 
             float h = 15;
             float length1 = 11.5f;
@@ -429,19 +429,19 @@ namespace TorleRo.pstWave
             float LineUnit = 0.5f;
             int LineCnt = 5;
 
-            // tmpV counts millimetres from the top of the view, and tmpPixel moves
+            // depthMm counts millimetres from the top of the view, and pixelY moves
             // PixelPerMeter_/1000 per step. A 10 m window therefore takes about 10,000 steps per
             // paint.
             int vcnt = 0;
-            int tmpV = StartPileScale_ * 1000;
-            while(tmpPixel < this.Height + 1)
+            int depthMm = StartPileScale_ * 1000;
+            while(pixelY < this.Height + 1)
             {
                 // Every 500 mm a long tick, with a label on whole metres; every 100 mm (500/5) a
                 // short tick.
-                if (Math.Abs(tmpV % (1000 * LineUnit)) < 0.00001)
+                if (Math.Abs(depthMm % (1000 * LineUnit)) < 0.00001)
                 {
-                    rect1.X = x1 - 30 - 8 - rect1.Width;
-                    rect1.Y = tmpPixel - 7;
+                    rect1.X = midx - 30 - 8 - rect1.Width;
+                    rect1.Y = pixelY - 7;
 
                     // Labels that would run past the drawing height are moved up 15 px so they
                     // stay visible.
@@ -450,35 +450,35 @@ namespace TorleRo.pstWave
                         rect1.Y -= 15;
                     }
 
-                    rect2.X = x1 + 30 + 8;
-                    rect2.Y = tmpPixel - 7;
+                    rect2.X = midx + 30 + 8;
+                    rect2.Y = pixelY - 7;
 
                     if (rect2.Y + 15 > pixelH)
                     {
                         rect2.Y -= 15;
                     }
 
-                    if (tmpV % 1000 == 0)
+                    if (depthMm % 1000 == 0)
                     {
-                        g.DrawString($"{tmpV / 1000}m", font, Brushes.Black, rect1, format);
-                        g.DrawLine(pen, leftx - h, tmpPixel, leftx, tmpPixel);
-                        g.DrawString($"{tmpV / 1000}m", font, Brushes.Black, rect2, format1);
-                        g.DrawLine(pen, rightx + h, tmpPixel, rightx, tmpPixel);
+                        g.DrawString($"{depthMm / 1000}m", font, Brushes.Black, rect1, format);
+                        g.DrawLine(pen, leftx - h, pixelY, leftx, pixelY);
+                        g.DrawString($"{depthMm / 1000}m", font, Brushes.Black, rect2, format1);
+                        g.DrawLine(pen, rightx + h, pixelY, rightx, pixelY);
                     }
                     else
                     {
-                        g.DrawLine(pen, leftx - length1, tmpPixel, leftx, tmpPixel);
-                        g.DrawLine(pen, rightx + length1, tmpPixel, rightx, tmpPixel);
+                        g.DrawLine(pen, leftx - length1, pixelY, leftx, pixelY);
+                        g.DrawLine(pen, rightx + length1, pixelY, rightx, pixelY);
                     }
                 }
-                else if (Math.Abs(tmpV % (1000 * LineUnit / LineCnt)) < 0.00001)
+                else if (Math.Abs(depthMm % (1000 * LineUnit / LineCnt)) < 0.00001)
                 {
 
-                    g.DrawLine(pen, leftx - length2, tmpPixel, leftx, tmpPixel);
-                    g.DrawLine(pen, rightx + length2, tmpPixel, rightx, tmpPixel);
+                    g.DrawLine(pen, leftx - length2, pixelY, leftx, pixelY);
+                    g.DrawLine(pen, rightx + length2, pixelY, rightx, pixelY);
                 }
 
-                if (Math.Abs(tmpV % (1000 * LineUnit / LineCnt)) < 0.00001)
+                if (Math.Abs(depthMm % (1000 * LineUnit / LineCnt)) < 0.00001)
                 {
                     // With all three lists empty, crossing path pairs are drawn at the first 100
                     // mm steps only. The count is bounded by (MeterCtrlH - HeightDifference_) /
@@ -486,8 +486,8 @@ namespace TorleRo.pstWave
                     if (_controller.ListSectData[CurPage * 3].DefectList.Count == 0 && _controller.ListSectData[CurPage * 3 + 1].DefectList.Count == 0 && _controller.ListSectData[CurPage * 3 + 2].DefectList.Count == 0 && vcnt < (MeterCtrlH - HeightDifference_) / (LineUnit * LineCnt))
                     {
                         vcnt++;
-                        g.DrawLine(pen, leftx, tmpPixel, rightx, tmpPixel + PixelPerMeter_ * HeightDifference_);
-                        g.DrawLine(pen, rightx, tmpPixel, leftx, tmpPixel + PixelPerMeter_ * HeightDifference_);
+                        g.DrawLine(pen, leftx, pixelY, rightx, pixelY + PixelPerMeter_ * HeightDifference_);
+                        g.DrawLine(pen, rightx, pixelY, leftx, pixelY + PixelPerMeter_ * HeightDifference_);
                     }
                     else
                     {
@@ -501,7 +501,7 @@ namespace TorleRo.pstWave
 
                                 // Depths strictly inside a defect suppress the stub, whichever of
                                 // StartDepth and EndDepth is larger.
-                                if (tmpV < defect.EndDepth * 1000 && tmpV > defect.StartDepth *1000 || tmpV < defect.StartDepth * 1000 && tmpV > defect.EndDepth * 1000)
+                                if (depthMm < defect.EndDepth * 1000 && depthMm > defect.StartDepth *1000 || depthMm < defect.StartDepth * 1000 && depthMm > defect.EndDepth * 1000)
                                 {
                                     shouldDrawNoDefectStub = false;
                                     break;
@@ -521,16 +521,16 @@ namespace TorleRo.pstWave
                                 {
                                     // Skips a stub whose upper end would reach into the label
                                     // band.
-                                    if (tmpPixel - PixelPerMeter_ * HeightDifference_ > PixelOffetH_)
+                                    if (pixelY - PixelPerMeter_ * HeightDifference_ > PixelOffetH_)
                                     {
-                                        g.DrawLine(pen, rightx, tmpPixel - PixelPerMeter_ * HeightDifference_, leftx, tmpPixel);
+                                        g.DrawLine(pen, rightx, pixelY - PixelPerMeter_ * HeightDifference_, leftx, pixelY);
                                     }
                                 }
                                 if (i % 3 == 2)
                                 {
-                                    if (tmpPixel - PixelPerMeter_ * HeightDifference_ > PixelOffetH_)
+                                    if (pixelY - PixelPerMeter_ * HeightDifference_ > PixelOffetH_)
                                     {
-                                        g.DrawLine(pen, leftx, tmpPixel - PixelPerMeter_ * HeightDifference_, rightx, tmpPixel);
+                                        g.DrawLine(pen, leftx, pixelY - PixelPerMeter_ * HeightDifference_, rightx, pixelY);
                                     }
                                 }
                             }
@@ -538,8 +538,8 @@ namespace TorleRo.pstWave
                     }
                 }
 
-                tmpV++;
-                tmpPixel += PixelPerMeter_ / 1000;
+                depthMm++;
+                pixelY += PixelPerMeter_ / 1000;
             }
         }
 
@@ -609,16 +609,16 @@ namespace TorleRo.pstWave
                     Alignment = StringAlignment.Far
                 };
 
-            int x1 = bt.Width / 2;
-            int leftx = x1 - 30;
-            int rightx = x1 + 30;
+            int midx = bt.Width / 2;
+            int leftx = midx - 30;
+            int rightx = midx + 30;
 
             char leftPipeNo = _controller.ListSectInfo[CurPage * 3].SectName[0];
             char rightPipeNo = _controller.ListSectInfo[CurPage * 3].SectName[2];
 
             Font font1 = new Font(Properties.Resources.Fenrozo_Font_0, 10, FontStyle.Bold);
-            RectangleF f1 = new RectangleF((x1 - 30 - 40), 0, 50, 15);
-            RectangleF f2 = new RectangleF((x1 + 30), 0, 50, 15);
+            RectangleF f1 = new RectangleF((midx - 30 - 40), 0, 50, 15);
+            RectangleF f2 = new RectangleF((midx + 30), 0, 50, 15);
 
             g.DrawString(Properties.Resources.PSTPileDefect_PipeNo + $"{leftPipeNo}", font1, brush1, f1, format);
             g.DrawString(Properties.Resources.PSTPileDefect_PipeNo + $"{rightPipeNo}", font1, brush1, f2, format1);
@@ -661,12 +661,12 @@ namespace TorleRo.pstWave
             foreach (var defect in _listDefectX2)  //2
             {
                 PointF[] pts = new PointF[4];
-                float pixW = PixelPerMeter * Math.Abs(defect.EndDepth - defect.StartDepth);
+                float pixH = PixelPerMeter * Math.Abs(defect.EndDepth - defect.StartDepth);
 
                 pts[0] = new PointF(rightx, (defect.StartDepth - StartPileScale) * PixelPerMeter + PixelOffetH_);
                 pts[1] = new PointF(leftx, (defect.StartDepth - StartPileScale - HeightDifference_) * PixelPerMeter + PixelOffetH_);
-                pts[2] = new PointF(leftx, (defect.StartDepth - StartPileScale - HeightDifference_) * PixelPerMeter + pixW + PixelOffetH_);
-                pts[3] = new PointF(rightx, (defect.StartDepth - StartPileScale) * PixelPerMeter + pixW + PixelOffetH_);
+                pts[2] = new PointF(leftx, (defect.StartDepth - StartPileScale - HeightDifference_) * PixelPerMeter + pixH + PixelOffetH_);
+                pts[3] = new PointF(rightx, (defect.StartDepth - StartPileScale) * PixelPerMeter + pixH + PixelOffetH_);
 
                 g.DrawPolygon(p1, pts);
 
@@ -739,7 +739,7 @@ namespace TorleRo.pstWave
             RectangleF rect1 = new RectangleF(0, 0, 30, 15);
             RectangleF rect2 = new RectangleF(0, 0, 30, 15);
 
-            float tmpPixel = PixelOffetH_;
+            float pixelY = PixelOffetH_;
 
             float h = 15;
             float length1 = 11.5f;
@@ -749,56 +749,56 @@ namespace TorleRo.pstWave
             int LineCnt = 5;
 
             int vcnt = 0;
-            int tmpV = StartPileScale * 1000;
+            int depthMm = StartPileScale * 1000;
             // Same scale, stub and cross rules as pictureBox1_Paint, with the view fixed at depth
             // 0.
-            while (tmpPixel < bt.Height + 1)
+            while (pixelY < bt.Height + 1)
             {
-                if (Math.Abs(tmpV % (1000 * LineUnit)) < 0.00001)
+                if (Math.Abs(depthMm % (1000 * LineUnit)) < 0.00001)
                 {
-                    rect1.X = x1 - 30 - 8 - rect1.Width;
-                    rect1.Y = tmpPixel - 7;
+                    rect1.X = midx - 30 - 8 - rect1.Width;
+                    rect1.Y = pixelY - 7;
 
                     if (rect1.Y + 15 > pixelH)
                     {
                         rect1.Y -= 15;
                     }
 
-                    rect2.X = x1 + 30 + 8;
-                    rect2.Y = tmpPixel - 7;
+                    rect2.X = midx + 30 + 8;
+                    rect2.Y = pixelY - 7;
 
                     if (rect2.Y + 15 > pixelH)
                     {
                         rect2.Y -= 15;
                     }
 
-                    if (tmpV % 1000 == 0)
+                    if (depthMm % 1000 == 0)
                     {
-                        g.DrawString($"{tmpV / 1000}m", font, Brushes.Black, rect1, format);
-                        g.DrawLine(pen, leftx - h, tmpPixel, leftx, tmpPixel);
-                        g.DrawString($"{tmpV / 1000}m", font, Brushes.Black, rect2, format1);
-                        g.DrawLine(pen, rightx + h, tmpPixel, rightx, tmpPixel);
+                        g.DrawString($"{depthMm / 1000}m", font, Brushes.Black, rect1, format);
+                        g.DrawLine(pen, leftx - h, pixelY, leftx, pixelY);
+                        g.DrawString($"{depthMm / 1000}m", font, Brushes.Black, rect2, format1);
+                        g.DrawLine(pen, rightx + h, pixelY, rightx, pixelY);
                     }
                     else
                     {
-                        g.DrawLine(pen, leftx - length1, tmpPixel, leftx, tmpPixel);
-                        g.DrawLine(pen, rightx + length1, tmpPixel, rightx, tmpPixel);
+                        g.DrawLine(pen, leftx - length1, pixelY, leftx, pixelY);
+                        g.DrawLine(pen, rightx + length1, pixelY, rightx, pixelY);
                     }
                 }
-                else if (Math.Abs(tmpV % (1000 * LineUnit / LineCnt)) < 0.00001)
+                else if (Math.Abs(depthMm % (1000 * LineUnit / LineCnt)) < 0.00001)
                 {
 
-                    g.DrawLine(pen, leftx - length2, tmpPixel, leftx, tmpPixel);
-                    g.DrawLine(pen, rightx + length2, tmpPixel, rightx, tmpPixel);
+                    g.DrawLine(pen, leftx - length2, pixelY, leftx, pixelY);
+                    g.DrawLine(pen, rightx + length2, pixelY, rightx, pixelY);
                 }
 
-                if (Math.Abs(tmpV % (1000 * LineUnit / LineCnt)) < 0.00001)
+                if (Math.Abs(depthMm % (1000 * LineUnit / LineCnt)) < 0.00001)
                 {
                     if (_controller.ListSectData[CurPage * 3].DefectList.Count == 0 && _controller.ListSectData[CurPage * 3 + 1].DefectList.Count == 0 && _controller.ListSectData[CurPage * 3 + 2].DefectList.Count == 0 && vcnt < (MeterCtrlH - HeightDifference_) / (LineUnit * LineCnt))
                     {
                         vcnt++;
-                        g.DrawLine(pen, leftx, tmpPixel, rightx, tmpPixel + PixelPerMeter * HeightDifference_);
-                        g.DrawLine(pen, rightx, tmpPixel, leftx, tmpPixel + PixelPerMeter * HeightDifference_);
+                        g.DrawLine(pen, leftx, pixelY, rightx, pixelY + PixelPerMeter * HeightDifference_);
+                        g.DrawLine(pen, rightx, pixelY, leftx, pixelY + PixelPerMeter * HeightDifference_);
                     }
                     else
                     {
@@ -810,7 +810,7 @@ namespace TorleRo.pstWave
                             {
                                 CPstDefect defect = daSectData.DefectList[j];
                                 
-                                if (tmpV < defect.EndDepth * 1000 && tmpV > defect.StartDepth * 1000 || tmpV < defect.StartDepth * 1000 && tmpV > defect.EndDepth * 1000)
+                                if (depthMm < defect.EndDepth * 1000 && depthMm > defect.StartDepth * 1000 || depthMm < defect.StartDepth * 1000 && depthMm > defect.EndDepth * 1000)
                                 {
                                     shouldDrawNoDefectStub = false;
                                     break;
@@ -824,16 +824,16 @@ namespace TorleRo.pstWave
                             {
                                 if (i % 3 == 1)
                                 {
-                                    if (tmpPixel - PixelPerMeter * HeightDifference_ > PixelOffetH_)
+                                    if (pixelY - PixelPerMeter * HeightDifference_ > PixelOffetH_)
                                     {
-                                        g.DrawLine(pen, rightx, tmpPixel - PixelPerMeter * HeightDifference_, leftx, tmpPixel);
+                                        g.DrawLine(pen, rightx, pixelY - PixelPerMeter * HeightDifference_, leftx, pixelY);
                                     }
                                 }
                                 if (i % 3 == 2)
                                 {
-                                    if (tmpPixel - PixelPerMeter * HeightDifference_ > PixelOffetH_)
+                                    if (pixelY - PixelPerMeter * HeightDifference_ > PixelOffetH_)
                                     {
-                                        g.DrawLine(pen, leftx, tmpPixel - PixelPerMeter * HeightDifference_, rightx, tmpPixel);
+                                        g.DrawLine(pen, leftx, pixelY - PixelPerMeter * HeightDifference_, rightx, pixelY);
                                     }
                                 }
                             }
@@ -841,8 +841,8 @@ namespace TorleRo.pstWave
                     }
                 }
 
-                tmpV++;
-                tmpPixel += PixelPerMeter / 1000;
+                depthMm++;
+                pixelY += PixelPerMeter / 1000;
             }
 
             return bt;
