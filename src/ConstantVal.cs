@@ -3,13 +3,13 @@ namespace TorleRo
     public static class ConstantVal
     {
         /// <summary>
-        /// Read from app settings key "MultLan" on every access; null when the key is absent.
+        /// Read from the app settings key Lan on every access; null when the key is absent.
         /// </summary>
         public static string MulLan
         {
             get
             {
-                return System.Configuration.ConfigurationManager.AppSettings["MultLan"];
+                return System.Configuration.ConfigurationManager.AppSettings[Lan];
             }
         }
 
