@@ -13,7 +13,7 @@ namespace TorleRo
 {
     /// <summary>
     /// The Project, Tools and Help menus (the corrections that have their own dialogs, the
-    /// calculator and the menus' opening are in GarneNix.6.cs).
+    /// calculator and the menus' opening are in GarneNix.ToolbarAndWaveEdit.cs).
     /// </summary>
     public partial class GarneNix : Form
     {
