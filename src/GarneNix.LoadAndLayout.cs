@@ -291,9 +291,9 @@ namespace TorleRo
             }
             for (int i = 0; i < lvPileList.Items.Count; i++)
             {
-                // Only the first item whose Tag equals aaa is selected and highlighted. Every
-                // other item was reset to white in the loop above.
-                if ((string)lvPileList.Items[i].Tag == this.aaa)
+                // Only the first item whose Tag equals _startFileName is selected and highlighted.
+                // Every other item was reset to white in the loop above.
+                if ((string)lvPileList.Items[i].Tag == this._startFileName)
                 {
                     lvPileList.Items[i].Selected = true;
                     lvPileList.Items[i].BackColor = Color.FromName("MenuHighlight");

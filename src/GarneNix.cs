@@ -19,7 +19,7 @@ namespace TorleRo
         private string _recentFilesFile = "recentFiles.txt";
         private int showMode = 0;
         private DalteRo _configPanel = null;
-        private string aaa = "";
+        private string _startFileName = "";
         private IContainer components = null;
         private bool ready4interact = false;
         private BackgroundWorker _bgwSaveStatus;
@@ -247,7 +247,7 @@ namespace TorleRo
         public GarneNix(string filename)
         {
 
-            aaa = filename;
+            _startFileName = filename;
             InitializeComponent();
             // DoubleBuffered is not public on ListView, so it is set through reflection; it
             // reduces flicker while loadPileFiles adds items one at a time with DoEvents between
