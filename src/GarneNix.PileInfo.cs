@@ -299,7 +299,7 @@ namespace TorleRo
                         PAD.Add(5);
                     }
                 }
-                List<int> soch = new List<int>();
+                List<int> sectMarks = new List<int>();
                 for (var i = 0; i < ptsCount; i++)
                 {
                     // The branch order matters. A 5 on either grade, or 4 on both, gives mark 4. A
@@ -307,38 +307,38 @@ namespace TorleRo
                     // down. The worse grade is checked before the pairs.
                     if (UP[i] == 5 || PAD[i] == 5)
                     {
-                        soch.Add(4);
+                        sectMarks.Add(4);
                     }
                     else if (UP[i] == 4 && PAD[i] == 4)
                     {
-                        soch.Add(4);
+                        sectMarks.Add(4);
                     }
                     else if (UP[i] == 4 || PAD[i] == 4)
                     {
-                        soch.Add(3);
+                        sectMarks.Add(3);
                     }
                     else if (UP[i] == 3 && PAD[i] == 3)
                     {
-                        soch.Add(3);
+                        sectMarks.Add(3);
                     }
                     else if (UP[i] == 3 || PAD[i] == 3)
                     {
-                        soch.Add(2);
+                        sectMarks.Add(2);
                     }
                     else if (UP[i] == 2 && PAD[i] == 2)
                     {
-                        soch.Add(2);
+                        sectMarks.Add(2);
                     }
                     else if (UP[i] == 2 || PAD[i] == 2)
                     {
-                        soch.Add(1);
+                        sectMarks.Add(1);
                     }
                     else
                     {
-                        soch.Add(1);
+                        sectMarks.Add(1);
                     }
                 }
-                eachsectionmarks.Add(soch);
+                eachsectionmarks.Add(sectMarks);
             }
             for (var i = 0; i < ptsCount; i++)
             {
@@ -473,8 +473,8 @@ namespace TorleRo
             // list.
             Ctrller.SelectDepths.Add(Ctrller.ListSectData[idxSect].Points[0].DestDepth);
 
-            object xx = Ctrller;
-            pstDataTable.Init(ref xx);
+            object oCtrl = Ctrller;
+            pstDataTable.Init(ref oCtrl);
 
             pstPointWave.Repaint();
             pstListWave.Repaint();
@@ -601,8 +601,8 @@ namespace TorleRo
                             list[i].SectInfo.DestStartDepth = t;
                             list[i].SectInfo.SourStartDepth = t + sourDepth;
                         }
-                        object xx = Ctrller;
-                        pstDataTable.Init(ref xx);
+                        object oCtrl = Ctrller;
+                        pstDataTable.Init(ref oCtrl);
                         InvalidateAll();
                     }
                 }
@@ -817,8 +817,8 @@ namespace TorleRo
                 tsmIsCountIntegrity.Enabled = false;
                 tsmIntegrityCategoryIndex.Checked = false;
                 Ctrller.UIParam.IsShowIntegrityCategoryIndex = false;
-                object xx = Ctrller;
-                pstMultiAnaView.Init(ref xx);
+                object oCtrl = Ctrller;
+                pstMultiAnaView.Init(ref oCtrl);
                 pstMultiAnaView.resize();
                 pstMultiAnaView.Repaint();
                 pstMultiWavesView.Repaint();
@@ -832,8 +832,8 @@ namespace TorleRo
                 tsmIsCountIntegrity.Enabled = true;
                 tsmIntegrityCategoryIndex.Checked = true;
                 Ctrller.UIParam.IsShowIntegrityCategoryIndex = true;
-                object xx = Ctrller;
-                pstMultiAnaView.Init(ref xx);
+                object oCtrl = Ctrller;
+                pstMultiAnaView.Init(ref oCtrl);
                 pstMultiAnaView.resize();
                 pstMultiAnaView.Repaint();
                 pstMultiWavesView.Repaint();
@@ -851,8 +851,8 @@ namespace TorleRo
             if (Ctrller?.PstData == null)
                 return;
             Ctrller.PrjCfg.SampleInfo.PsdUnit = cbPSDUnit.SelectedIndex;
-            object xx = Ctrller;
-            pstDataTable.Init(ref xx);
+            object oCtrl = Ctrller;
+            pstDataTable.Init(ref oCtrl);
             InvalidateAll();
         }
         private void dtpTestDate_ValueChanged(object sender, EventArgs e)

@@ -304,14 +304,14 @@ namespace TorleRo
         {
             // Save, print and export need loaded data, so these items are enabled only when a
             // controller exists and its PstData is not null.
-            bool b = (Ctrller != null) && (Ctrller.PstData != null);
-            tsmSave.Enabled = b;
-            tsmSaveAs.Enabled = b;
-            tmsPrintSetup.Enabled = b;
-            tsmPrintPreview.Enabled = b;
-            tsmPrintToWrod.Enabled = b;
-            tsmPrintToPic.Enabled = b;
-            tsmExportExcelMode1.Enabled = b;
+            bool isFileOpened = (Ctrller != null) && (Ctrller.PstData != null);
+            tsmSave.Enabled = isFileOpened;
+            tsmSaveAs.Enabled = isFileOpened;
+            tmsPrintSetup.Enabled = isFileOpened;
+            tsmPrintPreview.Enabled = isFileOpened;
+            tsmPrintToWrod.Enabled = isFileOpened;
+            tsmPrintToPic.Enabled = isFileOpened;
+            tsmExportExcelMode1.Enabled = isFileOpened;
         }
         /// <summary>导入数据文件,读取文件后判断文件，如果是pst文件，就读取，如果是pss就读取</summary>
         private void tsmOpen_Click(object sender, EventArgs e)
