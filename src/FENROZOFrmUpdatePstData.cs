@@ -26,7 +26,7 @@ namespace TorleRo
             InitializeComponent();
             // A null grade selects the first entry. Otherwise the grade is used directly as the
             // index, so it must be 0 to 3 or the setter throws.
-            cbIntegrity.SelectedIndex = (pileLevel == null) ? 0 : (int) pileLevel.Value;
+            cbIntegrity.SelectedIndex = (pileLevel == null) ? 0 : pileLevel.Value;
             txtRemark.Text = remark;
         }
 

@@ -34,7 +34,7 @@ namespace TorleRo
             // millimetres to avoid float remainder error. For example, 12.35 m with a 100 mm gap
             // gives 12350 % 100 = 50, so j = 0.05.
             int i = (int)(Ctrller.ListSectData[idxSect].Points[ptsCount - 1].DestDepth * 1000);
-            float j = (float)(i % (int)(Ctrller.Gap) / 1000f);
+            float j = i % (int)(Ctrller.Gap) / 1000f;
             // Values are rounded to 3 decimals through text so that depths compared here match the
             // millimetre grid and do not drift by float noise.
             j = Convert.ToSingle(j.ToString("f3"));
