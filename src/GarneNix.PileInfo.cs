@@ -117,7 +117,6 @@ namespace TorleRo
             // exactly eight. The lists must hold at least that many keys.
             for (var i = 0; i < 6; i++)
             {
-                var vv = pileshape.ht[i].ToString();
                 cbPileShape.Items.Add((string)pileshape.ht[i]);
             }
             cbPileShape.Enabled = !Ctrller.LockedParam.PileShape.islock;
@@ -131,7 +130,6 @@ namespace TorleRo
             cmbPileType.Items.Clear();
             for (var i = 0; i < 8; i++)
             {
-                var vv = pilenodetype.ht[i].ToString();
                 cmbPileType.Items.Add((string)pilenodetype.ht[i]);
             }
             cmbPileType.SelectedIndex = Ctrller.PrjCfg.JobInfo.PileType;
@@ -440,8 +438,6 @@ namespace TorleRo
         private void gbPrjInfoLoad()
         {
             if (Ctrller?.PstData == null) return;
-
-            var lockedCfg = Ctrller.LockedParam;
         }
 
         #endregion
