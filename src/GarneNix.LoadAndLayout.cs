@@ -689,7 +689,7 @@ namespace TorleRo
                 // The page size shrinks as the spacing factor grows. Factor 2 gives 128, 4 gives
                 // 64, 8 gives 32 and 16 gives 16. The factor is always a power of two up to 16, so
                 // the division is exact and never by zero.
-                sbWaveTrack.LargeChange = 256 / Ctrller.UIParam.IListWaveSpacingFactor;
+                sbWaveTrack.LargeChange = Ctrller.UIParam.ScrollMax / Ctrller.UIParam.IListWaveSpacingFactor;
                 Ctrller.UIParam.ScrollLargeChange = sbWaveTrack.LargeChange;
                 sbWaveTrack.Visible = true;
                 Ctrller.UIParam.NeedScroll = true;
@@ -698,7 +698,7 @@ namespace TorleRo
             else
             {
                 sbWaveTrack.Visible = false;
-                sbWaveTrack.LargeChange = 256 / Ctrller.UIParam.IListWaveSpacingFactor;
+                sbWaveTrack.LargeChange = Ctrller.UIParam.ScrollMax / Ctrller.UIParam.IListWaveSpacingFactor;
                 Ctrller.UIParam.ScrollLargeChange = sbWaveTrack.LargeChange;
             }
             #endregion

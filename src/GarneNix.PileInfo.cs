@@ -914,7 +914,7 @@ namespace TorleRo
             }
             // The result is true only when the caller counted to 5. Any other argument reports a
             // save failure.
-            e.Result = (till == 5);
+            e.Result = (till == (int)PSTSaveStatus.sucess);
         }
 
         private void bgwSaveStatus_ProgressChanged(object sender, ProgressChangedEventArgs e)

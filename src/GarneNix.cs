@@ -618,8 +618,8 @@ namespace TorleRo
                 // SaveFile runs on the UI thread; its result is only passed to the worker as a
                 // flag, 5 on success and 3 on failure.
                 int flag = Ctrller.SaveFile(strNewIntegrityfName)
-                    ? 5
-                    : 3;
+                    ? (int)PSTSaveStatus.sucess
+                    : (int)PSTSaveStatus.fail;
 
                 // A save requested while the worker is still busy writes the file but starts no
                 // new progress run.
@@ -649,8 +649,8 @@ namespace TorleRo
                 // The .PST path is used only to reselect the row below when no .PSS row is found.
                 strSaveFName = Path.ChangeExtension(Ctrller?.CurFileName, ".PST");
                 int nFlag = Ctrller.SaveFile(strNewIntegrityfName)
-                    ? 5
-                    : 3;
+                    ? (int)PSTSaveStatus.sucess
+                    : (int)PSTSaveStatus.fail;
 
                 if (!_bgwSaveStatus.IsBusy)
                 {
