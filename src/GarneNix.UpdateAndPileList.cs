@@ -218,7 +218,7 @@ namespace TorleRo
         }
 
         /// <summary>
-        /// 重命名文件 部分重写
+        /// 重命名文件
         /// </summary>
         private void tsMenuRename_Click(object sender, EventArgs e)
         {

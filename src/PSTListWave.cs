@@ -182,7 +182,7 @@ namespace TorleRo
         }
 
         /// <summary>
-        /// The author's ten grey levels (as the printed grey view): each 100 of amplitude is a
+        /// The ten grey levels (as the printed grey view): each 100 of amplitude is a
         /// level up from 5 for positive and down from 4 for negative samples.
         /// </summary>
         internal static int GreyLevel(float value)
