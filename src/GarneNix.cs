@@ -19,7 +19,7 @@ namespace TorleRo
         private string _recentFilesFile = "recentFiles.txt";
         private int showMode = 0;
         private DalteRo _configPanel = null;
-        private string aaa = "";
+        private string _startFileName = "";
         private IContainer components = null;
         private bool ready4interact = false;
         private BackgroundWorker _bgwSaveStatus;
@@ -247,7 +247,7 @@ namespace TorleRo
         public GarneNix(string filename)
         {
 
-            aaa = filename;
+            _startFileName = filename;
             InitializeComponent();
             // DoubleBuffered is not public on ListView, so it is set through reflection; it
             // reduces flicker while loadPileFiles adds items one at a time with DoEvents between
@@ -304,14 +304,14 @@ namespace TorleRo
         {
             // Save, print and export need loaded data, so these items are enabled only when a
             // controller exists and its PstData is not null.
-            bool b = (Ctrller != null) && (Ctrller.PstData != null);
-            tsmSave.Enabled = b;
-            tsmSaveAs.Enabled = b;
-            tmsPrintSetup.Enabled = b;
-            tsmPrintPreview.Enabled = b;
-            tsmPrintToWrod.Enabled = b;
-            tsmPrintToPic.Enabled = b;
-            tsmExportExcelMode1.Enabled = b;
+            bool isFileOpened = (Ctrller != null) && (Ctrller.PstData != null);
+            tsmSave.Enabled = isFileOpened;
+            tsmSaveAs.Enabled = isFileOpened;
+            tmsPrintSetup.Enabled = isFileOpened;
+            tsmPrintPreview.Enabled = isFileOpened;
+            tsmPrintToWrod.Enabled = isFileOpened;
+            tsmPrintToPic.Enabled = isFileOpened;
+            tsmExportExcelMode1.Enabled = isFileOpened;
         }
         /// <summary>导入数据文件,读取文件后判断文件，如果是pst文件，就读取，如果是pss就读取</summary>
         private void tsmOpen_Click(object sender, EventArgs e)
@@ -618,8 +618,8 @@ namespace TorleRo
                 // SaveFile runs on the UI thread; its result is only passed to the worker as a
                 // flag, 5 on success and 3 on failure.
                 int flag = Ctrller.SaveFile(strNewIntegrityfName)
-                    ? 5
-                    : 3;
+                    ? (int)PSTSaveStatus.sucess
+                    : (int)PSTSaveStatus.fail;
 
                 // A save requested while the worker is still busy writes the file but starts no
                 // new progress run.
@@ -649,8 +649,8 @@ namespace TorleRo
                 // The .PST path is used only to reselect the row below when no .PSS row is found.
                 strSaveFName = Path.ChangeExtension(Ctrller?.CurFileName, ".PST");
                 int nFlag = Ctrller.SaveFile(strNewIntegrityfName)
-                    ? 5
-                    : 3;
+                    ? (int)PSTSaveStatus.sucess
+                    : (int)PSTSaveStatus.fail;
 
                 if (!_bgwSaveStatus.IsBusy)
                 {

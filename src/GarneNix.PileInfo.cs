@@ -34,7 +34,7 @@ namespace TorleRo
             // millimetres to avoid float remainder error. For example, 12.35 m with a 100 mm gap
             // gives 12350 % 100 = 50, so j = 0.05.
             int i = (int)(Ctrller.ListSectData[idxSect].Points[ptsCount - 1].DestDepth * 1000);
-            float j = (float)(i % (int)(Ctrller.Gap) / 1000f);
+            float j = i % (int)(Ctrller.Gap) / 1000f;
             // Values are rounded to 3 decimals through text so that depths compared here match the
             // millimetre grid and do not drift by float noise.
             j = Convert.ToSingle(j.ToString("f3"));
@@ -117,7 +117,6 @@ namespace TorleRo
             // exactly eight. The lists must hold at least that many keys.
             for (var i = 0; i < 6; i++)
             {
-                var vv = pileshape.ht[i].ToString();
                 cbPileShape.Items.Add((string)pileshape.ht[i]);
             }
             cbPileShape.Enabled = !Ctrller.LockedParam.PileShape.islock;
@@ -131,7 +130,6 @@ namespace TorleRo
             cmbPileType.Items.Clear();
             for (var i = 0; i < 8; i++)
             {
-                var vv = pilenodetype.ht[i].ToString();
                 cmbPileType.Items.Add((string)pilenodetype.ht[i]);
             }
             cmbPileType.SelectedIndex = Ctrller.PrjCfg.JobInfo.PileType;
@@ -299,7 +297,7 @@ namespace TorleRo
                         PAD.Add(5);
                     }
                 }
-                List<int> soch = new List<int>();
+                List<int> sectMarks = new List<int>();
                 for (var i = 0; i < ptsCount; i++)
                 {
                     // The branch order matters. A 5 on either grade, or 4 on both, gives mark 4. A
@@ -307,38 +305,38 @@ namespace TorleRo
                     // down. The worse grade is checked before the pairs.
                     if (UP[i] == 5 || PAD[i] == 5)
                     {
-                        soch.Add(4);
+                        sectMarks.Add(4);
                     }
                     else if (UP[i] == 4 && PAD[i] == 4)
                     {
-                        soch.Add(4);
+                        sectMarks.Add(4);
                     }
                     else if (UP[i] == 4 || PAD[i] == 4)
                     {
-                        soch.Add(3);
+                        sectMarks.Add(3);
                     }
                     else if (UP[i] == 3 && PAD[i] == 3)
                     {
-                        soch.Add(3);
+                        sectMarks.Add(3);
                     }
                     else if (UP[i] == 3 || PAD[i] == 3)
                     {
-                        soch.Add(2);
+                        sectMarks.Add(2);
                     }
                     else if (UP[i] == 2 && PAD[i] == 2)
                     {
-                        soch.Add(2);
+                        sectMarks.Add(2);
                     }
                     else if (UP[i] == 2 || PAD[i] == 2)
                     {
-                        soch.Add(1);
+                        sectMarks.Add(1);
                     }
                     else
                     {
-                        soch.Add(1);
+                        sectMarks.Add(1);
                     }
                 }
-                eachsectionmarks.Add(soch);
+                eachsectionmarks.Add(sectMarks);
             }
             for (var i = 0; i < ptsCount; i++)
             {
@@ -440,8 +438,6 @@ namespace TorleRo
         private void gbPrjInfoLoad()
         {
             if (Ctrller?.PstData == null) return;
-
-            var lockedCfg = Ctrller.LockedParam;
         }
 
         #endregion
@@ -473,8 +469,8 @@ namespace TorleRo
             // list.
             Ctrller.SelectDepths.Add(Ctrller.ListSectData[idxSect].Points[0].DestDepth);
 
-            object xx = Ctrller;
-            pstDataTable.Init(ref xx);
+            object oCtrl = Ctrller;
+            pstDataTable.Init(ref oCtrl);
 
             pstPointWave.Repaint();
             pstListWave.Repaint();
@@ -601,8 +597,8 @@ namespace TorleRo
                             list[i].SectInfo.DestStartDepth = t;
                             list[i].SectInfo.SourStartDepth = t + sourDepth;
                         }
-                        object xx = Ctrller;
-                        pstDataTable.Init(ref xx);
+                        object oCtrl = Ctrller;
+                        pstDataTable.Init(ref oCtrl);
                         InvalidateAll();
                     }
                 }
@@ -817,8 +813,8 @@ namespace TorleRo
                 tsmIsCountIntegrity.Enabled = false;
                 tsmIntegrityCategoryIndex.Checked = false;
                 Ctrller.UIParam.IsShowIntegrityCategoryIndex = false;
-                object xx = Ctrller;
-                pstMultiAnaView.Init(ref xx);
+                object oCtrl = Ctrller;
+                pstMultiAnaView.Init(ref oCtrl);
                 pstMultiAnaView.resize();
                 pstMultiAnaView.Repaint();
                 pstMultiWavesView.Repaint();
@@ -832,8 +828,8 @@ namespace TorleRo
                 tsmIsCountIntegrity.Enabled = true;
                 tsmIntegrityCategoryIndex.Checked = true;
                 Ctrller.UIParam.IsShowIntegrityCategoryIndex = true;
-                object xx = Ctrller;
-                pstMultiAnaView.Init(ref xx);
+                object oCtrl = Ctrller;
+                pstMultiAnaView.Init(ref oCtrl);
                 pstMultiAnaView.resize();
                 pstMultiAnaView.Repaint();
                 pstMultiWavesView.Repaint();
@@ -851,8 +847,8 @@ namespace TorleRo
             if (Ctrller?.PstData == null)
                 return;
             Ctrller.PrjCfg.SampleInfo.PsdUnit = cbPSDUnit.SelectedIndex;
-            object xx = Ctrller;
-            pstDataTable.Init(ref xx);
+            object oCtrl = Ctrller;
+            pstDataTable.Init(ref oCtrl);
             InvalidateAll();
         }
         private void dtpTestDate_ValueChanged(object sender, EventArgs e)
@@ -918,7 +914,7 @@ namespace TorleRo
             }
             // The result is true only when the caller counted to 5. Any other argument reports a
             // save failure.
-            e.Result = (till == 5);
+            e.Result = (till == (int)PSTSaveStatus.sucess);
         }
 
         private void bgwSaveStatus_ProgressChanged(object sender, ProgressChangedEventArgs e)
