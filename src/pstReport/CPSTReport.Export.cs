@@ -738,20 +738,20 @@ namespace TorleRo.pstReport
             try
             {
                 //编辑word文档
-                using (DocX document0 = DocX.Create(fileName, DocumentTypes.Document))
+                using (DocX document = DocX.Create(fileName, DocumentTypes.Document))
                 {
                     //编辑页眉页脚
-                    insertHeaderFooter(document0);
+                    insertHeaderFooter(document);
                 
-                    wordMode1Pages(document0, progress);
+                    wordMode1Pages(document, progress);
 
                     // Resets the page index for the next run.
                     _curPageIndex = 0;
 
                     // A 1-point empty paragraph ends the document after the last inserted content.
-                    document0.InsertParagraph("").FontSize(1);
+                    document.InsertParagraph("").FontSize(1);
 
-                    document0.Save();
+                    document.Save();
 
                     retval = true;
                 }
@@ -777,7 +777,7 @@ namespace TorleRo.pstReport
         /// The pages of the current file in the order _dataSeq gives, each after its title, the
         /// progress form counting them.
         /// </summary>
-        private void wordMode1Pages(DocX document0, FENROZOFrmProgress progress)
+        private void wordMode1Pages(DocX document, FENROZOFrmProgress progress)
         {
             for (int idx = 0; idx < _pageCount; idx++)
             {
@@ -791,30 +791,30 @@ namespace TorleRo.pstReport
                 switch (_dataSeq[_curPageIndex])
                 {
                     case 1:
-                        insertTitle(document0, LayoutArgs.Title.Text.Trim()+ TorleRo.Properties.Resources.CPSTReport_Curve);
+                        insertTitle(document, LayoutArgs.Title.Text.Trim()+ TorleRo.Properties.Resources.CPSTReport_Curve);
 							
-                        wordMode1PSTSummary(document0);
+                        wordMode1PSTSummary(document);
 
                         _curAnaViewIndex++;
                         break;
                     case 2:
-                        insertTitle(document0, LayoutArgs.Title.Text.Trim()+ TorleRo.Properties.Resources.CPSTReport_Waveform);
+                        insertTitle(document, LayoutArgs.Title.Text.Trim()+ TorleRo.Properties.Resources.CPSTReport_Waveform);
 
-                        wordMode1WaveList(document0);
+                        wordMode1WaveList(document);
 
                         _curWaveListIndex++;
                         break;
                     case 3:
-                        insertTitle(document0, LayoutArgs.Title.Text.Trim()+ TorleRo.Properties.Resources.CPSTReport_DataTable);
+                        insertTitle(document, LayoutArgs.Title.Text.Trim()+ TorleRo.Properties.Resources.CPSTReport_DataTable);
 
-                        wordMode1DataTab(document0);
+                        wordMode1DataTab(document);
 
                         _curDataTableIndex++;
                         break;
                     case 4:
-                        insertTitle(document0, LayoutArgs.Title.Text.Trim() + TorleRo.Properties.Resources.CPSTReport_Image);
+                        insertTitle(document, LayoutArgs.Title.Text.Trim() + TorleRo.Properties.Resources.CPSTReport_Image);
 
-                        wordMode1GreyPic(document0);
+                        wordMode1GreyPic(document);
 
                         _curGreyViewIndex++;
                         break;

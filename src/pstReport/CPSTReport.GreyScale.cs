@@ -18,10 +18,10 @@ namespace TorleRo.pstReport
 		private void drawGreyPic(ref Graphics graph, int zoom )
 		{
 			int a = zoom;
-			SReportLayout S = LayoutArgs.Layout;
+			SReportLayout layout = LayoutArgs.Layout;
 			float f_report_width = LayoutArgs.Layout.ReportWidth * a;
 			// The body height excludes the title and the footer, all scaled by zoom.
-			float f_report_height = LayoutArgs.Layout.ReportHeight * a - S.TitleHeight * a - LayoutArgs.Footer.Size * a;
+			float f_report_height = LayoutArgs.Layout.ReportHeight * a - layout.TitleHeight * a - LayoutArgs.Footer.Size * a;
 			float left;
 			float top;
 			int wavePerPage = getWavePerPage(LayoutArgs);
@@ -35,7 +35,7 @@ namespace TorleRo.pstReport
 			int totalPage = (sectCnt / sectPerPage * divide);
 			muberOfWaveCurPage = (this._curGreyViewIndex + 1 > totalPage && LayoutArgs.OneSecWidthAdapt) ? (sectCnt % sectPerPage) : sectPerPage;
 
-			Font drawFont = new Font(Properties.Resources.Fenrozo_Font_0, S.BodySize * a, FontStyle.Regular, GraphicsUnit.Pixel);
+			Font drawFont = new Font(Properties.Resources.Fenrozo_Font_0, layout.BodySize * a, FontStyle.Regular, GraphicsUnit.Pixel);
 			Font panelFont = new Font(Properties.Resources.Fenrozo_Font_0, 10 * a, FontStyle.Regular, GraphicsUnit.Pixel);
 			Font nameFont = new Font(Properties.Resources.Fenrozo_Font_0, 12 * a, FontStyle.Regular, GraphicsUnit.Pixel);
 			Pen blackPen = new Pen(Color.Black, a);
@@ -48,7 +48,7 @@ namespace TorleRo.pstReport
 			formatName.Alignment = StringAlignment.Near;
 
 			left = LayoutArgs.MarginLeft * a;
-			top = LayoutArgs.MarginTop * a + S.TitleHeight * a;
+			top = LayoutArgs.MarginTop * a + layout.TitleHeight * a;
 			float f_depth_width = 15 * a;
 			float f_depth_name_width = 0 * a;
 			float f_peak_name_width = 5 * a;
@@ -77,14 +77,14 @@ namespace TorleRo.pstReport
 			for (int i = pointIdxOfSect, j = threeWaveTotal; j < threeWaveTotal + pageIdxOfCurOne; j++)
 			{
 				int SectIdx = 0;
-				for (int j1 = 0; j1 < _controller.ListSectData.Count; j1++)
+				for (int dataIdx = 0; dataIdx < _controller.ListSectData.Count; dataIdx++)
 				{
-					if (_controller.ListSectData[j1].SectInfo.SectNo == _sectList[j])
+					if (_controller.ListSectData[dataIdx].SectInfo.SectNo == _sectList[j])
 					{
-						SectIdx = j1;
+						SectIdx = dataIdx;
 						// Forcing the loop variable past the end stops the search at the first
 						// matching section number. If no number matches, index 0 is used.
-						j1 = _controller.ListSectData.Count;
+						dataIdx = _controller.ListSectData.Count;
 					}
 				}
 				//sectName

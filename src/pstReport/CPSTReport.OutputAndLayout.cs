@@ -327,13 +327,13 @@ namespace TorleRo.pstReport
             {
                 listFileName.Add(Path.GetFileNameWithoutExtension(fileNames[i]));
             }
-            int[] posit = CPSTAlgorithm.stringSort(listFileName.ToArray());
-            List<string> tempFileName = new List<string>();
+            int[] order = CPSTAlgorithm.stringSort(listFileName.ToArray());
+            List<string> sortedFileNames = new List<string>();
             for (int i = 0; i < fileNames.Length; i++)
             {
-                tempFileName.Add(fileNames[posit[i]]);
+                sortedFileNames.Add(fileNames[order[i]]);
             }
-            return tempFileName.ToArray();
+            return sortedFileNames.ToArray();
         }
         #endregion
         //输出文本

@@ -45,13 +45,13 @@ namespace TorleRo.pstReport
             double docW = document.PageWidth - document.MarginLeft - document.MarginRight;
 
             Table table = document.InsertTable(rows, cols);
-            Border b1 = new Border(BorderStyle.Tcbs_single, BorderSize.two, 0, Color.Black);
-            table.SetBorder(TableBorderType.InsideH, b1);
-            table.SetBorder(TableBorderType.InsideV, b1);
-            table.SetBorder(TableBorderType.Bottom, b1);
-            table.SetBorder(TableBorderType.Left, b1);
-            table.SetBorder(TableBorderType.Right, b1);
-            table.SetBorder(TableBorderType.Top, b1);
+            Border border = new Border(BorderStyle.Tcbs_single, BorderSize.two, 0, Color.Black);
+            table.SetBorder(TableBorderType.InsideH, border);
+            table.SetBorder(TableBorderType.InsideV, border);
+            table.SetBorder(TableBorderType.Bottom, border);
+            table.SetBorder(TableBorderType.Left, border);
+            table.SetBorder(TableBorderType.Right, border);
+            table.SetBorder(TableBorderType.Top, border);
             table.SetTableCellMargin(TableCellMarginType.left, 2);
             table.SetTableCellMargin(TableCellMarginType.right, 2);
             for (int i = 0; i < rows; i++)
@@ -69,31 +69,31 @@ namespace TorleRo.pstReport
                 table.SetColumnWidth(i, columnWidth);
             }
             int curRow = 0;
-            var par0 = table.Rows[curRow].Cells[0].Paragraphs[0];
-            par0.Append(Resources.Fenrozo_TblHead_ProName);
-            par0.Font(fenrozo_Font_0);
-            par0.FontSize(fSize);
-            par0.Alignment = Alignment.center;
+            var par = table.Rows[curRow].Cells[0].Paragraphs[0];
+            par.Append(Resources.Fenrozo_TblHead_ProName);
+            par.Font(fenrozo_Font_0);
+            par.FontSize(fSize);
+            par.Alignment = Alignment.center;
 
-            var par1 = table.Rows[curRow].Cells[1].Paragraphs[0];
-            par1.Append(jobInfo.PrjName);
-            par1.Font(fenrozo_Font_0);
-            par1.FontSize(fSize);
-            par1.Alignment = Alignment.center;
+            par = table.Rows[curRow].Cells[1].Paragraphs[0];
+            par.Append(jobInfo.PrjName);
+            par.Font(fenrozo_Font_0);
+            par.FontSize(fSize);
+            par.Alignment = Alignment.center;
 
-            var par2 = table.Rows[curRow].Cells[3].Paragraphs[0];
-            par2.Append(Resources.CPSTReport_SingleReport_6);
-            par2.Font(fenrozo_Font_0);
-            par2.FontSize(fSize);
-            par2.Alignment = Alignment.center;
+            par = table.Rows[curRow].Cells[3].Paragraphs[0];
+            par.Append(Resources.CPSTReport_SingleReport_6);
+            par.Font(fenrozo_Font_0);
+            par.FontSize(fSize);
+            par.Alignment = Alignment.center;
 
-            var par3 = table.Rows[curRow].Cells[4].Paragraphs[0];
+            par = table.Rows[curRow].Cells[4].Paragraphs[0];
             // A locked test date overrides the job's test time.
-            par3.Append((_controller.LockedParam.TestDate.islock ? (DateTime)_controller.LockedParam.TestDate.Item : _controller.PrjCfg.JobInfo.TestTime).ToString(ConstantVal.TimeShort));
+            par.Append((_controller.LockedParam.TestDate.islock ? (DateTime)_controller.LockedParam.TestDate.Item : _controller.PrjCfg.JobInfo.TestTime).ToString(ConstantVal.TimeShort));
 
-            par3.Font(fenrozo_Font_0);
-            par3.FontSize(fSize);
-            par3.Alignment = Alignment.center;
+            par.Font(fenrozo_Font_0);
+            par.FontSize(fSize);
+            par.Alignment = Alignment.center;
 
             // Merge the right pair before the left pair. Merging 1–2 first would shift the later
             // cells left, so 4–5 would then address the wrong cells.
@@ -101,29 +101,29 @@ namespace TorleRo.pstReport
             table.Rows[curRow].MergeCells(1, 2);
 
             curRow++;
-            var par4 = table.Rows[curRow].Cells[0].Paragraphs[0];
-            par4.Append(Resources.CPSTReport_BuildUnit);
-            par4.Font(fenrozo_Font_0);
-            par4.FontSize(fSize);
-            par4.Alignment = Alignment.center;
+            par = table.Rows[curRow].Cells[0].Paragraphs[0];
+            par.Append(Resources.CPSTReport_BuildUnit);
+            par.Font(fenrozo_Font_0);
+            par.FontSize(fSize);
+            par.Alignment = Alignment.center;
 
-            var par5 = table.Rows[curRow].Cells[1].Paragraphs[0];
-            par5.Append(jobInfo.Construction);
-            par5.Font(fenrozo_Font_0);
-            par5.FontSize(fSize);
-            par5.Alignment = Alignment.center;
+            par = table.Rows[curRow].Cells[1].Paragraphs[0];
+            par.Append(jobInfo.Construction);
+            par.Font(fenrozo_Font_0);
+            par.FontSize(fSize);
+            par.Alignment = Alignment.center;
 
-            var par6 = table.Rows[curRow].Cells[3].Paragraphs[0];
-            par6.Append(Resources.Fenrozo_TblHead_Tester);
-            par6.Font(fenrozo_Font_0);
-            par6.FontSize(fSize);
-            par6.Alignment = Alignment.center;
+            par = table.Rows[curRow].Cells[3].Paragraphs[0];
+            par.Append(Resources.Fenrozo_TblHead_Tester);
+            par.Font(fenrozo_Font_0);
+            par.FontSize(fSize);
+            par.Alignment = Alignment.center;
 
-            var par7 = table.Rows[curRow].Cells[4].Paragraphs[0];
-            par7.Append(jobInfo.Person);
-            par7.Font(fenrozo_Font_0);
-            par7.FontSize(fSize);
-            par7.Alignment = Alignment.center;
+            par = table.Rows[curRow].Cells[4].Paragraphs[0];
+            par.Append(jobInfo.Person);
+            par.Font(fenrozo_Font_0);
+            par.FontSize(fSize);
+            par.Alignment = Alignment.center;
 
             table.Rows[curRow].MergeCells(4, 5);
             table.Rows[curRow].MergeCells(1, 2);
@@ -154,13 +154,13 @@ namespace TorleRo.pstReport
                 rows = 2 + singlePileReportInfo[l].sectNo.Length;
                 cols = 8;
                 Table table2 = document.InsertTable(rows, cols);
-                Border b2 = new Border(BorderStyle.Tcbs_single, BorderSize.two, 0, Color.Black);
-                table2.SetBorder(TableBorderType.InsideH, b2);
-                table2.SetBorder(TableBorderType.InsideV, b2);
-                table2.SetBorder(TableBorderType.Bottom, b2);
-                table2.SetBorder(TableBorderType.Left, b2);
-                table2.SetBorder(TableBorderType.Right, b2);
-                table2.SetBorder(TableBorderType.Top, b2);
+                Border pileBorder = new Border(BorderStyle.Tcbs_single, BorderSize.two, 0, Color.Black);
+                table2.SetBorder(TableBorderType.InsideH, pileBorder);
+                table2.SetBorder(TableBorderType.InsideV, pileBorder);
+                table2.SetBorder(TableBorderType.Bottom, pileBorder);
+                table2.SetBorder(TableBorderType.Left, pileBorder);
+                table2.SetBorder(TableBorderType.Right, pileBorder);
+                table2.SetBorder(TableBorderType.Top, pileBorder);
                 table2.SetTableCellMargin(TableCellMarginType.left, 2);
                 table2.SetTableCellMargin(TableCellMarginType.right, 2);
                 for (int i = 0; i < rows; i++)
@@ -180,125 +180,125 @@ namespace TorleRo.pstReport
                 }
                 curRow = 0;
                 //第一行
-                var par25 = table2.Rows[curRow].Cells[0].Paragraphs[0];
-                par25.Append(Resources.CPSTReport_34);
-                par25.Font(fenrozo_Font_0);
-                par25.FontSize(fSize);
-                par25.Alignment = Alignment.center;
+                par = table2.Rows[curRow].Cells[0].Paragraphs[0];
+                par.Append(Resources.CPSTReport_34);
+                par.Font(fenrozo_Font_0);
+                par.FontSize(fSize);
+                par.Alignment = Alignment.center;
 
-                var par26 = table2.Rows[curRow].Cells[1].Paragraphs[0];
+                par = table2.Rows[curRow].Cells[1].Paragraphs[0];
                 // Empty text still takes the font settings, so the cell matches the others.
-                par26.Append("");
-                par26.Font(fenrozo_Font_0);
-                par26.FontSize(fSize);
-                par26.Alignment = Alignment.center;
+                par.Append("");
+                par.Font(fenrozo_Font_0);
+                par.FontSize(fSize);
+                par.Alignment = Alignment.center;
 
-                var par27 = table2.Rows[curRow].Cells[2].Paragraphs[0];
-                par27.Append(Resources.Fenrozo_TblHead_No);
-                par27.Font(fenrozo_Font_0);
-                par27.FontSize(fSize);
-                par27.Alignment = Alignment.center;
+                par = table2.Rows[curRow].Cells[2].Paragraphs[0];
+                par.Append(Resources.Fenrozo_TblHead_No);
+                par.Font(fenrozo_Font_0);
+                par.FontSize(fSize);
+                par.Alignment = Alignment.center;
 
-                var par28 = table2.Rows[curRow].Cells[3].Paragraphs[0];
-                par28.Append(singlePileReportInfo[l].pileNo);
-                par28.Font(fenrozo_Font_0);
-                par28.FontSize(fSize);
-                par28.Alignment = Alignment.center;
+                par = table2.Rows[curRow].Cells[3].Paragraphs[0];
+                par.Append(singlePileReportInfo[l].pileNo);
+                par.Font(fenrozo_Font_0);
+                par.FontSize(fSize);
+                par.Alignment = Alignment.center;
 
-                var par29 = table2.Rows[curRow].Cells[4].Paragraphs[0];
-                par29.Append(Resources.Fenrozo_TblHead_Diam + "(mm)");
-                par29.Font(fenrozo_Font_0);
-                par29.FontSize(fSize);
-                par29.Alignment = Alignment.center;
+                par = table2.Rows[curRow].Cells[4].Paragraphs[0];
+                par.Append(Resources.Fenrozo_TblHead_Diam + "(mm)");
+                par.Font(fenrozo_Font_0);
+                par.FontSize(fSize);
+                par.Alignment = Alignment.center;
 
-                var par30 = table2.Rows[curRow].Cells[5].Paragraphs[0];
+                par = table2.Rows[curRow].Cells[5].Paragraphs[0];
                 var pileShapeList = new PileShapeList();
-                var par30_0 = singlePileReportInfo[l].pileD.ToString("F0");
+                var pileSize = singlePileReportInfo[l].pileD.ToString("F0");
                 // The shape matching the second PileShapeList entry shows both dimensions as
                 // "D*D2". All other shapes show D only, with no decimals.
                 if (singlePileReportInfo[l].pileShape == pileShapeList.ht[1].ToString())
                 {
-                    par30_0 = string.Format("{0:F0}*{1:F0}", singlePileReportInfo[l].pileD, singlePileReportInfo[l].pileD2);
+                    pileSize = string.Format("{0:F0}*{1:F0}", singlePileReportInfo[l].pileD, singlePileReportInfo[l].pileD2);
                 }
                 else
                 {
-                    par30_0 = string.Format("{0:F0}", singlePileReportInfo[l].pileD);
+                    pileSize = string.Format("{0:F0}", singlePileReportInfo[l].pileD);
                 }
 
-                par30.Append(par30_0);
-                par30.Font(fenrozo_Font_0);
-                par30.FontSize(fSize);
-                par30.Alignment = Alignment.center;
+                par.Append(pileSize);
+                par.Font(fenrozo_Font_0);
+                par.FontSize(fSize);
+                par.Alignment = Alignment.center;
 
-                var par31 = table2.Rows[curRow].Cells[6].Paragraphs[0];
-                par31.Append(Resources.Fenrozo_TblHead_PL + "(m)");
-                par31.Font(fenrozo_Font_0);
-                par31.FontSize(fSize);
-                par31.Alignment = Alignment.center;
+                par = table2.Rows[curRow].Cells[6].Paragraphs[0];
+                par.Append(Resources.Fenrozo_TblHead_PL + "(m)");
+                par.Font(fenrozo_Font_0);
+                par.FontSize(fSize);
+                par.Alignment = Alignment.center;
 
-                var par32 = table2.Rows[curRow].Cells[7].Paragraphs[0];
-                par32.Append(singlePileReportInfo[l].pileLen.ToString("F1"));
-                par32.Font(fenrozo_Font_0);
-                par32.FontSize(fSize);
-                par32.Alignment = Alignment.center;
+                par = table2.Rows[curRow].Cells[7].Paragraphs[0];
+                par.Append(singlePileReportInfo[l].pileLen.ToString("F1"));
+                par.Font(fenrozo_Font_0);
+                par.FontSize(fSize);
+                par.Alignment = Alignment.center;
                 table2.Rows[curRow].MergeCells(0, 1);
 
                 //第二行
                 curRow++;
 
-                var par34 = table2.Rows[curRow].Cells[2].Paragraphs[0];
-                par34.Append(Resources.CPSTReport_35);
-                par34.Font(fenrozo_Font_0);
-                par34.FontSize(fSize);
-                par34.Alignment = Alignment.center;
+                par = table2.Rows[curRow].Cells[2].Paragraphs[0];
+                par.Append(Resources.CPSTReport_35);
+                par.Font(fenrozo_Font_0);
+                par.FontSize(fSize);
+                par.Alignment = Alignment.center;
 
-                par34 = table2.Rows[curRow].Cells[3].Paragraphs[0];
-                par34.Append(Resources.CPSTReport_PileDistance);
-                par34.Font(fenrozo_Font_0);
-                par34.FontSize(fSize);
-                par34.Alignment = Alignment.center;
+                par = table2.Rows[curRow].Cells[3].Paragraphs[0];
+                par.Append(Resources.CPSTReport_PileDistance);
+                par.Font(fenrozo_Font_0);
+                par.FontSize(fSize);
+                par.Alignment = Alignment.center;
 
-                par34 = table2.Rows[curRow].Cells[4].Paragraphs[0];
-                par34.Append(Resources.CPSTReport_36);
-                par34.Font(fenrozo_Font_0);
-                par34.FontSize(fSize);
-                par34.Alignment = Alignment.center;
+                par = table2.Rows[curRow].Cells[4].Paragraphs[0];
+                par.Append(Resources.CPSTReport_36);
+                par.Font(fenrozo_Font_0);
+                par.FontSize(fSize);
+                par.Alignment = Alignment.center;
 
-                par34 = table2.Rows[curRow].Cells[5].Paragraphs[0];
-                par34.Append("");
-                par34.Font(fenrozo_Font_0);
-                par34.FontSize(fSize);
-                par34.Alignment = Alignment.center;
+                par = table2.Rows[curRow].Cells[5].Paragraphs[0];
+                par.Append("");
+                par.Font(fenrozo_Font_0);
+                par.FontSize(fSize);
+                par.Alignment = Alignment.center;
 
-                par34 = table2.Rows[curRow].Cells[6].Paragraphs[0];
-                par34.Append("");
-                par34.Font(fenrozo_Font_0);
-                par34.FontSize(fSize);
-                par34.Alignment = Alignment.center;
+                par = table2.Rows[curRow].Cells[6].Paragraphs[0];
+                par.Append("");
+                par.Font(fenrozo_Font_0);
+                par.FontSize(fSize);
+                par.Alignment = Alignment.center;
 
-                par34 = table2.Rows[curRow].Cells[7].Paragraphs[0];
-                par34.Append(Resources.CPSTReport_37);
-                par34.Font(fenrozo_Font_0);
-                par34.FontSize(fSize);
-                par34.Alignment = Alignment.center;
+                par = table2.Rows[curRow].Cells[7].Paragraphs[0];
+                par.Append(Resources.CPSTReport_37);
+                par.Font(fenrozo_Font_0);
+                par.FontSize(fSize);
+                par.Alignment = Alignment.center;
 
                 for (int i = 0; i < singlePileReportInfo[l].sectNo.Length; i++)
                 {
                     curRow++;
 
-                    par34 = table2.Rows[curRow].Cells[2].Paragraphs[0];
-                    par34.Append(singlePileReportInfo[l].sectNo[i]);
-                    par34.Font(fenrozo_Font_0);
-                    par34.FontSize(fSize);
-                    par34.Alignment = Alignment.center;
+                    par = table2.Rows[curRow].Cells[2].Paragraphs[0];
+                    par.Append(singlePileReportInfo[l].sectNo[i]);
+                    par.Font(fenrozo_Font_0);
+                    par.FontSize(fSize);
+                    par.Alignment = Alignment.center;
 
-                    par34 = table2.Rows[curRow].Cells[3].Paragraphs[0];
+                    par = table2.Rows[curRow].Cells[3].Paragraphs[0];
                     // The spacing is divided by 10 and shown in cm. Example: 1250 gives "125.0
                     // cm".
-                    par34.Append((singlePileReportInfo[l].sectPipeSpacing[i] / 10.0f).ToString("F1") + " cm");
-                    par34.Font(fenrozo_Font_0);
-                    par34.FontSize(fSize);
-                    par34.Alignment = Alignment.center;
+                    par.Append((singlePileReportInfo[l].sectPipeSpacing[i] / 10.0f).ToString("F1") + " cm");
+                    par.Font(fenrozo_Font_0);
+                    par.FontSize(fSize);
+                    par.Alignment = Alignment.center;
                 }
                 // The map is square and takes the smaller of two sizes: the two-column width, or
                 // the height of all rows below the pile number row. Example: column width 60 gives
@@ -354,12 +354,12 @@ namespace TorleRo.pstReport
                 // Column 0, merged from row 1 to the last row, becomes the single tall cell that
                 // holds the section map.
                 table2.MergeCellsInColumn(0, 1, rows - 1);
-                var cell0 = table2.Rows[1].Cells[0];
-                var par37 = cell0.Paragraphs.Last();
-                par37.Alignment = Alignment.center;
+                var mapCell = table2.Rows[1].Cells[0];
+                par = mapCell.Paragraphs.Last();
+                par.Alignment = Alignment.center;
                 var image = document.AddImage(fileName);
                 var picture = image.CreatePicture(picSize, picSize);
-                par37.AppendPicture(picture);
+                par.AppendPicture(picture);
 
                 totalHeight = totalHeight + 1 + 1 + singlePileReportInfo[l].sectNo.Length;
                 // When the rows placed so far reach the body height, a new page starts. The

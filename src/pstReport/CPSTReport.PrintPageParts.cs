@@ -255,7 +255,7 @@ namespace TorleRo.pstReport
             float fX, fY;
 
             // 表头内容字符串
-            string sTemp = "vae";
+            string itemText = "vae";
             RectangleF dRect = new RectangleF();
             Font drawFont = new Font(TorleRo.Properties.Resources.Fenrozo_Font_0, layout.BodySize * cur_zoom, System.Drawing.FontStyle.Regular, GraphicsUnit.Pixel);
             Pen drawPen = new Pen(System.Drawing.Color.Black, cur_zoom);
@@ -295,9 +295,9 @@ namespace TorleRo.pstReport
                     // This resets the alignment on every cell, because the shared format was
                     // created centred.
                     txtFormat.Alignment = StringAlignment.Near;
-                    sTemp = getHeadItemText(i, j);
+                    itemText = getHeadItemText(i, j);
 
-                    graph.DrawString(sTemp, drawFont, System.Drawing.Brushes.Black, dRect, txtFormat);
+                    graph.DrawString(itemText, drawFont, System.Drawing.Brushes.Black, dRect, txtFormat);
                     graph.DrawRectangle(drawPen, dRect.X, dRect.Y, dRect.Width, dRect.Height);
                 }
             }
@@ -348,7 +348,7 @@ namespace TorleRo.pstReport
         {
             List<List<string>> strlistItem = LayoutArgs.tableHead[LayoutArgs.tabIdx].headItem;
             List<List<string>> strlistRecord = LayoutArgs.tableHead[LayoutArgs.tabIdx].headItemVal;
-            string sTemp;
+            string itemText;
             if (strlistItem[i][j] == TorleRo.Properties.Resources.Fenrozo_TblHead_AllV)
             {
                 // The value text must parse as a float, or float.Parse throws and the page
@@ -381,11 +381,11 @@ namespace TorleRo.pstReport
                 // above only when the unit is 1.
                 if (LayoutArgs.unitformat.WaveVelocityUnit == 0)
                 {
-                    sTemp = strlistItem[i][j] + "：" + velText + "km/s";
+                    itemText = strlistItem[i][j] + "：" + velText + "km/s";
                 }
                 else
                 {
-                    sTemp = strlistItem[i][j] + "：" + velText + "m/s";
+                    itemText = strlistItem[i][j] + "：" + velText + "m/s";
                 }
             }
             else if (strlistItem[i][j] == TorleRo.Properties.Resources.Fenrozo_TblHead_AllA)
@@ -407,13 +407,13 @@ namespace TorleRo.pstReport
                     ampText = ampVal.ToString("F3");
                 }
 
-                sTemp = strlistItem[i][j] + "：" + ampText + "dB";
+                itemText = strlistItem[i][j] + "：" + ampText + "dB";
             }
             else
             {
-                sTemp = strlistItem[i][j] + "：" + strlistRecord[i][j];
+                itemText = strlistItem[i][j] + "：" + strlistRecord[i][j];
             }
-            return sTemp;
+            return itemText;
         }
 
         /// <summary>

@@ -423,26 +423,26 @@ namespace TorleRo.pstReport
 															factorWave1, sectY);
 									}
 									List<PointF> pf = new List<PointF>();
-									PointF temp = new PointF(factorWave1, waveY);
+									PointF point = new PointF(factorWave1, waveY);
 									//绘制
-									pf.Add(temp);
-									for (int j1 = 0; j1 < points.Data.Count; j1++)
+									pf.Add(point);
+									for (int sampleIdx = 0; sampleIdx < points.Data.Count; sampleIdx++)
 									{
 										factorWave1 += factorWave;
-										waveY = points.Data[j1] * ampHei1 + sectY;
+										waveY = points.Data[sampleIdx] * ampHei1 + sectY;
 										waveY = Math.Max(wave_y, waveY);
 										waveY = Math.Min(wave_y + wave_h1, waveY);
 
-										temp.X = factorWave1;
-										temp.Y = waveY;
+										point.X = factorWave1;
+										point.Y = waveY;
 
 										// Only even-indexed samples are kept, which halves the
 										// points handed to DrawCurve. The X position still
 										// advances for every sample, so the time scale is
 										// unchanged.
-										if ((j1 % 2) == 0)
+										if ((sampleIdx % 2) == 0)
 										{
-											pf.Add(temp);
+											pf.Add(point);
 										}
 
 									}
@@ -489,14 +489,14 @@ namespace TorleRo.pstReport
 					float y_1 = 0;
 					PointF pointf1 = new PointF(x1, y_1);
 					PointF pointf2 = new PointF(x1, y_1);
-					for (int j1 = 0; j1 < wave_ampli_list.Count; j1++)
+					for (int traceIdx = 0; traceIdx < wave_ampli_list.Count; traceIdx++)
 					{
-						pointf1.X = wave_firla_list[j1];
-						pointf1.Y = wave_y_list[j1];
+						pointf1.X = wave_firla_list[traceIdx];
+						pointf1.Y = wave_y_list[traceIdx];
 						amp1_list.Add(pointf1);
 
-						pointf2.X = wave_ampli_list[j1];
-						pointf2.Y = wave_y_list[j1];
+						pointf2.X = wave_ampli_list[traceIdx];
+						pointf2.Y = wave_y_list[traceIdx];
 						amp2_list.Add(pointf2);
 					}
 					// DrawCurve needs at least two points, so a section with fewer drawn traces
@@ -801,22 +801,22 @@ namespace TorleRo.pstReport
 															factorWave1, sectY);
 									}
 									List<PointF> pf = new List<PointF>();
-									PointF temp = new PointF(factorWave1, waveY);
+									PointF point = new PointF(factorWave1, waveY);
 									//绘制
-									pf.Add(temp);
-									for (int j1 = 0; j1 < points.Data.Count; j1++)
+									pf.Add(point);
+									for (int sampleIdx = 0; sampleIdx < points.Data.Count; sampleIdx++)
 									{
 										factorWave1 += factorWave;
-										waveY = points.Data[j1] * ampHei1 + sectY;
+										waveY = points.Data[sampleIdx] * ampHei1 + sectY;
 										waveY = Math.Max(wave_y, waveY);
 										waveY = Math.Min(wave_y + wave_h1, waveY);
 
-										temp.X = factorWave1;
-										temp.Y = waveY;
+										point.X = factorWave1;
+										point.Y = waveY;
 
-										if ((j1 % 2) == 0)
+										if ((sampleIdx % 2) == 0)
 										{
-											pf.Add(temp);
+											pf.Add(point);
 										}
 									}
 									if (pf.Count >= 2)
@@ -853,14 +853,14 @@ namespace TorleRo.pstReport
 					float y_1 = 0;
 					PointF pointf1 = new PointF(x1, y_1);
 					PointF pointf2 = new PointF(x1, y_1);
-					for (int j1 = 0; j1 < wave_ampli_list.Count; j1++)
+					for (int traceIdx = 0; traceIdx < wave_ampli_list.Count; traceIdx++)
 					{
-						pointf1.X = wave_firla_list[j1];
-						pointf1.Y = wave_y_list[j1];
+						pointf1.X = wave_firla_list[traceIdx];
+						pointf1.Y = wave_y_list[traceIdx];
 						amp1_list.Add(pointf1);
 
-						pointf2.X = wave_ampli_list[j1];
-						pointf2.Y = wave_y_list[j1];
+						pointf2.X = wave_ampli_list[traceIdx];
+						pointf2.Y = wave_y_list[traceIdx];
 						amp2_list.Add(pointf2);
 					}
 					if (LayoutArgs.JudgeLine && amp1_list.Count >= 2)
@@ -1005,26 +1005,26 @@ namespace TorleRo.pstReport
 				return 0;
 			}
 
-			float result = sectData.Points[0].Delay;
-			float result_2 = sectData.Points[0].Delay;
+			float minDelay = sectData.Points[0].Delay;
+			float maxDelay = sectData.Points[0].Delay;
 			for (int i = 1; i < sectData.Points.Count; i++)
 			{
-				if (result > sectData.Points[i].Delay)
+				if (minDelay > sectData.Points[i].Delay)
 				{
-					result = sectData.Points[i].Delay;
+					minDelay = sectData.Points[i].Delay;
 				}
-				if (result_2 < sectData.Points[i].Delay)
+				if (maxDelay < sectData.Points[i].Delay)
 				{
-					result_2 = sectData.Points[i].Delay;
+					maxDelay = sectData.Points[i].Delay;
 				}
 			}
 			if (isMax == true)
 			{
-				return result_2;
+				return maxDelay;
 			}
 			else
 			{
-				return result;
+				return minDelay;
 			}
 		}
 
@@ -1075,11 +1075,11 @@ namespace TorleRo.pstReport
 		}
 		private void getDpi()
 		{
-			using (Panel panel1 = new Panel())
+			using (Panel panel = new Panel())
 			{
 				// Reads the vertical DPI of a throwaway window's device context to size the
 				// millimetre-to-pixel conversion.
-				Graphics g = Graphics.FromHwnd(panel1.Handle);
+				Graphics g = Graphics.FromHwnd(panel.Handle);
 				_dpi = g.DpiY;//图形设备当前垂直分辨率
 				g.Dispose();
 			}

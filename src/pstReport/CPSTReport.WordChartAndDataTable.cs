@@ -185,9 +185,9 @@ namespace TorleRo.pstReport
                     wavePerPageHigh = _controller.ListSectData[i1].SectInfo.DestStartDepth;
                     pstTuHeight = 0;
                 }
-                int count1 = _controller.ListSectData[i1].Points.Count;
+                int pointCount = _controller.ListSectData[i1].Points.Count;
 
-                int count = count1;
+                int count = pointCount;
                 float destStartDepth = wavePerPageHigh;
                 // This is pixels per metre of depth. Every depth-to-y mapping below is (depth -
                 // pstTuHeight) * hPerMetertmp + top of plot.
@@ -246,9 +246,9 @@ namespace TorleRo.pstReport
                     _controller.CurveSmooth(ref vData);
                 }
                 // Points are walked from the last index down to the first.
-                for (int x1 = count1; x1 > 0; x1--)
+                for (int pointNo = pointCount; pointNo > 0; pointNo--)
                 {
-                    float xw = _drawRect.X + wavePicStartXPoint + direct * (vData[x1 - 1] - start) * vStep;
+                    float xw = _drawRect.X + wavePicStartXPoint + direct * (vData[pointNo - 1] - start) * vStep;
                     if (xw > _drawRect.X + wavePicStartXPoint + wavePicWidth)
                     {
                         xw = _drawRect.X + wavePicStartXPoint + wavePicWidth;
@@ -257,7 +257,7 @@ namespace TorleRo.pstReport
                     {
                         xw = _drawRect.X + wavePicStartXPoint;
                     }
-                    float yw1 = (_controller.ListSectData[i1].Points[x1 - 1].DestDepth - pstTuHeight) * hPerMetertmp + pstPicStartYPoint;
+                    float yw1 = (_controller.ListSectData[i1].Points[pointNo - 1].DestDepth - pstTuHeight) * hPerMetertmp + pstPicStartYPoint;
 
                     // The first point past the bottom edge is pinned to the edge and ends the
                     // walk. That way the curve reaches the page bottom but goes no further.
@@ -275,13 +275,13 @@ namespace TorleRo.pstReport
 
                     // The line for the section's first point is drawn only when that point falls
                     // on this page.
-                    if (x1 == 1 && LayoutArgs.dataSummary.showSEDepth)
+                    if (pointNo == 1 && LayoutArgs.dataSummary.showSEDepth)
                     {
                         Pen nPen = new Pen(Color.Black, 1 * zoom);
                         RectangleF txtLeftRightArea = new RectangleF(_drawRect.X + wavePicStartXPoint, yw1 - 15 * zoom, 50 * zoom, 15 * zoom);
                         graph.DrawLine(nPen, _drawRect.X + wavePicStartXPoint, yw1, _drawRect.X + wavePicStartXPoint + wavePicWidth, yw1);
                         graph.DrawString(
-                                $"{_controller.ListSectData[i1].Points[x1 - 1].DestDepth:F2} m"
+                                $"{_controller.ListSectData[i1].Points[pointNo - 1].DestDepth:F2} m"
                                 ,
                         waveFont, brs_black, txtLeftRightArea, stringFormat);
                     }
@@ -289,7 +289,7 @@ namespace TorleRo.pstReport
                     // When earlier points were skipped, the first kept point is moved up to the
                     // top edge. This makes the curve start at the page top instead of partway
                     // down.
-                    if (pointListDown.Count() == 0 && x1 != count1)
+                    if (pointListDown.Count() == 0 && pointNo != pointCount)
                     {
                         pointListTop.Add(new PointF(markPositionX, pstPicStartYPoint));
                         pointListDown.Add(new PointF(xw, pstPicStartYPoint));
@@ -540,9 +540,9 @@ namespace TorleRo.pstReport
                 {
                     _controller.CurveSmooth(ref aDb);
                 }
-                for (int x1 = count1; x1 > 0; x1--)
+                for (int pointNo = pointCount; pointNo > 0; pointNo--)
                 {
-                    float xw = _drawRect.X + wavePicStartXPoint + direct1 * (aDb[x1 - 1] - start1) * aVStep;
+                    float xw = _drawRect.X + wavePicStartXPoint + direct1 * (aDb[pointNo - 1] - start1) * aVStep;
                     if (xw > _drawRect.X + wavePicStartXPoint + wavePicWidth)
                     {
                         xw = _drawRect.X + wavePicStartXPoint + wavePicWidth;
@@ -551,7 +551,7 @@ namespace TorleRo.pstReport
                     {
                         xw = _drawRect.X + wavePicStartXPoint;
                     }
-                    float yw1 = ((_controller.ListSectData[i1].Points[x1 - 1].DestDepth - pstTuHeight) * hPerMetertmp)
+                    float yw1 = ((_controller.ListSectData[i1].Points[pointNo - 1].DestDepth - pstTuHeight) * hPerMetertmp)
                             + pstPicStartYPoint;
                     if (yw1 >= pstPicStartYPoint + pstPicPerPageHeight)
                     {
@@ -564,7 +564,7 @@ namespace TorleRo.pstReport
                     {
                         continue;
                     }
-                    if (pointListDown.Count() == 0 && x1 != count1)
+                    if (pointListDown.Count() == 0 && pointNo != pointCount)
                     {
                         pointListDown.Add(new PointF(xw, pstPicStartYPoint));
                         pointListTop.Add(new PointF(aMarkPosX, pstPicStartYPoint));
@@ -623,9 +623,9 @@ namespace TorleRo.pstReport
                     {
                         _controller.CurveSmooth(ref psd);
                     }
-                    for (int x1 = count1; x1 > 0; x1--)
+                    for (int pointNo = pointCount; pointNo > 0; pointNo--)
                     {
-                        float xw = _drawRect.X + wavePicStartXPoint + direct2 * (psd[x1 - 1] - start2) * PSDHVStep;
+                        float xw = _drawRect.X + wavePicStartXPoint + direct2 * (psd[pointNo - 1] - start2) * PSDHVStep;
                         if (xw > _drawRect.X + wavePicStartXPoint + wavePicWidth)
                         {
                             xw = _drawRect.X + wavePicStartXPoint + wavePicWidth;
@@ -636,7 +636,7 @@ namespace TorleRo.pstReport
                         }
                         // The PSD and F curves take their depth from SourDepth, while V and A take
                         // it from DestDepth.
-                        float yw1 = (_controller.ListSectData[i1].Points[x1 - 1].SourDepth - pstTuHeight) * hPerMetertmp
+                        float yw1 = (_controller.ListSectData[i1].Points[pointNo - 1].SourDepth - pstTuHeight) * hPerMetertmp
                                 + pstPicStartYPoint;
                         if (yw1 >= pstPicStartYPoint + pstPicPerPageHeight)
                         {
@@ -650,7 +650,7 @@ namespace TorleRo.pstReport
                             continue;
                         }
 
-                        if (pointListDown.Count() == 0 && x1 != count1)
+                        if (pointListDown.Count() == 0 && pointNo != pointCount)
                         {
                             pointListDown.Add(new PointF(xw, pstPicStartYPoint));
                             pointListTop.Add(new PointF(aMarkPosX1, pstPicStartYPoint));
@@ -713,9 +713,9 @@ namespace TorleRo.pstReport
                     {
                         _controller.CurveSmooth(ref fList);
                     }
-                    for (int x1 = count1; x1 > 0; x1--)
+                    for (int pointNo = pointCount; pointNo > 0; pointNo--)
                     {
-                        float xw = _drawRect.X + wavePicStartXPoint + direct3 * ((fList[x1 - 1]) - start3) * fHVStep;
+                        float xw = _drawRect.X + wavePicStartXPoint + direct3 * ((fList[pointNo - 1]) - start3) * fHVStep;
                         if (xw > _drawRect.X + wavePicStartXPoint + wavePicWidth)
                         {
                             xw = _drawRect.X + wavePicStartXPoint + wavePicWidth;
@@ -724,7 +724,7 @@ namespace TorleRo.pstReport
                         {
                             xw = _drawRect.X + wavePicStartXPoint;
                         }
-                        float yw1 = ((_controller.ListSectData[i1].Points[x1 - 1].SourDepth - pstTuHeight) * hPerMetertmp
+                        float yw1 = ((_controller.ListSectData[i1].Points[pointNo - 1].SourDepth - pstTuHeight) * hPerMetertmp
                                 + pstPicStartYPoint);
                         if (yw1 >= pstPicStartYPoint + pstPicPerPageHeight)
                         {
@@ -737,7 +737,7 @@ namespace TorleRo.pstReport
                             continue;
                         }
 
-                        if (pointListDown.Count() == 0 && x1 != count1)
+                        if (pointListDown.Count() == 0 && pointNo != pointCount)
                         {
                             pointListDown.Add(new PointF(xw, pstPicStartYPoint));
                             pointListTop.Add(new PointF(aMarkPosX1, pstPicStartYPoint));
@@ -815,17 +815,17 @@ namespace TorleRo.pstReport
             int itemCnt = _curSectItmeCnt * tableRange;
             // Each section gets _curSectItmeCnt cells across the draw width.
             originalPerPageWidth = _drawRect.Width / itemCnt;
-            int huigechu = 0;
+            int valueRowCnt = 0;
             originalPerPageHeight = _drawRect.Height / _everPageTableColumn;
             drawTabSectNo(graph, font, P0, format, brs_black, originalPerPageWidth, originalPerPageHeight);
-            huigechu = _everPageTableColumn - 1;
-            bool sjtjVisible = drawStatisticsTable(graph, font, P0, format, brs_black, originalPerPageWidth, originalPerPageHeight);
-            if (sjtjVisible)
+            valueRowCnt = _everPageTableColumn - 1;
+            bool statisticsDrawn = drawStatisticsTable(graph, font, P0, format, brs_black, originalPerPageWidth, originalPerPageHeight);
+            if (statisticsDrawn)
             {
                 // When the statistics table is shown, eight fewer rows are left for the values.
-                huigechu = _everPageTableColumn - 8;
+                valueRowCnt = _everPageTableColumn - 8;
             }
-            drawTableVal(graph, font, P0, format, brs_black, originalPerPageWidth, originalPerPageHeight, huigechu);
+            drawTableVal(graph, font, P0, format, brs_black, originalPerPageWidth, originalPerPageHeight, valueRowCnt);
 
         }
     }

@@ -29,8 +29,8 @@ namespace TorleRo.pstReport
 
             bool result = false;
             initFactor(_dpi);
-            FENROZOFrmProgress f1 = new FENROZOFrmProgress(0, infoList.Count, 0);
-            f1.Show();
+            FENROZOFrmProgress frmProgress = new FENROZOFrmProgress(0, infoList.Count, 0);
+            frmProgress.Show();
             try
             {
                 DocX document = DocX.Create(fileName);
@@ -81,7 +81,7 @@ namespace TorleRo.pstReport
                 int tlbRow = 1;
                 for (int i = 0; i < infoList.Count; i++)
                 {
-                    f1.SetProgressBarPos(i + 1);
+                    frmProgress.SetProgressBarPos(i + 1);
                     Paragraph paragraph = tbl.Rows[tlbRow].Cells[0].Paragraphs[0];
                     // Column 0 holds a running number starting at 1, not the pile's position in
                     // any source data.
@@ -160,7 +160,7 @@ namespace TorleRo.pstReport
             {
                 // The progress form is closed whether the export succeeds or fails. The document
                 // is opened only after that, and only on success.
-                f1.Close();
+                frmProgress.Close();
             }
             if (result)
             {
@@ -268,8 +268,8 @@ namespace TorleRo.pstReport
                 return result;
             }
 
-            FENROZOFrmProgress f1 = new FENROZOFrmProgress(0, _pageCount, indx + 1);
-            f1.Show();
+            FENROZOFrmProgress frmProgress = new FENROZOFrmProgress(0, _pageCount, indx + 1);
+            frmProgress.Show();
 
             // Each page starts with its own title, then the test-result content. The analysis view
             // index is advanced after each page so the next page shows the next view.
@@ -285,12 +285,12 @@ namespace TorleRo.pstReport
                     reportWordPileUltrasonicTestingReport_Do(document);
 
                     _curAnaViewIndex++;
-                    f1.SetProgressBarPos(i + 1);
+                    frmProgress.SetProgressBarPos(i + 1);
                 }
             }
             finally
             {
-                f1.Close();
+                frmProgress.Close();
             }
 
             result = true;

@@ -28,7 +28,7 @@ namespace TorleRo.pstReport
             int tableFontSize = 9;          // 五号
             int rowCnt = 13;
             int colCnt = 6;
-            int tempIndex=0;
+            int rowIndex=0;
             //
             Border myBorder = new Border(Xceed.Document.NET.BorderStyle.Tcbs_single, BorderSize.one, 0,System.Drawing.Color.Black);
 
@@ -63,30 +63,30 @@ namespace TorleRo.pstReport
                 mytable.Rows[i].Height = pagerowheight;
             }
 
-            tempIndex = 0;
+            rowIndex = 0;
 
             //行号
 
             //序号
-            Paragraph testAParagraph = mytable.Rows[tempIndex].Cells[0].Paragraphs[0];
+            Paragraph testAParagraph = mytable.Rows[rowIndex].Cells[0].Paragraphs[0];
             testAParagraph.Append(TorleRo.Properties.Resources.Fenrozo_TblHead_No);
             testAParagraph.Font(cnFonts);
             testAParagraph.FontSize(tableFontSize);
             testAParagraph.Alignment = Alignment.center;
             //桩号
-            testAParagraph = mytable.Rows[tempIndex].Cells[1].Paragraphs[0];
+            testAParagraph = mytable.Rows[rowIndex].Cells[1].Paragraphs[0];
             testAParagraph.Append(_controller.PrjCfg.JobInfo.PileNO);
             testAParagraph.Font(cnFonts);
             testAParagraph.FontSize(tableFontSize);
             testAParagraph.Alignment = Alignment.center;
             //填写日期
-            testAParagraph = mytable.Rows[tempIndex].Cells[2].Paragraphs[0];
+            testAParagraph = mytable.Rows[rowIndex].Cells[2].Paragraphs[0];
             testAParagraph.Append(TorleRo.Properties.Resources.Fenrozo_TblHead_FillDate);
             testAParagraph.Font(cnFonts);
             testAParagraph.FontSize(tableFontSize);
             testAParagraph.Alignment = Alignment.center;
             //填写日期值，检测日期前一个月
-            testAParagraph = mytable.Rows[tempIndex].Cells[3].Paragraphs[0];
+            testAParagraph = mytable.Rows[rowIndex].Cells[3].Paragraphs[0];
             // The fill date is one month before the test date; a locked test date overrides the
             // one in the job info.
             testAParagraph.Append((_controller.LockedParam.TestDate.islock? (DateTime)_controller.LockedParam.TestDate.Item : _controller.PrjCfg.JobInfo.TestTime).AddMonths(-1).ToString(ConstantVal.TimeShort));
@@ -94,28 +94,28 @@ namespace TorleRo.pstReport
             testAParagraph.FontSize(tableFontSize);
             testAParagraph.Alignment = Alignment.center;
             //检测日期
-            testAParagraph = mytable.Rows[tempIndex].Cells[4].Paragraphs[0];
+            testAParagraph = mytable.Rows[rowIndex].Cells[4].Paragraphs[0];
             testAParagraph.Append(TorleRo.Properties.Resources.Fenrozo_TblHead_TestDate);
             testAParagraph.Font(cnFonts);
             testAParagraph.FontSize(tableFontSize);
             testAParagraph.Alignment = Alignment.center;
             //检测日期值
-            testAParagraph = mytable.Rows[tempIndex].Cells[5].Paragraphs[0];
+            testAParagraph = mytable.Rows[rowIndex].Cells[5].Paragraphs[0];
             testAParagraph.Append((_controller.LockedParam.TestDate.islock ? (DateTime)_controller.LockedParam.TestDate.Item : _controller.PrjCfg.JobInfo.TestTime).ToString(ConstantVal.TimeShort));
             testAParagraph.Font(cnFonts);
             testAParagraph.FontSize(tableFontSize);
             testAParagraph.Alignment = Alignment.center;
 
             //行号
-            tempIndex++;
+            rowIndex++;
             //设计强度
-            testAParagraph = mytable.Rows[tempIndex].Cells[0].Paragraphs[0];
+            testAParagraph = mytable.Rows[rowIndex].Cells[0].Paragraphs[0];
             testAParagraph.Append(TorleRo.Properties.Resources.CPSTReport_DesignedStrength);
             testAParagraph.Font(cnFonts);
             testAParagraph.FontSize(tableFontSize);
             testAParagraph.Alignment = Alignment.center;
             //设计强度值，C那个。
-            testAParagraph = mytable.Rows[tempIndex].Cells[1].Paragraphs[0];
+            testAParagraph = mytable.Rows[rowIndex].Cells[1].Paragraphs[0];
 
             ConcreteNameList concreteNameList = new ConcreteNameList();
 
@@ -126,25 +126,25 @@ namespace TorleRo.pstReport
             testAParagraph.FontSize(tableFontSize);
             testAParagraph.Alignment = Alignment.center;
             //检测长度
-            testAParagraph = mytable.Rows[tempIndex].Cells[2].Paragraphs[0];
+            testAParagraph = mytable.Rows[rowIndex].Cells[2].Paragraphs[0];
             testAParagraph.Append(TorleRo.Properties.Resources.CPSTReport_TestPL);
             testAParagraph.Font(cnFonts);
             testAParagraph.FontSize(tableFontSize);
             testAParagraph.Alignment = Alignment.center;
             //检测长度值
-            testAParagraph = mytable.Rows[tempIndex].Cells[3].Paragraphs[0];
+            testAParagraph = mytable.Rows[rowIndex].Cells[3].Paragraphs[0];
             testAParagraph.Append(_controller.PrjCfg.JobInfo.PileLen.ToString("F2")+"m");
             testAParagraph.Font(cnFonts);
             testAParagraph.FontSize(tableFontSize);
             testAParagraph.Alignment = Alignment.center;
             //设计桩径
-            testAParagraph = mytable.Rows[tempIndex].Cells[4].Paragraphs[0];
+            testAParagraph = mytable.Rows[rowIndex].Cells[4].Paragraphs[0];
             testAParagraph.Append(TorleRo.Properties.Resources.CPSTReport_DesignDiam);
             testAParagraph.Font(cnFonts);
             testAParagraph.FontSize(tableFontSize);
             testAParagraph.Alignment = Alignment.center;
             //设计桩径值
-            testAParagraph = mytable.Rows[tempIndex].Cells[5].Paragraphs[0];
+            testAParagraph = mytable.Rows[rowIndex].Cells[5].Paragraphs[0];
             string pileDString = _controller.PrjCfg.JobInfo.PileD.ToString("F0") + "mm";
             // Shape 1 repeats the first dimension for both sides; every other shape prints both
             // dimensions.
@@ -162,112 +162,112 @@ namespace TorleRo.pstReport
             testAParagraph.Alignment = Alignment.center;
 
             //行号
-            tempIndex++;
+            rowIndex++;
             //桩型
-            testAParagraph = mytable.Rows[tempIndex].Cells[0].Paragraphs[0];
+            testAParagraph = mytable.Rows[rowIndex].Cells[0].Paragraphs[0];
             testAParagraph.Append(TorleRo.Properties.Resources.CPSTReport_PileShape);
             testAParagraph.Font(cnFonts);
             testAParagraph.FontSize(tableFontSize);
             testAParagraph.Alignment = Alignment.center;
             //桩型值
-            testAParagraph = mytable.Rows[tempIndex].Cells[1].Paragraphs[0];
+            testAParagraph = mytable.Rows[rowIndex].Cells[1].Paragraphs[0];
             testAParagraph.Append("");
             testAParagraph.Font(cnFonts);
             testAParagraph.FontSize(tableFontSize);
             testAParagraph.Alignment = Alignment.center;
             //桩底设计标高
-            testAParagraph = mytable.Rows[tempIndex].Cells[2].Paragraphs[0];
+            testAParagraph = mytable.Rows[rowIndex].Cells[2].Paragraphs[0];
             testAParagraph.Append(TorleRo.Properties.Resources.CPSTReport_DesignBottom);
             testAParagraph.Font(cnFonts);
             testAParagraph.FontSize(tableFontSize);
             testAParagraph.Alignment = Alignment.center;
             //桩底设计值
-            testAParagraph = mytable.Rows[tempIndex].Cells[3].Paragraphs[0];
+            testAParagraph = mytable.Rows[rowIndex].Cells[3].Paragraphs[0];
             testAParagraph.Append(_controller.PrjCfg.JobInfo.BottomElevation.ToString("F2") + "m");
             testAParagraph.Font(cnFonts);
             testAParagraph.FontSize(tableFontSize);
             testAParagraph.Alignment = Alignment.center;
             //桩顶设计标高
-            testAParagraph = mytable.Rows[tempIndex].Cells[4].Paragraphs[0];
+            testAParagraph = mytable.Rows[rowIndex].Cells[4].Paragraphs[0];
             testAParagraph.Append(TorleRo.Properties.Resources.CPSTReport_DesignTop);
             testAParagraph.Font(cnFonts);
             testAParagraph.FontSize(tableFontSize);
             testAParagraph.Alignment = Alignment.center;
             //桩顶设计值
-            testAParagraph = mytable.Rows[tempIndex].Cells[5].Paragraphs[0];
+            testAParagraph = mytable.Rows[rowIndex].Cells[5].Paragraphs[0];
             testAParagraph.Append(_controller.PrjCfg.JobInfo.TopElevation.ToString("F2") + "m");
             testAParagraph.Font(cnFonts);
             testAParagraph.FontSize(tableFontSize);
             testAParagraph.Alignment = Alignment.center;
 
-            tempIndex++;
+            rowIndex++;
             //检测管间距
-            testAParagraph = mytable.Rows[tempIndex].Cells[0].Paragraphs[0];
+            testAParagraph = mytable.Rows[rowIndex].Cells[0].Paragraphs[0];
             testAParagraph.Append(TorleRo.Properties.Resources.CPSTReport_PileDistance);
             testAParagraph.Font(cnFonts);
             testAParagraph.FontSize(tableFontSize);
             testAParagraph.Alignment = Alignment.center;
 
-            tempIndex++;
+            rowIndex++;
             //测试结果标号15
-            testAParagraph = mytable.Rows[tempIndex].Cells[0].Paragraphs[0];
+            testAParagraph = mytable.Rows[rowIndex].Cells[0].Paragraphs[0];
             testAParagraph.Append(TorleRo.Properties.Resources.CPSTReport_SingleReport_15);
             testAParagraph.Font(cnFonts);
             testAParagraph.FontSize(tableFontSize);
             testAParagraph.Alignment = Alignment.center;
 
-            tempIndex++;
+            rowIndex++;
 
             //最大值。
-            testAParagraph = mytable.Rows[tempIndex].Cells[0].Paragraphs[0];
+            testAParagraph = mytable.Rows[rowIndex].Cells[0].Paragraphs[0];
             testAParagraph.Append(TorleRo.Properties.Resources.Fenrozo_String_Max);
             testAParagraph.Font(cnFonts);
             testAParagraph.FontSize(tableFontSize);
             testAParagraph.Alignment = Alignment.center;
 
-            tempIndex++;
+            rowIndex++;
             //最小值
-            testAParagraph = mytable.Rows[tempIndex].Cells[0].Paragraphs[0];
+            testAParagraph = mytable.Rows[rowIndex].Cells[0].Paragraphs[0];
             testAParagraph.Append(TorleRo.Properties.Resources.Fenrozo_String_Min);
             testAParagraph.Font(cnFonts);
             testAParagraph.FontSize(tableFontSize);
             testAParagraph.Alignment = Alignment.center;
 
-            tempIndex++;
+            rowIndex++;
             //平均值
-            testAParagraph = mytable.Rows[tempIndex].Cells[0].Paragraphs[0];
+            testAParagraph = mytable.Rows[rowIndex].Cells[0].Paragraphs[0];
             testAParagraph.Append(TorleRo.Properties.Resources.Fenrozo_String_Average);
             testAParagraph.Font(cnFonts);
             testAParagraph.FontSize(tableFontSize);
             testAParagraph.Alignment = Alignment.center;
 
-            tempIndex++;
+            rowIndex++;
             //标准差
-            testAParagraph = mytable.Rows[tempIndex].Cells[0].Paragraphs[0];
+            testAParagraph = mytable.Rows[rowIndex].Cells[0].Paragraphs[0];
             testAParagraph.Append(TorleRo.Properties.Resources.Fenrozo_String_SD);
             testAParagraph.Font(cnFonts);
             testAParagraph.FontSize(tableFontSize);
             testAParagraph.Alignment = Alignment.center;
 
-            tempIndex++;
+            rowIndex++;
             //标准偏差
-            testAParagraph = mytable.Rows[tempIndex].Cells[0].Paragraphs[0];
+            testAParagraph = mytable.Rows[rowIndex].Cells[0].Paragraphs[0];
             testAParagraph.Append(TorleRo.Properties.Resources.Fenrozo_String_Deviation);
             testAParagraph.Font(cnFonts);
             testAParagraph.FontSize(tableFontSize);
             testAParagraph.Alignment = Alignment.center;
 
-            tempIndex++;
+            rowIndex++;
             //临界值
-            testAParagraph = mytable.Rows[tempIndex].Cells[0].Paragraphs[0];
+            testAParagraph = mytable.Rows[rowIndex].Cells[0].Paragraphs[0];
             testAParagraph.Append(TorleRo.Properties.Resources.Fenrozo_String_Critical);
             testAParagraph.Font(cnFonts);
             testAParagraph.FontSize(tableFontSize);
             testAParagraph.Alignment = Alignment.center;
 
-            tempIndex++;
+            rowIndex++;
             //判定值
-            testAParagraph = mytable.Rows[tempIndex].Cells[0].Paragraphs[0];
+            testAParagraph = mytable.Rows[rowIndex].Cells[0].Paragraphs[0];
             testAParagraph.Append(TorleRo.Properties.Resources.Fenrozo_String_Assess);
             testAParagraph.Font(cnFonts);
             testAParagraph.FontSize(tableFontSize);
@@ -322,22 +322,22 @@ namespace TorleRo.pstReport
             {
                 strfault += TorleRo.Properties.Resources.CPSTReport_PileIntegrity;
             }
-            testAParagraph = mytable.Rows[tempIndex].Cells[1].Paragraphs[0];
+            testAParagraph = mytable.Rows[rowIndex].Cells[1].Paragraphs[0];
             testAParagraph.Append(strfault);
             testAParagraph.Font(cnFonts);
             testAParagraph.FontSize(tableFontSize);
 
             // The assessment text spans columns 1 to 5 and gets three row heights to leave room
             // for several defect entries.
-            mytable.Rows[tempIndex].MergeCells(1, colCnt - 1);
-            mytable.Rows[tempIndex].Height = pagerowheight * 3;
+            mytable.Rows[rowIndex].MergeCells(1, colCnt - 1);
+            mytable.Rows[rowIndex].Height = pagerowheight * 3;
 
-            tempIndex++;
-            mytable.Rows[tempIndex].MergeCells(0, colCnt - 1);
-            Xceed.Document.NET.Cell cellWaveData = mytable.Rows[tempIndex].Cells[0];
+            rowIndex++;
+            mytable.Rows[rowIndex].MergeCells(0, colCnt - 1);
+            Xceed.Document.NET.Cell cellWaveData = mytable.Rows[rowIndex].Cells[0];
             //波形数据=总行数-已经添加的行数
             double cellWHeight = pageheight - pagerowheight * 16;
-            mytable.Rows[tempIndex].Height = cellWHeight;
+            mytable.Rows[rowIndex].Height = cellWHeight;
 
             float drawWidth = LayoutArgs.Layout.ReportWidth;
             // The chart height subtracts the title, the footer and a fixed 350 margin, then keeps
@@ -440,7 +440,7 @@ namespace TorleRo.pstReport
             int curWaveIndex = nWave * wavePerPage;
 
 
-            tempIndex = 0;
+            rowIndex = 0;
             // Title cells go in every second column (i*2) so the merges at the end of the method
             // can join each title over its velocity and amplitude pair.
             for (int i=0, nShow= curWaveIndex; i < wavePerPage; i++, nShow++)
@@ -449,14 +449,14 @@ namespace TorleRo.pstReport
                     break;
                 string sectionTitle = _controller.GetSectName(_sectList[nShow]) + TorleRo.Properties.Resources.CPSTReport_54 + _controller.ListSectInfo[_sectList[nShow]].PipeSpacing + " mm";
 
-                testAParagraph = dataPramTable.Rows[tempIndex].Cells[i*2].Paragraphs[0];
+                testAParagraph = dataPramTable.Rows[rowIndex].Cells[i*2].Paragraphs[0];
                 testAParagraph.Append(sectionTitle);
                 testAParagraph.Font(cnFonts);
                 testAParagraph.FontSize(tableFontSize);
                 testAParagraph.Alignment = Alignment.center;
             }
 
-            tempIndex++;
+            rowIndex++;
 
             // Each section takes two adjacent columns, velocity in the even column and amplitude
             // in the odd one, so nShow advances only after the amplitude column; the nested table
@@ -468,13 +468,13 @@ namespace TorleRo.pstReport
                 if (i % 2 == 0)
                 {//显示声速
                     List<float> VData = _controller.PstData.GetVData(_sectList[nShow]);
-                    testAParagraph = dataPramTable.Rows[tempIndex].Cells[i].Paragraphs[0];
+                    testAParagraph = dataPramTable.Rows[rowIndex].Cells[i].Paragraphs[0];
                     testAParagraph.Append(TorleRo.Properties.Resources.PSTDataTable_Init_Vs);
                     testAParagraph.Font(cnFonts);
                     testAParagraph.FontSize(tableFontSize);
                     testAParagraph.Alignment = Alignment.center;
 
-                    testAParagraph = dataPramTable.Rows[tempIndex+1].Cells[i].Paragraphs[0];
+                    testAParagraph = dataPramTable.Rows[rowIndex+1].Cells[i].Paragraphs[0];
                     // Max, Min and Average throw on an empty list, so every enabled section shown
                     // here must have at least one velocity and one amplitude reading.
                     testAParagraph.Append(VData.Max().ToString("f3"));
@@ -482,25 +482,25 @@ namespace TorleRo.pstReport
                     testAParagraph.FontSize(tableFontSize);
                     testAParagraph.Alignment = Alignment.center;
 
-                    testAParagraph = dataPramTable.Rows[tempIndex + 2].Cells[i].Paragraphs[0];
+                    testAParagraph = dataPramTable.Rows[rowIndex + 2].Cells[i].Paragraphs[0];
                     testAParagraph.Append(VData.Min().ToString("f3"));
                     testAParagraph.Font(cnFonts);
                     testAParagraph.FontSize(tableFontSize);
                     testAParagraph.Alignment = Alignment.center;
 
-                    testAParagraph = dataPramTable.Rows[tempIndex + 3].Cells[i].Paragraphs[0];
+                    testAParagraph = dataPramTable.Rows[rowIndex + 3].Cells[i].Paragraphs[0];
                     testAParagraph.Append(VData.Average().ToString("f3"));
                     testAParagraph.Font(cnFonts);
                     testAParagraph.FontSize(tableFontSize);
                     testAParagraph.Alignment = Alignment.center;
 
-                    testAParagraph = dataPramTable.Rows[tempIndex + 4].Cells[i].Paragraphs[0];
+                    testAParagraph = dataPramTable.Rows[rowIndex + 4].Cells[i].Paragraphs[0];
                     testAParagraph.Append(CPSTAlgorithm.StDev(VData).ToString("f3"));
                     testAParagraph.Font(cnFonts);
                     testAParagraph.FontSize(tableFontSize);
                     testAParagraph.Alignment = Alignment.center;
 
-                    testAParagraph = dataPramTable.Rows[tempIndex + 5].Cells[i].Paragraphs[0];
+                    testAParagraph = dataPramTable.Rows[rowIndex + 5].Cells[i].Paragraphs[0];
                     // The coefficient of variation is divided by 100 to print it as a fraction
                     // rather than a percent, for example 4.5 becomes 0.045.
                     testAParagraph.Append((CPSTAlgorithm.CoefficentOfVariation(VData, 3) / 100f).ToString("f3"));
@@ -508,7 +508,7 @@ namespace TorleRo.pstReport
                     testAParagraph.FontSize(tableFontSize);
                     testAParagraph.Alignment = Alignment.center;
 
-                    testAParagraph = dataPramTable.Rows[tempIndex + 6].Cells[i].Paragraphs[0];
+                    testAParagraph = dataPramTable.Rows[rowIndex + 6].Cells[i].Paragraphs[0];
                     testAParagraph.Append(_controller.PstData.PstFileData.SectData[_sectList[nShow]].StandardJudge.VC.ToString("f3"));
                     testAParagraph.Font(cnFonts);
                     testAParagraph.FontSize(tableFontSize);
@@ -517,43 +517,43 @@ namespace TorleRo.pstReport
                 else
                 {//显示 振幅
                     List<float> ADbData = _controller.PstData.GetADbData(_sectList[nShow]);
-                    testAParagraph = dataPramTable.Rows[tempIndex].Cells[i].Paragraphs[0];
+                    testAParagraph = dataPramTable.Rows[rowIndex].Cells[i].Paragraphs[0];
                     testAParagraph.Append(TorleRo.Properties.Resources.CPSTReport_Amplitude);
                     testAParagraph.Font(cnFonts);
                     testAParagraph.FontSize(tableFontSize);
                     testAParagraph.Alignment = Alignment.center;
 
-                    testAParagraph = dataPramTable.Rows[tempIndex + 1].Cells[i].Paragraphs[0];
+                    testAParagraph = dataPramTable.Rows[rowIndex + 1].Cells[i].Paragraphs[0];
                     testAParagraph.Append(ADbData.Max().ToString("f1"));
                     testAParagraph.Font(cnFonts);
                     testAParagraph.FontSize(tableFontSize);
                     testAParagraph.Alignment = Alignment.center;
 
-                    testAParagraph = dataPramTable.Rows[tempIndex + 2].Cells[i].Paragraphs[0];
+                    testAParagraph = dataPramTable.Rows[rowIndex + 2].Cells[i].Paragraphs[0];
                     testAParagraph.Append(ADbData.Min().ToString("f1"));
                     testAParagraph.Font(cnFonts);
                     testAParagraph.FontSize(tableFontSize);
                     testAParagraph.Alignment = Alignment.center;
 
-                    testAParagraph = dataPramTable.Rows[tempIndex + 3].Cells[i].Paragraphs[0];
+                    testAParagraph = dataPramTable.Rows[rowIndex + 3].Cells[i].Paragraphs[0];
                     testAParagraph.Append(ADbData.Average().ToString("f1"));
                     testAParagraph.Font(cnFonts);
                     testAParagraph.FontSize(tableFontSize);
                     testAParagraph.Alignment = Alignment.center;
 
-                    testAParagraph = dataPramTable.Rows[tempIndex + 4].Cells[i].Paragraphs[0];
+                    testAParagraph = dataPramTable.Rows[rowIndex + 4].Cells[i].Paragraphs[0];
                     testAParagraph.Append(CPSTAlgorithm.StDev(ADbData).ToString("f3"));
                     testAParagraph.Font(cnFonts);
                     testAParagraph.FontSize(tableFontSize);
                     testAParagraph.Alignment = Alignment.center;
 
-                    testAParagraph = dataPramTable.Rows[tempIndex + 5].Cells[i].Paragraphs[0];
+                    testAParagraph = dataPramTable.Rows[rowIndex + 5].Cells[i].Paragraphs[0];
                     testAParagraph.Append((CPSTAlgorithm.CoefficentOfVariation(ADbData, 3) / 100f).ToString("f3"));
                     testAParagraph.Font(cnFonts);
                     testAParagraph.FontSize(tableFontSize);
                     testAParagraph.Alignment = Alignment.center;
 
-                    testAParagraph = dataPramTable.Rows[tempIndex + 6].Cells[i].Paragraphs[0];
+                    testAParagraph = dataPramTable.Rows[rowIndex + 6].Cells[i].Paragraphs[0];
                     testAParagraph.Append(_controller.PstData.PstFileData.SectData[_sectList[nShow]].StandardJudge.AC.ToString("f1"));
                     testAParagraph.Font(cnFonts);
                     testAParagraph.FontSize(tableFontSize);

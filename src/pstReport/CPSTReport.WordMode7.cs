@@ -321,7 +321,7 @@ namespace TorleRo.pstReport
             par.Alignment = Alignment.center;
 
             int defIdx = 1;
-            bool exDrwFlag = false;
+            bool hasDefect = false;
             string strdescription = "";
             for (int k = 0; k < _controller.PstData.PstFileData.SectData.Count; k++)
             {
@@ -329,7 +329,7 @@ namespace TorleRo.pstReport
                 {
                     // Set only when some section has defects, and each of those defects appends
                     // text, so the description is never empty in the trimming branch.
-                    exDrwFlag = true;
+                    hasDefect = true;
                     for (int h = 0; h < _controller.PstData.PstFileData.SectData[k].DefectList.Count; h++)
                     {
                         // Depths are always printed smaller first, whichever order the defect
@@ -345,7 +345,7 @@ namespace TorleRo.pstReport
                     }
                 }
             }
-            if (exDrwFlag)
+            if (hasDefect)
             {
                 // Drops the last character left by the per-defect format and ends the sentence
                 // with a full stop.
@@ -467,9 +467,9 @@ namespace TorleRo.pstReport
                 {
                     break;
                 }
-                string ct = _controller.GetSectName(_sectList[k]) + Resources.CPSTReport_54 + _controller.ListSectInfo[_sectList[k]].PipeSpacing + " mm";
+                string sectionTitle = _controller.GetSectName(_sectList[k]) + Resources.CPSTReport_54 + _controller.ListSectInfo[_sectList[k]].PipeSpacing + " mm";
                 par = tableSmall.Rows[rw].Cells[i * 2].Paragraphs[0];
-                par.Append(ct);
+                par.Append(sectionTitle);
                 par.Font(fontF);
                 par.FontSize(fontSize);
                 par.Alignment = Alignment.center;

@@ -430,10 +430,10 @@ namespace TorleRo.pstReport
             graph.PageUnit = GraphicsUnit.Pixel;
             graph.PixelOffsetMode = System.Drawing.Drawing2D.PixelOffsetMode.HighQuality;
             _drawRect = new RectangleF(0, 0, bitmap.Width, bitmap.Height);
-            var data = new CPSTSectMap(graph, _drawRect);
+            var sectMap = new CPSTSectMap(graph, _drawRect);
             // _drawRect is replaced by the map area before this call. Any later code that relies
             // on _drawRect sees the map size, not the chart size.
-            data.DrawSectMap(prjcfg.JobInfo.PileShape, prjcfg.SampleInfo.Angle, prjcfg.ChInfoList, null, _controller.PrjCfg.JobInfo.DirectionName, _controller);
+            sectMap.DrawSectMap(prjcfg.JobInfo.PileShape, prjcfg.SampleInfo.Angle, prjcfg.ChInfoList, null, _controller.PrjCfg.JobInfo.DirectionName, _controller);
             graph.Save();
             graph.Dispose();
             closePicture(metaFile);
@@ -579,14 +579,14 @@ namespace TorleRo.pstReport
                 }
                 else
                 {
-                    var vc = _controller.PstData.GetADbData(_sectList[loopSectCount]);
+                    var ac = _controller.PstData.GetADbData(_sectList[loopSectCount]);
                     para = sectInfoTable.Rows[pos].Cells[col].Paragraphs[0];
                     para.Append(Properties.Resources.CPSTReport_A);
                     para.Font(defFont);
                     para.FontSize(defFontSize);
                     para.Alignment = Alignment.center;
                     para = sectInfoTable.Rows[pos+1].Cells[col].Paragraphs[0];
-                    para.Append(vc.Average().ToString("f1"));
+                    para.Append(ac.Average().ToString("f1"));
                     para.Font(defFont);
                     para.FontSize(defFontSize);
                     para.Alignment = Alignment.center;
@@ -595,13 +595,13 @@ namespace TorleRo.pstReport
                     para.Font(defFont);
                     para.FontSize(defFontSize);
                     para.Alignment = Alignment.center;
-                    var sd = CPSTAlgorithm.StDev(vc);
+                    var sd = CPSTAlgorithm.StDev(ac);
                     para = sectInfoTable.Rows[pos+3].Cells[col].Paragraphs[0];
                     para.Append(sd.ToString("f3"));
                     para.Font(defFont);
                     para.FontSize(defFontSize);
                     para.Alignment = Alignment.center;
-                    var cov = CPSTAlgorithm.CoefficentOfVariation(vc, 3);
+                    var cov = CPSTAlgorithm.CoefficentOfVariation(ac, 3);
                     para = sectInfoTable.Rows[pos+4].Cells[col].Paragraphs[0];
                     para.Append((cov / 100).ToString("f3"));
                     para.Font(defFont);

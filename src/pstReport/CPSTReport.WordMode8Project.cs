@@ -63,7 +63,7 @@ namespace TorleRo.pstReport
                         // its own first page.
                         _curPageIndex = -1;//打印当前页
                         //按照截面序号排序
-                        List<int> tmpSeq = new List<int>();
+                        List<int> pageSeq = new List<int>();
                         _controller = new CPSTController(dataFileNames[i]);
                         //替换工程参数中的工程名称等工程信息参数
                         _controller.PrjCfg.JobInfo.ReplacePublicParams(jobInfo);
@@ -76,12 +76,12 @@ namespace TorleRo.pstReport
                             // is applied in both passes so their page sets match.
                             if (_dataSeq[j] <= 2)
                             {
-                                tmpSeq.Add(_dataSeq[j]);
+                                pageSeq.Add(_dataSeq[j]);
                             }
                         }
                         // The filtered list must replace _dataSeq before drawing, because the
                         // drawing code reads _dataSeq.
-                        _dataSeq = tmpSeq;
+                        _dataSeq = pageSeq;
                         exportWordModel8_Curve_Do(document, 1, docFileName);
                         // A file with no drawable pages leaves _pageCount at 0 and adds nothing to
                         // the total.
@@ -102,7 +102,7 @@ namespace TorleRo.pstReport
                         {
                             _curPageIndex = -1;//打印当前页
                             //按照截面序号排序
-                            List<int> tmpSeq = new List<int>();
+                            List<int> pageSeq = new List<int>();
                             _controller = new CPSTController(dataFileNames[i]);
                             //替换工程参数中的工程名称等工程信息参数
                             _controller.PrjCfg.JobInfo.ReplacePublicParams(jobInfo);
@@ -113,10 +113,10 @@ namespace TorleRo.pstReport
                             {
                                 if (_dataSeq[j] <= 2)//三点法
                                 {
-                                    tmpSeq.Add(_dataSeq[j]);
+                                    pageSeq.Add(_dataSeq[j]);
                                 }
                             }
-                            _dataSeq = tmpSeq;
+                            _dataSeq = pageSeq;
                             exportWordModel8_WaveList_Do(document, 2, docFileName);
                             waveListPageCnt += _pageCount;
                             progressbar.SetProgressBarPos(1 + dataFileNames.Count() + i + 1);
@@ -246,15 +246,15 @@ namespace TorleRo.pstReport
                     table.Rows[i].Cells[j].VerticalAlignment = VerticalAlignment.Center;
                 }
 
-                int tmpRowIndex = 0;
+                int headRow = 0;
                 // Columns 5 to 11 are the velocity and amplitude metrics. Their own titles go in
                 // the second header row, because the first row holds the merged group titles.
                 if (j >= 5 && j <= 11)//判断指标列
                 {
-                    tmpRowIndex = 1;
+                    headRow = 1;
                 }
                 //表头第一行
-                Paragraph p = table.Rows[tmpRowIndex].Cells[j].Paragraphs[0];
+                Paragraph p = table.Rows[headRow].Cells[j].Paragraphs[0];
                 p.Append(wordPileIntegerList[0].itemNames[j].Replace("\r", ""));
                 p.Font(fnt);
                 p.FontSize(fc);
@@ -262,15 +262,15 @@ namespace TorleRo.pstReport
 
 
 
-                string tmpcTtitle = wordPileIntegerList[0].itemNames[j];
-                int tmpPos = tmpcTtitle.LastIndexOf('\r');
-                if (tmpPos >= 0)
-                    tmpcTtitle = tmpcTtitle.Remove(tmpPos);//过滤回车符
+                string title = wordPileIntegerList[0].itemNames[j];
+                int lastReturn = title.LastIndexOf('\r');
+                if (lastReturn >= 0)
+                    title = title.Remove(lastReturn);//过滤回车符
                 //中文列宽按照标题字符宽度计算
                 if (ConstantVal.MulLan == Resources.Lan_EN)
                     table.SetColumnWidth(j, 33.5);
                 else
-                    table.SetColumnWidth(j, 12 * tmpcTtitle.Length);
+                    table.SetColumnWidth(j, 12 * title.Length);
             }
             //逐一填充数据
             int curRow = 2;//从第3行开始
@@ -296,17 +296,17 @@ namespace TorleRo.pstReport
                 p.Alignment = Alignment.center;
                 //桩径
                 p = table.Rows[curRow].Cells[3].Paragraphs[0];
-                string tmpPileD = wordPileIntegerList[i].pileD.ToString("F0");
+                string pileSize = wordPileIntegerList[i].pileD.ToString("F0");
                 // Shape 0 prints one size and shape 1 prints the size twice. Any other shape
                 // prints both sizes, so 800 with 600 gives "800*600", and shape 1 with 800 gives
                 // "800*800".
                 if (wordPileIntegerList[i].PileShape == 0)
-                    tmpPileD = String.Format("{0:F0}", wordPileIntegerList[i].pileD);
+                    pileSize = String.Format("{0:F0}", wordPileIntegerList[i].pileD);
                 else if (wordPileIntegerList[i].PileShape == 1)
-                    tmpPileD = String.Format("{0:F0}*{0:F0}", wordPileIntegerList[i].pileD);
+                    pileSize = String.Format("{0:F0}*{0:F0}", wordPileIntegerList[i].pileD);
                 else
-                    tmpPileD = String.Format("{0:F0}*{1:F0}", wordPileIntegerList[i].pileD, wordPileIntegerList[i].pileD2);
-                p.Append(tmpPileD);
+                    pileSize = String.Format("{0:F0}*{1:F0}", wordPileIntegerList[i].pileD, wordPileIntegerList[i].pileD2);
+                p.Append(pileSize);
                 p.Font(fnt);
                 p.FontSize(fc);
                 p.Alignment = Alignment.center;

@@ -129,50 +129,50 @@ namespace TorleRo.pstReport
 
                 // Data starts below the two header rows. This counter moves down one row per
                 // section, not per pile.
-                int iiF = 2;
+                int curRow = 2;
                 for (int i = 0; i < IntegerList.Count; i++)
                 {
                     frmProgress.SetProgressBarPos(i + 1);
 
-                    Paragraph paragraph = table.Rows[iiF].Cells[0].Paragraphs[0];
+                    Paragraph paragraph = table.Rows[curRow].Cells[0].Paragraphs[0];
                     paragraph.Append((i + 1).ToString());
                     paragraph.Font(fontFamilyName).FontSize(fontsize).Alignment = Alignment.center;
 
-                    paragraph = table.Rows[iiF].Cells[1].Paragraphs[0];
+                    paragraph = table.Rows[curRow].Cells[1].Paragraphs[0];
                     paragraph.Append(IntegerList[i].pileNo);
                     paragraph.Font(fontFamilyName).FontSize(fontsize).Alignment = Alignment.center;
 
-                    paragraph = table.Rows[iiF].Cells[2].Paragraphs[0];
+                    paragraph = table.Rows[curRow].Cells[2].Paragraphs[0];
                     paragraph.Append(IntegerList[i].pileLen.ToString("F2"));
                     paragraph.Font(fontFamilyName).FontSize(fontsize).Alignment = Alignment.center;
 
-                    paragraph = table.Rows[iiF].Cells[3].Paragraphs[0];
-                    string temp = IntegerList[i].pileD.ToString("F0");
+                    paragraph = table.Rows[curRow].Cells[3].Paragraphs[0];
+                    string pileSize = IntegerList[i].pileD.ToString("F0");
                     // Shape 0 prints one size, shape 1 repeats the size as "D*D", and any other
                     // shape prints "D*D2".
                     if (IntegerList[i].PileShape == 0)//圆桩 
                     {
-                        temp = string.Format("{0:F0}",IntegerList[i].pileD);
+                        pileSize = string.Format("{0:F0}",IntegerList[i].pileD);
                     }
                     else if (IntegerList[i].PileShape == 1)//方桩 
                     {
-                        temp = string.Format("{0:F0}*{1:F0}", IntegerList[i].pileD, IntegerList[i].pileD);
+                        pileSize = string.Format("{0:F0}*{1:F0}", IntegerList[i].pileD, IntegerList[i].pileD);
                     }
                     else//长方桩 
                     {
-                        temp = string.Format("{0:F0}*{1:F0}", IntegerList[i].pileD, IntegerList[i].pileD2);
+                        pileSize = string.Format("{0:F0}*{1:F0}", IntegerList[i].pileD, IntegerList[i].pileD2);
                     }
-                    paragraph.Append(temp);
+                    paragraph.Append(pileSize);
                     paragraph.Font(fontFamilyName).FontSize(fontsize).Alignment = Alignment.center;
 
                     // Serial number, pile number, length, size, description and type are written
                     // only in the pile's first row. The rows below it are merged into that row
                     // later.
-                    paragraph = table.Rows[iiF].Cells[12].Paragraphs[0];
+                    paragraph = table.Rows[curRow].Cells[12].Paragraphs[0];
                     paragraph.Append(IntegerList[i].description);
                     paragraph.Font(fontFamilyName).FontSize(fontsize).Alignment = Alignment.center;
 
-                    paragraph = table.Rows[iiF].Cells[13].Paragraphs[0];
+                    paragraph = table.Rows[curRow].Cells[13].Paragraphs[0];
                     paragraph.Append(IntegerList[i].type);
                     paragraph.Font(fontFamilyName).FontSize(fontsize).Alignment = Alignment.center;
 
@@ -180,61 +180,61 @@ namespace TorleRo.pstReport
                     // are indexed together, so each must be at least as long as sectNo.
                     for (int j = 0; j < IntegerList[i].sectNo.Length; j++)
                     {
-                        paragraph = table.Rows[iiF].Cells[4].Paragraphs[0];
+                        paragraph = table.Rows[curRow].Cells[4].Paragraphs[0];
                         paragraph.Append(IntegerList[i].sectNo[j]);
                         paragraph.Font(fontFamilyName).FontSize(fontsize).Alignment = Alignment.center;
 
-                        paragraph = table.Rows[iiF].Cells[5].Paragraphs[0];
+                        paragraph = table.Rows[curRow].Cells[5].Paragraphs[0];
                         paragraph.Append(IntegerList[i].vAvg[j].ToString("F3"));
                         paragraph.Font(fontFamilyName).FontSize(fontsize).Alignment = Alignment.center;
 
-                        paragraph = table.Rows[iiF].Cells[6].Paragraphs[0];
+                        paragraph = table.Rows[curRow].Cells[6].Paragraphs[0];
                         paragraph.Append(IntegerList[i].vCritical[j].ToString("F3"));
                         paragraph.Font(fontFamilyName).FontSize(fontsize).Alignment = Alignment.center;
 
-                        paragraph = table.Rows[iiF].Cells[7].Paragraphs[0];
+                        paragraph = table.Rows[curRow].Cells[7].Paragraphs[0];
                         paragraph.Append(IntegerList[i].vStDev[j].ToString("F3"));
                         paragraph.Font(fontFamilyName).FontSize(fontsize).Alignment = Alignment.center;
 
-                        paragraph = table.Rows[iiF].Cells[8].Paragraphs[0];
+                        paragraph = table.Rows[curRow].Cells[8].Paragraphs[0];
                         paragraph.Append(IntegerList[i].vCV[j].ToString("F3"));
                         paragraph.Font(fontFamilyName).FontSize(fontsize).Alignment = Alignment.center;
 
-                        paragraph = table.Rows[iiF].Cells[9].Paragraphs[0];
+                        paragraph = table.Rows[curRow].Cells[9].Paragraphs[0];
                         paragraph.Append(IntegerList[i].aAvg[j].ToString("F1"));
                         paragraph.Font(fontFamilyName).FontSize(fontsize).Alignment = Alignment.center;
 
-                        paragraph = table.Rows[iiF].Cells[10].Paragraphs[0];
+                        paragraph = table.Rows[curRow].Cells[10].Paragraphs[0];
                         paragraph.Append(IntegerList[i].aCritical[j].ToString("F1"));
                         paragraph.Font(fontFamilyName).FontSize(fontsize).Alignment = Alignment.center;
 
-                        paragraph = table.Rows[iiF].Cells[11].Paragraphs[0];
+                        paragraph = table.Rows[curRow].Cells[11].Paragraphs[0];
                         paragraph.Append(IntegerList[i].aStDev[j].ToString("F1"));
                         paragraph.Font(fontFamilyName).FontSize(fontsize).Alignment = Alignment.center;
 
-                        iiF++;
+                        curRow++;
                     }
                 }
                 // After the loop, the counter is one past the last data row. This step brings it
                 // back onto the last written row.
-                iiF--;
+                curRow--;
 
                 
                 //合并每根桩的非评价数据列
                 for (int i = IntegerList.Count - 1; i >= 0; i--)
                 {
-                    int beginRow = iiF - IntegerList[i].sectNo.Length + 1;
+                    int beginRow = curRow - IntegerList[i].sectNo.Length + 1;
                     // A pile with a single section has only one row, so there is nothing to merge.
-                    if (beginRow < iiF)
+                    if (beginRow < curRow)
                     {
-                        table.MergeCellsInColumn(0, beginRow, iiF);
-                        table.MergeCellsInColumn(1, beginRow, iiF);
-                        table.MergeCellsInColumn(2, beginRow, iiF);
-                        table.MergeCellsInColumn(3, beginRow, iiF);
-                        table.MergeCellsInColumn(12, beginRow, iiF);
-                        table.MergeCellsInColumn(13, beginRow, iiF);
+                        table.MergeCellsInColumn(0, beginRow, curRow);
+                        table.MergeCellsInColumn(1, beginRow, curRow);
+                        table.MergeCellsInColumn(2, beginRow, curRow);
+                        table.MergeCellsInColumn(3, beginRow, curRow);
+                        table.MergeCellsInColumn(12, beginRow, curRow);
+                        table.MergeCellsInColumn(13, beginRow, curRow);
                     }
-                    iiF = beginRow - 1;
+                    curRow = beginRow - 1;
                 }
 
                 //合并非评定因素
@@ -628,11 +628,11 @@ namespace TorleRo.pstReport
                     iRow++;
                 }
                 //////////////////////////////////////////////////////////////////////////
-                Paragraph p1 = document.InsertParagraph();
-                p1.Append(Properties.Resources.CPSTReport_TesterVerifier);
-                p1.Font(fontFamilyName).FontSize(fontsize);
-                p1.Alignment = Alignment.right;
-                p1.SetLineSpacing(LineSpacingTypeAuto.AutoBefore);
+                Paragraph signParagraph = document.InsertParagraph();
+                signParagraph.Append(Properties.Resources.CPSTReport_TesterVerifier);
+                signParagraph.Font(fontFamilyName).FontSize(fontsize);
+                signParagraph.Alignment = Alignment.right;
+                signParagraph.SetLineSpacing(LineSpacingTypeAuto.AutoBefore);
 
                 // As in mode three, a minimal paragraph ends the document.
                 document.InsertParagraph("").FontSize(1);

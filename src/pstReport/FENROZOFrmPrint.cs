@@ -206,7 +206,7 @@ namespace TorleRo.pstReport
             FENROZOFrmReportInput frmInput = new FENROZOFrmReportInput(btnNewHead.Text, lblTableHead.Text, "");
             if (frmInput.ShowDialog() != DialogResult.OK) return;
             SReportTableHead cur = _layoutArgs.tableHead[cmbTableHead.SelectedIndex];
-            SReportTableHead head = new SReportTableHead(frmInput.text1, null, 0);
+            SReportTableHead head = new SReportTableHead(frmInput.input1, null, 0);
             head.headItem = cur.headItem.Select(row => new List<string>(row)).ToList();
             head.headItemVal = cur.headItemVal.Select(row => new List<string>(row)).ToList();
             _layoutArgs.tableHead.Add(head);

@@ -7,7 +7,7 @@ namespace TorleRo.pstReport
 {
     public class FENROZOFrmReportInput : System.Windows.Forms.Form
     {
-        public string text1, text2;
+        public string input1, input2;
 
         private System.Windows.Forms.Label label1;
         private System.Windows.Forms.Label label2;
@@ -18,23 +18,23 @@ namespace TorleRo.pstReport
         private System.ComponentModel.IContainer components = null;
 
         /// <summary>
-        /// An empty item2 hides the second label and box, and OK then does not require the second
-        /// value. item2 must not be null.
+        /// An empty prompt2 hides the second label and box, and OK then does not require the second
+        /// value. prompt2 must not be null.
         /// </summary>
-        public FENROZOFrmReportInput(string frmText, string item1, string item2)
+        public FENROZOFrmReportInput(string frmText, string prompt1, string prompt2)
         {
             //
             // Windows 窗体设计器支持所必需的
             //
             InitializeComponent();
             this.Text = frmText;
-            this.label1.Text = item1;
-            if (item2.Length == 0)
+            this.label1.Text = prompt1;
+            if (prompt2.Length == 0)
             {
                 label2.Visible = false;
                 txtInput2.Visible = false;
             }
-            this.label2.Text = item2;
+            this.label2.Text = prompt2;
         }
 
         protected override void Dispose(bool disposing)
@@ -143,10 +143,10 @@ namespace TorleRo.pstReport
                     return;
                 }
 
-                // text1 and text2 are set only when every check passes. Setting DialogResult then
+                // input1 and input2 are set only when every check passes. Setting DialogResult then
                 // closes the modal dialog.
-                text1 = txtInput1.Text;
-                text2 = txtInput2.Text;
+                input1 = txtInput1.Text;
+                input2 = txtInput2.Text;
                 this.DialogResult = DialogResult.OK;
             }
         }

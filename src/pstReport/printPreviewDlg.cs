@@ -134,14 +134,14 @@ namespace TorleRo.pstReport
 
         private ToolStripButton CreatePrintsetButton(string text, string name)
         {
-            ToolStripButton toolStripButton1 = new ToolStripButton();
-            toolStripButton1.DisplayStyle = ToolStripItemDisplayStyle.Text;
-            toolStripButton1.ImageTransparentColor = System.Drawing.Color.Magenta;
-            toolStripButton1.Name = name;
-            toolStripButton1.Margin = new System.Windows.Forms.Padding(1, 1, 0, 2);
-            toolStripButton1.Size = new System.Drawing.Size(50, 50);
-            toolStripButton1.Text = text;
-            return toolStripButton1;
+            ToolStripButton button = new ToolStripButton();
+            button.DisplayStyle = ToolStripItemDisplayStyle.Text;
+            button.ImageTransparentColor = System.Drawing.Color.Magenta;
+            button.Name = name;
+            button.Margin = new System.Windows.Forms.Padding(1, 1, 0, 2);
+            button.Size = new System.Drawing.Size(50, 50);
+            button.Text = text;
+            return button;
         }
 
         private void pageUp_Click(object sender, EventArgs e)
