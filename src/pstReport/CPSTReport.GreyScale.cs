@@ -17,11 +17,10 @@ namespace TorleRo.pstReport
 	{
 		private void drawGreyPic(ref Graphics graph, int zoom )
 		{
-			int a = zoom;
 			SReportLayout layout = LayoutArgs.Layout;
-			float f_report_width = LayoutArgs.Layout.ReportWidth * a;
+			float f_report_width = LayoutArgs.Layout.ReportWidth * zoom;
 			// The body height excludes the title and the footer, all scaled by zoom.
-			float f_report_height = LayoutArgs.Layout.ReportHeight * a - layout.TitleHeight * a - LayoutArgs.Footer.Size * a;
+			float f_report_height = LayoutArgs.Layout.ReportHeight * zoom - layout.TitleHeight * zoom - LayoutArgs.Footer.Size * zoom;
 			float left;
 			float top;
 			int wavePerPage = getWavePerPage(LayoutArgs);
@@ -35,10 +34,10 @@ namespace TorleRo.pstReport
 			int totalPage = (sectCnt / sectPerPage * divide);
 			muberOfWaveCurPage = (this._curGreyViewIndex + 1 > totalPage && LayoutArgs.OneSecWidthAdapt) ? (sectCnt % sectPerPage) : sectPerPage;
 
-			Font drawFont = new Font(Properties.Resources.Fenrozo_Font_0, layout.BodySize * a, FontStyle.Regular, GraphicsUnit.Pixel);
-			Font panelFont = new Font(Properties.Resources.Fenrozo_Font_0, 10 * a, FontStyle.Regular, GraphicsUnit.Pixel);
-			Font nameFont = new Font(Properties.Resources.Fenrozo_Font_0, 12 * a, FontStyle.Regular, GraphicsUnit.Pixel);
-			Pen blackPen = new Pen(Color.Black, a);
+			Font drawFont = new Font(Properties.Resources.Fenrozo_Font_0, layout.BodySize * zoom, FontStyle.Regular, GraphicsUnit.Pixel);
+			Font panelFont = new Font(Properties.Resources.Fenrozo_Font_0, 10 * zoom, FontStyle.Regular, GraphicsUnit.Pixel);
+			Font nameFont = new Font(Properties.Resources.Fenrozo_Font_0, 12 * zoom, FontStyle.Regular, GraphicsUnit.Pixel);
+			Pen blackPen = new Pen(Color.Black, zoom);
 			SolidBrush blackBrush = new SolidBrush(Color.Black);
 			StringFormat format = new StringFormat();
 			format.LineAlignment = StringAlignment.Center;
@@ -47,12 +46,12 @@ namespace TorleRo.pstReport
 			formatName.LineAlignment = StringAlignment.Center;
 			formatName.Alignment = StringAlignment.Near;
 
-			left = LayoutArgs.MarginLeft * a;
-			top = LayoutArgs.MarginTop * a + layout.TitleHeight * a;
-			float f_depth_width = 15 * a;
-			float f_depth_name_width = 0 * a;
-			float f_peak_name_width = 5 * a;
-			float f_secttor_name_width = 30f * a;
+			left = LayoutArgs.MarginLeft * zoom;
+			top = LayoutArgs.MarginTop * zoom + layout.TitleHeight * zoom;
+			float f_depth_width = 15 * zoom;
+			float f_depth_name_width = 0 * zoom;
+			float f_peak_name_width = 5 * zoom;
+			float f_secttor_name_width = 30f * zoom;
 			float f_graph_x = 0f;
 			float f_graph_y = _drawRect.Y + f_secttor_name_width;
 			float f_graph_y_length = _drawRect.Height - f_secttor_name_width - f_graph_x;
@@ -89,17 +88,16 @@ namespace TorleRo.pstReport
 				}
 				//sectName
 				blackPen.Color = Color.Black;
-				RectangleF rect = new RectangleF(_drawRect.X + f_depth_width, _drawRect.Y - 2 * a, f_wavelet_width, 20 * a);
+				RectangleF rect = new RectangleF(_drawRect.X + f_depth_width, _drawRect.Y - 2 * zoom, f_wavelet_width, 20 * zoom);
 				graph.DrawString(_controller.GetSectName(SectIdx), nameFont, blackBrush, rect, format);
-				int secid = SectIdx;
 				// When the page holds less than a metre, the whole span from the minimum depth to
 				// this section's destination start depth is drawn instead, using all of its
 				// points.
 				if (mPerPage < 1f)
 				{
-					mPerPage = _controller.ListSectData[secid].SectInfo.DestStartDepth - _minDepth;
+					mPerPage = _controller.ListSectData[SectIdx].SectInfo.DestStartDepth - _minDepth;
 					f_draw_start_depth = _minDepth;
-					pointCntWithGap = _controller.ListSectData[secid].Points.Count;
+					pointCntWithGap = _controller.ListSectData[SectIdx].Points.Count;
 				}
 				float depth1 = f_draw_start_depth + mPerPage;
 				float base_delay = calDelay(SectIdx, false);
@@ -269,8 +267,8 @@ namespace TorleRo.pstReport
 				if (threeWaveTotal == j)
 				{
 					//绘制参考线
-					float f_tick_width = 15f * a;
-					float f_sec_tick_width = 8f * a;
+					float f_tick_width = 15f * zoom;
+					float f_sec_tick_width = 8f * zoom;
 					int TICKCNT = 5;
 					int unitDepth = 1;
 					// Label spacing grows with the span: 4 m with 0.8 m minor ticks for 10 m or
@@ -298,12 +296,12 @@ namespace TorleRo.pstReport
 					int startValue = (int)(f_draw_start_depth * 1000);
 					float val_per_height = mPerHeight / 1000;
 
-					RectangleF unitRect = new RectangleF(0f, 0f, 20 * a, 15 * a);
+					RectangleF unitRect = new RectangleF(0f, 0f, 20 * zoom, 15 * zoom);
 					while (curY < f_graph_y + f_graph_y_length)
 					{
 						if ((curValue + startValue) % (1000 * unitDepth) == 0)
 						{
-							unitRect.X = _drawRect.X + f_depth_width - 20f * a;
+							unitRect.X = _drawRect.X + f_depth_width - 20f * zoom;
 							unitRect.Y = curY;
 							// The label uses integer division, so it shows whole metres only.
 							graph.DrawString(string.Format("{0}", (curValue + startValue) / 1000), panelFont, blackBrush, unitRect, format);
@@ -318,13 +316,13 @@ namespace TorleRo.pstReport
 						curValue++;
 						curY += val_per_height;
 					}
-					unitRect.X = unitRect.X + 5 * a;
-					unitRect.Y = unitRect.Y - 15 * a;
+					unitRect.X = unitRect.X + 5 * zoom;
+					unitRect.Y = unitRect.Y - 15 * zoom;
 					graph.DrawString("m", panelFont, blackBrush, unitRect, format);
 				}
 				graph.DrawRectangle(blackPen, _drawRect.X + f_depth_width, f_graph_y, f_wavelet_width, f_graph_y_length);
-				float f_tick_width_1 = 8f * a;
-				float f_sec_tick_width_1 = 5f * a;
+				float f_tick_width_1 = 8f * zoom;
+				float f_sec_tick_width_1 = 5f * zoom;
 				int val_one_centerline = 5;
 				int val_two_centerline = 10;
 				float waveletTime = sampleLength * sampleInterval;
@@ -353,7 +351,7 @@ namespace TorleRo.pstReport
 				{
 					single = base_delay;
 				}
-				RectangleF timerRect = new RectangleF(0f, f_tick_width_1, 30f * a, 15 * a);
+				RectangleF timerRect = new RectangleF(0f, f_tick_width_1, 30f * zoom, 15 * zoom);
 				// Pixels per microsecond. Each pass of the loop below advances one microsecond.
 				float timePerPoint = 1 / timePerWidth;
 				// Integer division of the two spacings gives a minor tick every
@@ -365,7 +363,7 @@ namespace TorleRo.pstReport
 				float curX = 0;
 				float curX1 = f_wavelet_x + _drawRect.X;
                 curX = curX1;
-                timerRect.Y = f_graph_y - 20 * a;
+                timerRect.Y = f_graph_y - 20 * zoom;
 				while (curX <= f_wavelet_x + _drawRect.X + f_wavelet_width)
 				{
 					formatName.Alignment = StringAlignment.Center;
@@ -374,25 +372,25 @@ namespace TorleRo.pstReport
 					if ((time_val1 + (int)single) % val_two_centerline == 0 || time_val1 == 0)
 					{
 						backGayPR = curX;
-						timerRect.X = curX - 15 * a;
+						timerRect.X = curX - 15 * zoom;
 						if (timerRect.X >= 0)
 						{
 							// The first major mark is skipped when it would sit within 20 px of
 							// the zero label.
 							if (time_val1 > 0 && time_val1 < val_two_centerline
-								&& time_val1 * timePerPoint < 20 * a)
+								&& time_val1 * timePerPoint < 20 * zoom)
 							{
 							}
 							else if (time_val1 == 0)
 							{
-								timerRect.X = curX - 5 * a;
+								timerRect.X = curX - 5 * zoom;
 								formatName.Alignment = StringAlignment.Near;
 								if (LayoutArgs.option.printWaveListHor == true)
 								{
 									graph.DrawString(string.Format("{0}", (int)(time_val1 + single)), panelFont, blackBrush, timerRect, formatName);
 								}
 							}
-							else if (curX + 15 * a <= _drawRect.X + f_wavelet_x + f_wavelet_width)
+							else if (curX + 15 * zoom <= _drawRect.X + f_wavelet_x + f_wavelet_width)
 							{
 								if (LayoutArgs.option.printWaveListHor == true)
 								{
@@ -403,7 +401,7 @@ namespace TorleRo.pstReport
 							{
 								// A label too close to the right edge is pulled inside the frame
 								// and right-aligned.
-								timerRect.X = _drawRect.X + f_wavelet_x + f_wavelet_width - 30 * a;
+								timerRect.X = _drawRect.X + f_wavelet_x + f_wavelet_width - 30 * zoom;
 								formatName.Alignment = StringAlignment.Far;
 								if (LayoutArgs.option.printWaveListHor == true)
 								{
@@ -437,8 +435,8 @@ namespace TorleRo.pstReport
 					curX += timePerPoint;
 				}
 
-				timerRect.X = timerRect.X - 15 * a;
-				timerRect.Y -= 10 * a;
+				timerRect.X = timerRect.X - 15 * zoom;
+				timerRect.Y -= 10 * zoom;
 				// The unit is placed relative to the last label rectangle.
 				graph.DrawString("μs", panelFont, blackBrush, timerRect, formatName);
 				curX = backGayPR;

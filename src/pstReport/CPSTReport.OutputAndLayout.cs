@@ -48,8 +48,7 @@ namespace TorleRo.pstReport
                 }
                 else
                 {
-                    Form frm = _printPrevDlg;
-                    frm.WindowState = System.Windows.Forms.FormWindowState.Maximized;
+                    _printPrevDlg.WindowState = System.Windows.Forms.FormWindowState.Maximized;
                     // The zoom is reapplied before each preview, so the preview always opens at
                     // _zoomFactor.
                     _printPrevDlg.PrintPreviewControl.Zoom = _zoomFactor;

@@ -485,10 +485,8 @@ namespace TorleRo.pstReport
 					//波列
 					List<PointF> amp1_list = new List<PointF>();
 					List<PointF> amp2_list = new List<PointF>();
-					float x1 = 0;
-					float y_1 = 0;
-					PointF pointf1 = new PointF(x1, y_1);
-					PointF pointf2 = new PointF(x1, y_1);
+					PointF pointf1 = new PointF(0, 0);
+					PointF pointf2 = new PointF(0, 0);
 					for (int traceIdx = 0; traceIdx < wave_ampli_list.Count; traceIdx++)
 					{
 						pointf1.X = wave_firla_list[traceIdx];
@@ -849,10 +847,8 @@ namespace TorleRo.pstReport
 					//波列
 					List<PointF> amp1_list = new List<PointF>();
 					List<PointF> amp2_list = new List<PointF>();
-					float x1 = 0;
-					float y_1 = 0;
-					PointF pointf1 = new PointF(x1, y_1);
-					PointF pointf2 = new PointF(x1, y_1);
+					PointF pointf1 = new PointF(0, 0);
+					PointF pointf2 = new PointF(0, 0);
 					for (int traceIdx = 0; traceIdx < wave_ampli_list.Count; traceIdx++)
 					{
 						pointf1.X = wave_firla_list[traceIdx];
@@ -1039,8 +1035,7 @@ namespace TorleRo.pstReport
 		{
 			//建立TEMP位置
 			string tempAbsPath = Path.GetTempPath();
-			DirectoryInfo temp = new DirectoryInfo(tempAbsPath);
-			string targetRoot = temp.FullName;
+			string targetRoot = new DirectoryInfo(tempAbsPath).FullName;
 			// The name comes from a new GUID, so each call gets a distinct temporary file.
 			string emfFilePath = Path.Combine(targetRoot, string.Format("{0}.{1}", Guid.NewGuid().ToString(), format));
 			return emfFilePath;

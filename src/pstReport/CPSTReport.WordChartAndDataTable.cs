@@ -176,18 +176,16 @@ namespace TorleRo.pstReport
                 List<float> aDb = _controller.PstData.GetADbData(sectIndex);
                 List<float> psd = _controller.PstData.GetPSDData(sectIndex);
                 List<float> fList = _controller.PstData.GetFData(sectIndex);
-                int i1 = sectIndex;
 
                 // When metres per page is zero, the section is fitted on one page. It uses
                 // DestStartDepth as the page's depth span and starts at depth 0.
                 if (0 == wavePerPageHigh)
                 {
-                    wavePerPageHigh = _controller.ListSectData[i1].SectInfo.DestStartDepth;
+                    wavePerPageHigh = _controller.ListSectData[sectIndex].SectInfo.DestStartDepth;
                     pstTuHeight = 0;
                 }
-                int pointCount = _controller.ListSectData[i1].Points.Count;
+                int pointCount = _controller.ListSectData[sectIndex].Points.Count;
 
-                int count = pointCount;
                 float destStartDepth = wavePerPageHigh;
                 // This is pixels per metre of depth. Every depth-to-y mapping below is (depth -
                 // pstTuHeight) * hPerMetertmp + top of plot.
@@ -200,9 +198,9 @@ namespace TorleRo.pstReport
                     Pen defectPen = new Pen(Color.Black, 1 * zoom);
                     defectPen.DashStyle = System.Drawing.Drawing2D.DashStyle.Custom;
                     defectPen.DashPattern = new float[] { 5 * zoom, 5 * zoom };
-                    for (int k = 0; k < _controller.PstData.PstFileData.SectData[i1].DefectList.Count; k++)
+                    for (int k = 0; k < _controller.PstData.PstFileData.SectData[sectIndex].DefectList.Count; k++)
                     {
-                        float tmpY = (_controller.PstData.PstFileData.SectData[i1].DefectList[k].StartDepth - pstTuHeight) * hPerMetertmp + pstPicStartYPoint;
+                        float tmpY = (_controller.PstData.PstFileData.SectData[sectIndex].DefectList[k].StartDepth - pstTuHeight) * hPerMetertmp + pstPicStartYPoint;
                         // A defect mark is drawn only when it lies inside this slice. A defect
                         // exactly at the top edge is left out.
                         if (tmpY <= pstPicStartYPoint + pstPicPerPageHeight && tmpY > pstPicStartYPoint)
@@ -211,7 +209,7 @@ namespace TorleRo.pstReport
                             txtLeftRightArea.Y = Convert.ToInt32(tmpY);
                             graph.DrawLine(defectPen, _drawRect.X + wavePicStartXPoint, tmpY, _drawRect.X + wavePicStartXPoint + wavePicWidth, tmpY);
                             graph.DrawString(
-                                $"{_controller.PstData.PstFileData.SectData[i1].DefectList[k].StartDepth:F2} m"
+                                $"{_controller.PstData.PstFileData.SectData[sectIndex].DefectList[k].StartDepth:F2} m"
 
                                 ,
                                 waveFont, brs_black, txtLeftRightArea, stringFormat);
@@ -237,7 +235,7 @@ namespace TorleRo.pstReport
                 P0.Width = (LayoutArgs.dataSummary.VLineWidth * zoom);
                 // This is the x of the VC judgement line, computed with the same mapping as the
                 // curve values but not clamped.
-                float markDistance = direct * (_controller.PstData.PstFileData.SectData[i1].StandardJudge.VC - start) * vStep;
+                float markDistance = direct * (_controller.PstData.PstFileData.SectData[sectIndex].StandardJudge.VC - start) * vStep;
                 float markPositionX = _drawRect.X + wavePicStartXPoint + markDistance;
                 // Smoothing is applied unless CurveSmooth is 1. It is passed the list by ref
                 // before any point is mapped.
@@ -257,7 +255,7 @@ namespace TorleRo.pstReport
                     {
                         xw = _drawRect.X + wavePicStartXPoint;
                     }
-                    float yw1 = (_controller.ListSectData[i1].Points[pointNo - 1].DestDepth - pstTuHeight) * hPerMetertmp + pstPicStartYPoint;
+                    float yw1 = (_controller.ListSectData[sectIndex].Points[pointNo - 1].DestDepth - pstTuHeight) * hPerMetertmp + pstPicStartYPoint;
 
                     // The first point past the bottom edge is pinned to the edge and ends the
                     // walk. That way the curve reaches the page bottom but goes no further.
@@ -281,7 +279,7 @@ namespace TorleRo.pstReport
                         RectangleF txtLeftRightArea = new RectangleF(_drawRect.X + wavePicStartXPoint, yw1 - 15 * zoom, 50 * zoom, 15 * zoom);
                         graph.DrawLine(nPen, _drawRect.X + wavePicStartXPoint, yw1, _drawRect.X + wavePicStartXPoint + wavePicWidth, yw1);
                         graph.DrawString(
-                                $"{_controller.ListSectData[i1].Points[pointNo - 1].DestDepth:F2} m"
+                                $"{_controller.ListSectData[sectIndex].Points[pointNo - 1].DestDepth:F2} m"
                                 ,
                         waveFont, brs_black, txtLeftRightArea, stringFormat);
                     }
@@ -306,16 +304,16 @@ namespace TorleRo.pstReport
 
                     // The VC judgement line is drawn only when VC is below 7. Curves are not drawn
                     // for a section marked Empty.
-                    if (_controller.PstData.PstFileData.SectData[i1].StandardJudge.VC < 7)//顶面声速
+                    if (_controller.PstData.PstFileData.SectData[sectIndex].StandardJudge.VC < 7)//顶面声速
                     {
-                        if (!_controller.PstData.PstFileData.SectData[i1].SectInfo.Empty)
+                        if (!_controller.PstData.PstFileData.SectData[sectIndex].SectInfo.Empty)
                         {
                             graph.DrawCurve(P0, pointListTop.ToArray());
                         }
                         P0.Width = P0.Width + 1;
                     }
 
-                    if (!_controller.PstData.PstFileData.SectData[i1].SectInfo.Empty)
+                    if (!_controller.PstData.PstFileData.SectData[sectIndex].SectInfo.Empty)
                     {
                         graph.DrawCurve(P0, pointListDown.ToArray());
                     }
@@ -531,7 +529,7 @@ namespace TorleRo.pstReport
                 }
                 P0.Width = LayoutArgs.dataSummary.ALineWidth * zoom;
                 // This is the x of the AC judgement line, using the same mapping as the A values.
-                float aChangeX = direct1 * (_controller.PstData.PstFileData.SectData[i1].StandardJudge.AC - start1) * aVStep;
+                float aChangeX = direct1 * (_controller.PstData.PstFileData.SectData[sectIndex].StandardJudge.AC - start1) * aVStep;
                 float aMarkPosX = _drawRect.X + wavePicStartXPoint + aChangeX;
                 // The point lists are reused for each curve, so they are cleared first.
                 pointListDown.Clear();
@@ -551,7 +549,7 @@ namespace TorleRo.pstReport
                     {
                         xw = _drawRect.X + wavePicStartXPoint;
                     }
-                    float yw1 = ((_controller.ListSectData[i1].Points[pointNo - 1].DestDepth - pstTuHeight) * hPerMetertmp)
+                    float yw1 = ((_controller.ListSectData[sectIndex].Points[pointNo - 1].DestDepth - pstTuHeight) * hPerMetertmp)
                             + pstPicStartYPoint;
                     if (yw1 >= pstPicStartYPoint + pstPicPerPageHeight)
                     {
@@ -578,12 +576,12 @@ namespace TorleRo.pstReport
                 }
                 if (pointListDown.Count >= 2)
                 {
-                    if (!_controller.PstData.PstFileData.SectData[i1].SectInfo.Empty)
+                    if (!_controller.PstData.PstFileData.SectData[sectIndex].SectInfo.Empty)
                     {
                         graph.DrawCurve(P0, pointListTop.ToArray());
                     }
                     P0.Width = P0.Width + 1;
-                    if (!_controller.PstData.PstFileData.SectData[i1].SectInfo.Empty)
+                    if (!_controller.PstData.PstFileData.SectData[sectIndex].SectInfo.Empty)
                     {
                         graph.DrawCurve(P0, pointListDown.ToArray());
                     }
@@ -613,7 +611,7 @@ namespace TorleRo.pstReport
                         direct2 = -1;
                     }
 
-                    CPstStandardJudge standardJudge = _controller.ListSectData[i1].StandardJudge;
+                    CPstStandardJudge standardJudge = _controller.ListSectData[sectIndex].StandardJudge;
                     float chengeX = direct2 * (standardJudge.PSD - start2) * PSDHVStep;
                     float aMarkPosX1 = _drawRect.X + wavePicStartXPoint + chengeX;
 
@@ -636,7 +634,7 @@ namespace TorleRo.pstReport
                         }
                         // The PSD and F curves take their depth from SourDepth, while V and A take
                         // it from DestDepth.
-                        float yw1 = (_controller.ListSectData[i1].Points[pointNo - 1].SourDepth - pstTuHeight) * hPerMetertmp
+                        float yw1 = (_controller.ListSectData[sectIndex].Points[pointNo - 1].SourDepth - pstTuHeight) * hPerMetertmp
                                 + pstPicStartYPoint;
                         if (yw1 >= pstPicStartYPoint + pstPicPerPageHeight)
                         {
@@ -665,7 +663,7 @@ namespace TorleRo.pstReport
                     if (pointListDown.Count >= 2)
                     {
                         P0.Width = P0.Width + 1;
-                        if (!_controller.PstData.PstFileData.SectData[i1].SectInfo.Empty)
+                        if (!_controller.PstData.PstFileData.SectData[sectIndex].SectInfo.Empty)
                         {
                             graph.DrawCurve(P0, pointListDown.ToArray());
                         }
@@ -674,7 +672,7 @@ namespace TorleRo.pstReport
                     // The PSD judgement line is drawn only when VisiblePSD is set.
                     if (standardJudge.VisiblePSD && pointListTop.Count >= 2)
                     {
-                        if (!_controller.PstData.PstFileData.SectData[i1].SectInfo.Empty)
+                        if (!_controller.PstData.PstFileData.SectData[sectIndex].SectInfo.Empty)
                         {
                             graph.DrawCurve(P0, pointListTop.ToArray());
                         }
@@ -703,7 +701,7 @@ namespace TorleRo.pstReport
                     {
                         direct3 = -1;
                     }
-                    CPstStandardJudge standardJudge = _controller.ListSectData[i1].StandardJudge;
+                    CPstStandardJudge standardJudge = _controller.ListSectData[sectIndex].StandardJudge;
                     float chengeX = direct3 * (standardJudge.HF - start3) * fHVStep;
                     float aMarkPosX1 = _drawRect.X + wavePicStartXPoint + chengeX;
 
@@ -724,7 +722,7 @@ namespace TorleRo.pstReport
                         {
                             xw = _drawRect.X + wavePicStartXPoint;
                         }
-                        float yw1 = ((_controller.ListSectData[i1].Points[pointNo - 1].SourDepth - pstTuHeight) * hPerMetertmp
+                        float yw1 = ((_controller.ListSectData[sectIndex].Points[pointNo - 1].SourDepth - pstTuHeight) * hPerMetertmp
                                 + pstPicStartYPoint);
                         if (yw1 >= pstPicStartYPoint + pstPicPerPageHeight)
                         {
@@ -752,7 +750,7 @@ namespace TorleRo.pstReport
                     if (pointListDown.Count >= 2)
                     {
                         P0.Width = P0.Width + 1;
-                        if (!_controller.PstData.PstFileData.SectData[i1].SectInfo.Empty)
+                        if (!_controller.PstData.PstFileData.SectData[sectIndex].SectInfo.Empty)
                         {
                             graph.DrawCurve(P0, pointListDown.ToArray());
                         }
@@ -761,7 +759,7 @@ namespace TorleRo.pstReport
                     // The F judgement line is drawn only when VisibleHF is set.
                     if (standardJudge.VisibleHF && pointListTop.Count > 1)
                     {
-                        if (!_controller.PstData.PstFileData.SectData[i1].SectInfo.Empty)
+                        if (!_controller.PstData.PstFileData.SectData[sectIndex].SectInfo.Empty)
                         {
                             graph.DrawCurve(P0, pointListTop.ToArray());
                         }

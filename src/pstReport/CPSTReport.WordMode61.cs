@@ -382,9 +382,7 @@ namespace TorleRo.pstReport
             waveCellParagraph.FontSize(tableFontSize);
 
             Xceed.Document.NET.Image wordImage = document.AddImage(fn);
-            int tempWidth = (int)pagewidth;
-            int tempHight = (int)cellWHeight;
-            Picture picture = wordImage.CreatePicture(tempHight, tempWidth);
+            Picture picture = wordImage.CreatePicture((int)cellWHeight, (int)pagewidth);
             waveCellParagraph.AppendPicture(picture);
 
             // Rows 3 to 10 are merged across columns 1 to 5 and then down column 1, making one
@@ -610,8 +608,7 @@ namespace TorleRo.pstReport
 
                     // A trailing paragraph in 1pt font is added at the end of the document, which
                     // keeps the extra space small.
-                    Paragraph stest6Paragraph = document.InsertParagraph("");
-                    stest6Paragraph.FontSize(1.0);
+                    document.InsertParagraph("").FontSize(1.0);
 
                     document.Save();
                     bret = true;

@@ -375,9 +375,7 @@ namespace TorleRo.pstReport
             // subtracted.
             double height = totalHeight - cellHeight * (rw + 1) - (LayoutArgs?.Title.Size ?? 15) * _factorBlod;
             table.Rows[rw].Height = height;
-            float w = (float)totalWidth;
-            float hgt = (float)height;
-            _drawRect = new RectangleF(0, 0, w, hgt);
+            _drawRect = new RectangleF(0, 0, (float)totalWidth, (float)height);
             Bitmap bmp = new Bitmap((int)_drawRect.Width, (int)_drawRect.Height, PixelFormat.Format24bppRgb);
             Graphics g = Graphics.FromImage(bmp);
             string emfPath = createEmfPath("emf");

@@ -412,8 +412,7 @@ namespace TorleRo.pstReport
             para.Font(defFont);
             para.FontSize(defFontSize);
             var img = document.AddImage(emfPath1);
-            int wt = (int)(tableWidth);
-            var pct = img.CreatePicture(((int)tableCellHeightMax), wt);
+            var pct = img.CreatePicture(((int)tableCellHeightMax), (int)tableWidth);
             para.AppendPicture(pct);
             
             //作扇形图

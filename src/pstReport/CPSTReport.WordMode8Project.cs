@@ -488,7 +488,6 @@ namespace TorleRo.pstReport
                 // The chart height is the report height minus the title and footer. For example,
                 // 1100 - 60 - 40 leaves 1000.
                 float curPageHeight = LayoutArgs.Layout.ReportHeight - layout.TitleHeight - LayoutArgs.Footer.Size;//当前页高度
-                curPageHeight *= 1;
                 _drawRect = new RectangleF(0, 0, curPageWidth, curPageHeight);
                 // The bitmap only supplies a device context and the outer frame size for the
                 // metafile.
@@ -580,7 +579,6 @@ namespace TorleRo.pstReport
                 
                 float curPageWidth = LayoutArgs.Layout.ReportWidth;                                    //当前页宽度
                 float curPageHeight = LayoutArgs.Layout.ReportHeight - layout.TitleHeight - LayoutArgs.Footer.Size;//当前页高度
-                curPageHeight *= 1;
                 _drawRect = new RectangleF(0, 0, curPageWidth, curPageHeight);
                 System.Drawing.Image image = new Bitmap((int)_drawRect.Width, (int)_drawRect.Height, PixelFormat.Format24bppRgb);
                 //创建画布
