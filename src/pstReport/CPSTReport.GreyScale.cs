@@ -62,7 +62,7 @@ namespace TorleRo.pstReport
 			float mPerPage = getMperPage(LayoutArgs, 0);
 			// Gap is in millimetres, so this is the number of depth rows per page; for example, 10
 			// m per page with a 100 mm gap gives 100 rows.
-			int pointCntWithGap = System.Convert.ToInt32( System.Convert.ToSingle( mPerPage ) / (_controller.Gap / 1000.0f) );
+			int pointCntWithGap = System.Convert.ToInt32( mPerPage / (_controller.Gap / 1000.0f) );
 			int pageIdxOfCurOne = _curGreyViewIndex + 1 <= totalPage ? sectPerPage : (sectCnt % sectPerPage);
 			// Pages are grouped `divide` at a time per block of sections, so this gives the first
 			// list position of the sections shown on this page.
@@ -116,11 +116,11 @@ namespace TorleRo.pstReport
 
 				// Pixels per metre. Half a gap is added to the span so the last row of height
 				// gap/1000·mPerHeight still fits inside the frame.
-				float mPerHeight = System.Convert.ToSingle( f_graph_y_length ) / (mPerWave + _controller.Gap / 2000.0f);
+				float mPerHeight = f_graph_y_length / (mPerWave + _controller.Gap / 2000.0f);
 				// Microseconds per pixel column. For example, 1000 samples at 0.5 µs across 250 px
 				// gives 2 µs per pixel.
 				float timePerWidth = (sampleLength) * sampleInterval / (f_wavelet_width);
-				float xPerMaxPointVal = System.Convert.ToSingle( ( f_graph_y_length ) ) / PSTConstant.MaxPointVal / points * 1.0f;
+				float xPerMaxPointVal = f_graph_y_length / PSTConstant.MaxPointVal / points * 1.0f;
 
 				float curHeight = f_graph_y;
 				float curDepth = f_draw_start_depth;

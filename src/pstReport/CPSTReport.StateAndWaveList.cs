@@ -157,7 +157,7 @@ namespace TorleRo.pstReport
 			//总点数
 			int totalWavePoints = getWavePageCnt();
 			//一米样点数
-			int everMPoints = System.Convert.ToInt32(System.Convert.ToSingle(everMperSect) / (_controller.Gap / 1000.0f));
+			int everMPoints = System.Convert.ToInt32(everMperSect / (_controller.Gap / 1000.0f));
 			//通道数
 			int chnl_cnt = _controller.ListSectData.Count;		//2015-06-12 修改
 			// The section list replaces the raw channel count, so only the selected sections are
@@ -258,7 +258,7 @@ namespace TorleRo.pstReport
 					// three-gap downward offset given to the first trace. For example, with a 10 m
 					// span, a 100 mm gap and 500 px, the scale is 500 / 10.35, about 48.3 px per
 					// metre.
-					float factorH = System.Convert.ToSingle(wave_h1) / (everHeight + 7 * _controller.Gap / 2000.0f);//长度伸缩系数
+					float factorH = wave_h1 / (everHeight + 7 * _controller.Gap / 2000.0f);//长度伸缩系数
 					// Horizontal scale in microseconds per pixel. It divides the total time window
 					// by the strip width, so dividing a time by factorW gives pixels.
 					float factorW = everPoints * everSamp / sect_width1;					//宽度伸缩系数
@@ -659,7 +659,7 @@ namespace TorleRo.pstReport
 
 					// In this branch the traces start at wave_y with no three-gap offset, so only
 					// half a gap is added to the depth span.
-					float factorH = System.Convert.ToSingle(wave_h1) / (everHeight + _controller.Gap / 2000.0f);//长度伸缩系数
+					float factorH = wave_h1 / (everHeight + _controller.Gap / 2000.0f);//长度伸缩系数
 					float factorW = everPoints * everSamp / sect_width1;					//宽度伸缩系数
 					float ampHei = 30.0f / PSTConstant.MaxPointVal;
 					//绘制产检标尺

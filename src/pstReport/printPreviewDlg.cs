@@ -80,11 +80,11 @@ namespace TorleRo.pstReport
                         {
                             // Stock items are matched by their built-in names. A renamed item
                             // would keep its default look.
-                            item.Image = (System.Drawing.Image)Properties.Resources.打印图标;
+                            item.Image = Properties.Resources.打印图标;
                         }
                         else if (item.Name == "zoomToolStripSplitButton")
                         {
-                            item.Image = (Image)Properties.Resources.页面缩放;
+                            item.Image = Properties.Resources.页面缩放;
                             item.AutoSize = true;
                             item.Visible = true;
                             item.ImageScaling = ToolStripItemImageScaling.None;
@@ -92,18 +92,18 @@ namespace TorleRo.pstReport
                         }
                         else if (item.Name == "closeToolStripButton")
                         {
-                            item.Image = (System.Drawing.Image)TorleRo.Properties.Resources.关闭;
+                            item.Image = TorleRo.Properties.Resources.关闭;
                         }
                         else if (item.Name == "separatorToolStripSeparator")
                         {
                         }
                         else if (item.Name == "onepageToolStripButton")
                         {
-                            item.Image = (Image)TorleRo.Properties.Resources.单页副本;
+                            item.Image = TorleRo.Properties.Resources.单页副本;
                         }
                         else if (item.Name == "twopagesToolStripButton")
                         {
-                            item.Image = (Image)TorleRo.Properties.Resources.双面缩放;
+                            item.Image = TorleRo.Properties.Resources.双面缩放;
                         }
                         else if (item.Name == "threepagesToolStripButton")
                         {
@@ -121,11 +121,11 @@ namespace TorleRo.pstReport
                         }
                         else if (item.Name == "pageUp")
                         {
-                            item.Image = (Image)TorleRo.Properties.Resources.上一页;
+                            item.Image = TorleRo.Properties.Resources.上一页;
                         }
                         else if (item.Name == "pageDown")
                         {
-                            item.Image = (Image)TorleRo.Properties.Resources.下一页;
+                            item.Image = TorleRo.Properties.Resources.下一页;
                         }
                     }
                 }
