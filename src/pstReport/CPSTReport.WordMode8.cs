@@ -63,7 +63,7 @@ namespace TorleRo.pstReport
                 }
             }
             // The last two rows keep their own heights. Row 14 gets the chart height later, and
-            // the loop at 445 resizes rows 8-13 anyway.
+            // the nested-table loop below resizes rows 8-13 anyway.
             for (int loop = 0; loop < tableRow - 2; loop++)
             {
                 table.Rows[loop].Height = rowHeight;
@@ -380,7 +380,7 @@ namespace TorleRo.pstReport
             w *= 0.9f;
             // Height and width are passed swapped on purpose, so the chart bitmap is drawn tall.
             // Its width is the usable page height, and its height is 90% of the usable page width.
-            // The picture at 379 is then placed into the row at chart-row height by full table
+            // The picture is then placed into the row at chart-row height by full table
             // width.
             _drawRect = new RectangleF(0, 0, h, w);
             var bitmap = new Bitmap((int)_drawRect.Width, (int)_drawRect.Height, PixelFormat.Format24bppRgb);
@@ -509,7 +509,7 @@ namespace TorleRo.pstReport
             // example, index 5 with 2 per page and 3 waves per page starts at 6.
             int startIndex = (_curAnaViewIndex / perPageCount) * wavePerPage;
             int pos = 0;
-            // Names go into even columns only, because each pair is merged at 545. If wavePerPage
+            // Names go into even columns only, because each pair is merged last. If wavePerPage
             // is more than 3, col*2 goes past the six columns.
             for (int col = 0,loopSectCount=startIndex; col < wavePerPage; col++,loopSectCount++)
             {
@@ -534,8 +534,8 @@ namespace TorleRo.pstReport
                     //声速
                     var vc = _controller.PstData.GetVData(_sectList[loopSectCount]);
                     para = sectInfoTable.Rows[pos].Cells[col].Paragraphs[0];
-                    // LayoutArgs is dereferenced here with no null check, unlike at 23. Unit 1
-                    // shows the velocities below multiplied by 1000, in m/s.
+                    // LayoutArgs is dereferenced here with no null check, unlike for the title size.
+                    // Unit 1 shows the velocities below multiplied by 1000, in m/s.
                     float vFactor = LayoutArgs.unitformat.WaveVelocityUnit == 1 ? 1000 : 1;
                     if (LayoutArgs.unitformat.WaveVelocityUnit == 0)
                     {
