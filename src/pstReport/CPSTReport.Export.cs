@@ -852,7 +852,7 @@ namespace TorleRo.pstReport
         /// the table head. The body is the report height minus the title, the footer and one
         /// RowHeight per head item.
         /// </summary>
-        private void wordMode1PSTSummary(DocX document, bool test = false)
+        private void wordMode1PSTSummary(DocX document, bool withoutHead = false)
         {
             SReportLayout layout = LayoutArgs.Layout;
 
@@ -904,14 +904,14 @@ namespace TorleRo.pstReport
             }
 
             //添加表头及图片
-            wordMode1EditTableHead(document, imagePath, test);
+            wordMode1EditTableHead(document, imagePath, withoutHead);
         }
         
         /// <summary>
         /// Waveform list page. The drawing uses 95 % of the width and 80 % of the body height. The
         /// format setting chooses a vector EMF (0) or a raster BMP (1).
         /// </summary>
-        private void wordMode1WaveList(DocX document, bool test = false)
+        private void wordMode1WaveList(DocX document, bool withoutHead = false)
         {
             SReportLayout layout = LayoutArgs.Layout;
             
@@ -978,7 +978,7 @@ namespace TorleRo.pstReport
             }
 
             //添加表头及图片
-            wordMode1EditTableHead(document, imagePath, test);
+            wordMode1EditTableHead(document, imagePath, withoutHead);
 
         }
 
@@ -1108,12 +1108,12 @@ namespace TorleRo.pstReport
 
         /// <summary>
         /// A page's table head and picture: the chosen head template as "label：value" cells, a
-        /// table row per head row, then the picture. test leaves the head out: Word mode 8 puts the
+        /// table row per head row, then the picture. withoutHead leaves the head out: Word mode 8 puts the
         /// pile's table on its opening page.
         /// </summary>
-        private void wordMode1EditTableHead(DocX document, string imagePath, bool test = false)
+        private void wordMode1EditTableHead(DocX document, string imagePath, bool withoutHead = false)
         {
-            if (!test)
+            if (!withoutHead)
             {
                 List<List<string>> headItem = LayoutArgs.tableHead[LayoutArgs.tabIdx].headItem;
                 Xceed.Document.NET.Table table = document.InsertTable(headItem.Count, headItem.Max(row => row.Count));
