@@ -63,7 +63,7 @@ namespace TorleRo.pstReport
                 }
             }
             // The last two rows keep their own heights. Row 14 gets the chart height later, and
-            // the loop at 445 resizes rows 8-13 anyway.
+            // the nested-table loop below resizes rows 8-13 anyway.
             for (int loop = 0; loop < tableRow - 2; loop++)
             {
                 table.Rows[loop].Height = rowHeight;
@@ -380,7 +380,7 @@ namespace TorleRo.pstReport
             w *= 0.9f;
             // Height and width are passed swapped on purpose, so the chart bitmap is drawn tall.
             // Its width is the usable page height, and its height is 90% of the usable page width.
-            // The picture at 379 is then placed into the row at chart-row height by full table
+            // The picture is then placed into the row at chart-row height by full table
             // width.
             _drawRect = new RectangleF(0, 0, h, w);
             var bitmap = new Bitmap((int)_drawRect.Width, (int)_drawRect.Height, PixelFormat.Format24bppRgb);
@@ -412,8 +412,7 @@ namespace TorleRo.pstReport
             para.Font(defFont);
             para.FontSize(defFontSize);
             var img = document.AddImage(emfPath1);
-            int wt = (int)(tableWidth);
-            var pct = img.CreatePicture(((int)tableCellHeightMax), wt);
+            var pct = img.CreatePicture(((int)tableCellHeightMax), (int)tableWidth);
             para.AppendPicture(pct);
             
             //作扇形图
@@ -430,10 +429,10 @@ namespace TorleRo.pstReport
             graph.PageUnit = GraphicsUnit.Pixel;
             graph.PixelOffsetMode = System.Drawing.Drawing2D.PixelOffsetMode.HighQuality;
             _drawRect = new RectangleF(0, 0, bitmap.Width, bitmap.Height);
-            var data = new CPSTSectMap(graph, _drawRect);
+            var sectMap = new CPSTSectMap(graph, _drawRect);
             // _drawRect is replaced by the map area before this call. Any later code that relies
             // on _drawRect sees the map size, not the chart size.
-            data.DrawSectMap(prjcfg.JobInfo.PileShape, prjcfg.SampleInfo.Angle, prjcfg.ChInfoList, null, _controller.PrjCfg.JobInfo.DirectionName, _controller);
+            sectMap.DrawSectMap(prjcfg.JobInfo.PileShape, prjcfg.SampleInfo.Angle, prjcfg.ChInfoList, null, _controller.PrjCfg.JobInfo.DirectionName, _controller);
             graph.Save();
             graph.Dispose();
             closePicture(metaFile);
@@ -510,7 +509,7 @@ namespace TorleRo.pstReport
             // example, index 5 with 2 per page and 3 waves per page starts at 6.
             int startIndex = (_curAnaViewIndex / perPageCount) * wavePerPage;
             int pos = 0;
-            // Names go into even columns only, because each pair is merged at 545. If wavePerPage
+            // Names go into even columns only, because each pair is merged last. If wavePerPage
             // is more than 3, col*2 goes past the six columns.
             for (int col = 0,loopSectCount=startIndex; col < wavePerPage; col++,loopSectCount++)
             {
@@ -535,8 +534,8 @@ namespace TorleRo.pstReport
                     //声速
                     var vc = _controller.PstData.GetVData(_sectList[loopSectCount]);
                     para = sectInfoTable.Rows[pos].Cells[col].Paragraphs[0];
-                    // LayoutArgs is dereferenced here with no null check, unlike at 23. Unit 1
-                    // shows the velocities below multiplied by 1000, in m/s.
+                    // LayoutArgs is dereferenced here with no null check, unlike for the title size.
+                    // Unit 1 shows the velocities below multiplied by 1000, in m/s.
                     float vFactor = LayoutArgs.unitformat.WaveVelocityUnit == 1 ? 1000 : 1;
                     if (LayoutArgs.unitformat.WaveVelocityUnit == 0)
                     {
@@ -579,14 +578,14 @@ namespace TorleRo.pstReport
                 }
                 else
                 {
-                    var vc = _controller.PstData.GetADbData(_sectList[loopSectCount]);
+                    var ac = _controller.PstData.GetADbData(_sectList[loopSectCount]);
                     para = sectInfoTable.Rows[pos].Cells[col].Paragraphs[0];
                     para.Append(Properties.Resources.CPSTReport_A);
                     para.Font(defFont);
                     para.FontSize(defFontSize);
                     para.Alignment = Alignment.center;
                     para = sectInfoTable.Rows[pos+1].Cells[col].Paragraphs[0];
-                    para.Append(vc.Average().ToString("f1"));
+                    para.Append(ac.Average().ToString("f1"));
                     para.Font(defFont);
                     para.FontSize(defFontSize);
                     para.Alignment = Alignment.center;
@@ -595,13 +594,13 @@ namespace TorleRo.pstReport
                     para.Font(defFont);
                     para.FontSize(defFontSize);
                     para.Alignment = Alignment.center;
-                    var sd = CPSTAlgorithm.StDev(vc);
+                    var sd = CPSTAlgorithm.StDev(ac);
                     para = sectInfoTable.Rows[pos+3].Cells[col].Paragraphs[0];
                     para.Append(sd.ToString("f3"));
                     para.Font(defFont);
                     para.FontSize(defFontSize);
                     para.Alignment = Alignment.center;
-                    var cov = CPSTAlgorithm.CoefficentOfVariation(vc, 3);
+                    var cov = CPSTAlgorithm.CoefficentOfVariation(ac, 3);
                     para = sectInfoTable.Rows[pos+4].Cells[col].Paragraphs[0];
                     para.Append((cov / 100).ToString("f3"));
                     para.Font(defFont);

@@ -48,8 +48,7 @@ namespace TorleRo.pstReport
                 }
                 else
                 {
-                    Form frm = _printPrevDlg;
-                    frm.WindowState = System.Windows.Forms.FormWindowState.Maximized;
+                    _printPrevDlg.WindowState = System.Windows.Forms.FormWindowState.Maximized;
                     // The zoom is reapplied before each preview, so the preview always opens at
                     // _zoomFactor.
                     _printPrevDlg.PrintPreviewControl.Zoom = _zoomFactor;
@@ -327,13 +326,13 @@ namespace TorleRo.pstReport
             {
                 listFileName.Add(Path.GetFileNameWithoutExtension(fileNames[i]));
             }
-            int[] posit = CPSTAlgorithm.stringSort(listFileName.ToArray());
-            List<string> tempFileName = new List<string>();
+            int[] order = CPSTAlgorithm.stringSort(listFileName.ToArray());
+            List<string> sortedFileNames = new List<string>();
             for (int i = 0; i < fileNames.Length; i++)
             {
-                tempFileName.Add(fileNames[posit[i]]);
+                sortedFileNames.Add(fileNames[order[i]]);
             }
-            return tempFileName.ToArray();
+            return sortedFileNames.ToArray();
         }
         #endregion
         //输出文本
