@@ -711,10 +711,10 @@ namespace TorleRo.pstReport
         {
             //与分辨率比例相关的参数
 
-            _factor5 = dpi;
-            _factor6 = 25.4f / dpi;
-            _factor7 = dpi / 72;
-            _factor8 = 72 / dpi;
+            _pixelsPerInch = dpi;
+            _mmPerPixel = 25.4f / dpi;
+            _pixelsPerPoint = dpi / 72;
+            _pointsPerPixel = 72 / dpi;
         }
 
         /// <summary>
@@ -1131,7 +1131,7 @@ namespace TorleRo.pstReport
                         Paragraph paragraph = table.Rows[i].Cells[j].Paragraphs[0];
                         paragraph.Append(getHeadItemText(i, j));
                         paragraph.Font(TorleRo.Properties.Resources.Fenrozo_Font_0);
-                        paragraph.FontSize(LayoutArgs.Layout.BodySize * _factor8);
+                        paragraph.FontSize(LayoutArgs.Layout.BodySize * _pointsPerPixel);
                     }
                 }
             }

@@ -526,12 +526,12 @@ namespace TorleRo.pstReport
             //页边距
             if (LayoutArgs != null)
             {
-                // Layout margins are scaled by _factor8 into document units. Without layout
+                // Layout margins are scaled by _pointsPerPixel into document units. Without layout
                 // arguments, the document keeps its own margins.
-                document.MarginTop = LayoutArgs.MarginTop * _factor8;
-                document.MarginBottom = LayoutArgs.MarginBottom * _factor8;
-                document.MarginLeft = LayoutArgs.MarginLeft * _factor8;
-                document.MarginRight = LayoutArgs.MarginRight * _factor8;
+                document.MarginTop = LayoutArgs.MarginTop * _pointsPerPixel;
+                document.MarginBottom = LayoutArgs.MarginBottom * _pointsPerPixel;
+                document.MarginLeft = LayoutArgs.MarginLeft * _pointsPerPixel;
+                document.MarginRight = LayoutArgs.MarginRight * _pointsPerPixel;
             }
         }
         private void insertTitle(DocX document, string title)

@@ -13,14 +13,14 @@ namespace TorleRo.pstReport
 	public partial class CPSTReport
 	{
 		//各类报表参数
-		public float _factor1 = 25.4f;
-		public float _factor2 = 72f;
-		public float _factor3 = 0.352778f;
-		public float _factor4 = 2.83465f;
-		public float _factor5 = 96f;
-		public float _factor6 = 0.2645f;
-		public float _factor7 = 1f;
-		public float _factor8 = 0.75f;
+		public float _mmPerInch = 25.4f;
+		public float _pointsPerInch = 72f;
+		public float _mmPerPoint = 0.352778f;
+		public float _pointsPerMm = 2.83465f;
+		public float _pixelsPerInch = 96f;
+		public float _mmPerPixel = 0.2645f;
+		public float _pixelsPerPoint = 1f;
+		public float _pointsPerPixel = 0.75f;
 		public float _factorBlod = 1.5f;
 
 		#region 绘图控制参数

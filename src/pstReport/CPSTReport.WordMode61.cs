@@ -68,83 +68,83 @@ namespace TorleRo.pstReport
             //行号
 
             //序号
-            Paragraph testAParagraph = mytable.Rows[rowIndex].Cells[0].Paragraphs[0];
-            testAParagraph.Append(TorleRo.Properties.Resources.Fenrozo_TblHead_No);
-            testAParagraph.Font(cnFonts);
-            testAParagraph.FontSize(tableFontSize);
-            testAParagraph.Alignment = Alignment.center;
+            Paragraph par = mytable.Rows[rowIndex].Cells[0].Paragraphs[0];
+            par.Append(TorleRo.Properties.Resources.Fenrozo_TblHead_No);
+            par.Font(cnFonts);
+            par.FontSize(tableFontSize);
+            par.Alignment = Alignment.center;
             //桩号
-            testAParagraph = mytable.Rows[rowIndex].Cells[1].Paragraphs[0];
-            testAParagraph.Append(_controller.PrjCfg.JobInfo.PileNO);
-            testAParagraph.Font(cnFonts);
-            testAParagraph.FontSize(tableFontSize);
-            testAParagraph.Alignment = Alignment.center;
+            par = mytable.Rows[rowIndex].Cells[1].Paragraphs[0];
+            par.Append(_controller.PrjCfg.JobInfo.PileNO);
+            par.Font(cnFonts);
+            par.FontSize(tableFontSize);
+            par.Alignment = Alignment.center;
             //填写日期
-            testAParagraph = mytable.Rows[rowIndex].Cells[2].Paragraphs[0];
-            testAParagraph.Append(TorleRo.Properties.Resources.Fenrozo_TblHead_FillDate);
-            testAParagraph.Font(cnFonts);
-            testAParagraph.FontSize(tableFontSize);
-            testAParagraph.Alignment = Alignment.center;
+            par = mytable.Rows[rowIndex].Cells[2].Paragraphs[0];
+            par.Append(TorleRo.Properties.Resources.Fenrozo_TblHead_FillDate);
+            par.Font(cnFonts);
+            par.FontSize(tableFontSize);
+            par.Alignment = Alignment.center;
             //填写日期值，检测日期前一个月
-            testAParagraph = mytable.Rows[rowIndex].Cells[3].Paragraphs[0];
+            par = mytable.Rows[rowIndex].Cells[3].Paragraphs[0];
             // The fill date is one month before the test date; a locked test date overrides the
             // one in the job info.
-            testAParagraph.Append((_controller.LockedParam.TestDate.islock? (DateTime)_controller.LockedParam.TestDate.Item : _controller.PrjCfg.JobInfo.TestTime).AddMonths(-1).ToString(ConstantVal.TimeShort));
-            testAParagraph.Font(cnFonts);
-            testAParagraph.FontSize(tableFontSize);
-            testAParagraph.Alignment = Alignment.center;
+            par.Append((_controller.LockedParam.TestDate.islock? (DateTime)_controller.LockedParam.TestDate.Item : _controller.PrjCfg.JobInfo.TestTime).AddMonths(-1).ToString(ConstantVal.TimeShort));
+            par.Font(cnFonts);
+            par.FontSize(tableFontSize);
+            par.Alignment = Alignment.center;
             //检测日期
-            testAParagraph = mytable.Rows[rowIndex].Cells[4].Paragraphs[0];
-            testAParagraph.Append(TorleRo.Properties.Resources.Fenrozo_TblHead_TestDate);
-            testAParagraph.Font(cnFonts);
-            testAParagraph.FontSize(tableFontSize);
-            testAParagraph.Alignment = Alignment.center;
+            par = mytable.Rows[rowIndex].Cells[4].Paragraphs[0];
+            par.Append(TorleRo.Properties.Resources.Fenrozo_TblHead_TestDate);
+            par.Font(cnFonts);
+            par.FontSize(tableFontSize);
+            par.Alignment = Alignment.center;
             //检测日期值
-            testAParagraph = mytable.Rows[rowIndex].Cells[5].Paragraphs[0];
-            testAParagraph.Append((_controller.LockedParam.TestDate.islock ? (DateTime)_controller.LockedParam.TestDate.Item : _controller.PrjCfg.JobInfo.TestTime).ToString(ConstantVal.TimeShort));
-            testAParagraph.Font(cnFonts);
-            testAParagraph.FontSize(tableFontSize);
-            testAParagraph.Alignment = Alignment.center;
+            par = mytable.Rows[rowIndex].Cells[5].Paragraphs[0];
+            par.Append((_controller.LockedParam.TestDate.islock ? (DateTime)_controller.LockedParam.TestDate.Item : _controller.PrjCfg.JobInfo.TestTime).ToString(ConstantVal.TimeShort));
+            par.Font(cnFonts);
+            par.FontSize(tableFontSize);
+            par.Alignment = Alignment.center;
 
             //行号
             rowIndex++;
             //设计强度
-            testAParagraph = mytable.Rows[rowIndex].Cells[0].Paragraphs[0];
-            testAParagraph.Append(TorleRo.Properties.Resources.CPSTReport_DesignedStrength);
-            testAParagraph.Font(cnFonts);
-            testAParagraph.FontSize(tableFontSize);
-            testAParagraph.Alignment = Alignment.center;
+            par = mytable.Rows[rowIndex].Cells[0].Paragraphs[0];
+            par.Append(TorleRo.Properties.Resources.CPSTReport_DesignedStrength);
+            par.Font(cnFonts);
+            par.FontSize(tableFontSize);
+            par.Alignment = Alignment.center;
             //设计强度值，C那个。
-            testAParagraph = mytable.Rows[rowIndex].Cells[1].Paragraphs[0];
+            par = mytable.Rows[rowIndex].Cells[1].Paragraphs[0];
 
             ConcreteNameList concreteNameList = new ConcreteNameList();
 
             // The design strength is a key into the concrete name table, so a value missing from
             // the table throws here.
-            testAParagraph.Append(concreteNameList.ht[_controller.PrjCfg.JobInfo.DesignStrength].ToString());
-            testAParagraph.Font(cnFonts);
-            testAParagraph.FontSize(tableFontSize);
-            testAParagraph.Alignment = Alignment.center;
+            par.Append(concreteNameList.ht[_controller.PrjCfg.JobInfo.DesignStrength].ToString());
+            par.Font(cnFonts);
+            par.FontSize(tableFontSize);
+            par.Alignment = Alignment.center;
             //检测长度
-            testAParagraph = mytable.Rows[rowIndex].Cells[2].Paragraphs[0];
-            testAParagraph.Append(TorleRo.Properties.Resources.CPSTReport_TestPL);
-            testAParagraph.Font(cnFonts);
-            testAParagraph.FontSize(tableFontSize);
-            testAParagraph.Alignment = Alignment.center;
+            par = mytable.Rows[rowIndex].Cells[2].Paragraphs[0];
+            par.Append(TorleRo.Properties.Resources.CPSTReport_TestPL);
+            par.Font(cnFonts);
+            par.FontSize(tableFontSize);
+            par.Alignment = Alignment.center;
             //检测长度值
-            testAParagraph = mytable.Rows[rowIndex].Cells[3].Paragraphs[0];
-            testAParagraph.Append(_controller.PrjCfg.JobInfo.PileLen.ToString("F2")+"m");
-            testAParagraph.Font(cnFonts);
-            testAParagraph.FontSize(tableFontSize);
-            testAParagraph.Alignment = Alignment.center;
+            par = mytable.Rows[rowIndex].Cells[3].Paragraphs[0];
+            par.Append(_controller.PrjCfg.JobInfo.PileLen.ToString("F2")+"m");
+            par.Font(cnFonts);
+            par.FontSize(tableFontSize);
+            par.Alignment = Alignment.center;
             //设计桩径
-            testAParagraph = mytable.Rows[rowIndex].Cells[4].Paragraphs[0];
-            testAParagraph.Append(TorleRo.Properties.Resources.CPSTReport_DesignDiam);
-            testAParagraph.Font(cnFonts);
-            testAParagraph.FontSize(tableFontSize);
-            testAParagraph.Alignment = Alignment.center;
+            par = mytable.Rows[rowIndex].Cells[4].Paragraphs[0];
+            par.Append(TorleRo.Properties.Resources.CPSTReport_DesignDiam);
+            par.Font(cnFonts);
+            par.FontSize(tableFontSize);
+            par.Alignment = Alignment.center;
             //设计桩径值
-            testAParagraph = mytable.Rows[rowIndex].Cells[5].Paragraphs[0];
+            par = mytable.Rows[rowIndex].Cells[5].Paragraphs[0];
             string pileDString = _controller.PrjCfg.JobInfo.PileD.ToString("F0") + "mm";
             // Shape 1 repeats the first dimension for both sides; every other shape prints both
             // dimensions.
@@ -156,122 +156,122 @@ namespace TorleRo.pstReport
             {
                 pileDString = String.Format("{0:F0}*{1:F0}mm", _controller.PrjCfg.JobInfo.PileD, _controller.PrjCfg.JobInfo.PileD2);
             }
-            testAParagraph.Append(pileDString);
-            testAParagraph.Font(cnFonts);
-            testAParagraph.FontSize(tableFontSize);
-            testAParagraph.Alignment = Alignment.center;
+            par.Append(pileDString);
+            par.Font(cnFonts);
+            par.FontSize(tableFontSize);
+            par.Alignment = Alignment.center;
 
             //行号
             rowIndex++;
             //桩型
-            testAParagraph = mytable.Rows[rowIndex].Cells[0].Paragraphs[0];
-            testAParagraph.Append(TorleRo.Properties.Resources.CPSTReport_PileShape);
-            testAParagraph.Font(cnFonts);
-            testAParagraph.FontSize(tableFontSize);
-            testAParagraph.Alignment = Alignment.center;
+            par = mytable.Rows[rowIndex].Cells[0].Paragraphs[0];
+            par.Append(TorleRo.Properties.Resources.CPSTReport_PileShape);
+            par.Font(cnFonts);
+            par.FontSize(tableFontSize);
+            par.Alignment = Alignment.center;
             //桩型值
-            testAParagraph = mytable.Rows[rowIndex].Cells[1].Paragraphs[0];
-            testAParagraph.Append("");
-            testAParagraph.Font(cnFonts);
-            testAParagraph.FontSize(tableFontSize);
-            testAParagraph.Alignment = Alignment.center;
+            par = mytable.Rows[rowIndex].Cells[1].Paragraphs[0];
+            par.Append("");
+            par.Font(cnFonts);
+            par.FontSize(tableFontSize);
+            par.Alignment = Alignment.center;
             //桩底设计标高
-            testAParagraph = mytable.Rows[rowIndex].Cells[2].Paragraphs[0];
-            testAParagraph.Append(TorleRo.Properties.Resources.CPSTReport_DesignBottom);
-            testAParagraph.Font(cnFonts);
-            testAParagraph.FontSize(tableFontSize);
-            testAParagraph.Alignment = Alignment.center;
+            par = mytable.Rows[rowIndex].Cells[2].Paragraphs[0];
+            par.Append(TorleRo.Properties.Resources.CPSTReport_DesignBottom);
+            par.Font(cnFonts);
+            par.FontSize(tableFontSize);
+            par.Alignment = Alignment.center;
             //桩底设计值
-            testAParagraph = mytable.Rows[rowIndex].Cells[3].Paragraphs[0];
-            testAParagraph.Append(_controller.PrjCfg.JobInfo.BottomElevation.ToString("F2") + "m");
-            testAParagraph.Font(cnFonts);
-            testAParagraph.FontSize(tableFontSize);
-            testAParagraph.Alignment = Alignment.center;
+            par = mytable.Rows[rowIndex].Cells[3].Paragraphs[0];
+            par.Append(_controller.PrjCfg.JobInfo.BottomElevation.ToString("F2") + "m");
+            par.Font(cnFonts);
+            par.FontSize(tableFontSize);
+            par.Alignment = Alignment.center;
             //桩顶设计标高
-            testAParagraph = mytable.Rows[rowIndex].Cells[4].Paragraphs[0];
-            testAParagraph.Append(TorleRo.Properties.Resources.CPSTReport_DesignTop);
-            testAParagraph.Font(cnFonts);
-            testAParagraph.FontSize(tableFontSize);
-            testAParagraph.Alignment = Alignment.center;
+            par = mytable.Rows[rowIndex].Cells[4].Paragraphs[0];
+            par.Append(TorleRo.Properties.Resources.CPSTReport_DesignTop);
+            par.Font(cnFonts);
+            par.FontSize(tableFontSize);
+            par.Alignment = Alignment.center;
             //桩顶设计值
-            testAParagraph = mytable.Rows[rowIndex].Cells[5].Paragraphs[0];
-            testAParagraph.Append(_controller.PrjCfg.JobInfo.TopElevation.ToString("F2") + "m");
-            testAParagraph.Font(cnFonts);
-            testAParagraph.FontSize(tableFontSize);
-            testAParagraph.Alignment = Alignment.center;
+            par = mytable.Rows[rowIndex].Cells[5].Paragraphs[0];
+            par.Append(_controller.PrjCfg.JobInfo.TopElevation.ToString("F2") + "m");
+            par.Font(cnFonts);
+            par.FontSize(tableFontSize);
+            par.Alignment = Alignment.center;
 
             rowIndex++;
             //检测管间距
-            testAParagraph = mytable.Rows[rowIndex].Cells[0].Paragraphs[0];
-            testAParagraph.Append(TorleRo.Properties.Resources.CPSTReport_PileDistance);
-            testAParagraph.Font(cnFonts);
-            testAParagraph.FontSize(tableFontSize);
-            testAParagraph.Alignment = Alignment.center;
+            par = mytable.Rows[rowIndex].Cells[0].Paragraphs[0];
+            par.Append(TorleRo.Properties.Resources.CPSTReport_PileDistance);
+            par.Font(cnFonts);
+            par.FontSize(tableFontSize);
+            par.Alignment = Alignment.center;
 
             rowIndex++;
             //测试结果标号15
-            testAParagraph = mytable.Rows[rowIndex].Cells[0].Paragraphs[0];
-            testAParagraph.Append(TorleRo.Properties.Resources.CPSTReport_SingleReport_15);
-            testAParagraph.Font(cnFonts);
-            testAParagraph.FontSize(tableFontSize);
-            testAParagraph.Alignment = Alignment.center;
+            par = mytable.Rows[rowIndex].Cells[0].Paragraphs[0];
+            par.Append(TorleRo.Properties.Resources.CPSTReport_SingleReport_15);
+            par.Font(cnFonts);
+            par.FontSize(tableFontSize);
+            par.Alignment = Alignment.center;
 
             rowIndex++;
 
             //最大值。
-            testAParagraph = mytable.Rows[rowIndex].Cells[0].Paragraphs[0];
-            testAParagraph.Append(TorleRo.Properties.Resources.Fenrozo_String_Max);
-            testAParagraph.Font(cnFonts);
-            testAParagraph.FontSize(tableFontSize);
-            testAParagraph.Alignment = Alignment.center;
+            par = mytable.Rows[rowIndex].Cells[0].Paragraphs[0];
+            par.Append(TorleRo.Properties.Resources.Fenrozo_String_Max);
+            par.Font(cnFonts);
+            par.FontSize(tableFontSize);
+            par.Alignment = Alignment.center;
 
             rowIndex++;
             //最小值
-            testAParagraph = mytable.Rows[rowIndex].Cells[0].Paragraphs[0];
-            testAParagraph.Append(TorleRo.Properties.Resources.Fenrozo_String_Min);
-            testAParagraph.Font(cnFonts);
-            testAParagraph.FontSize(tableFontSize);
-            testAParagraph.Alignment = Alignment.center;
+            par = mytable.Rows[rowIndex].Cells[0].Paragraphs[0];
+            par.Append(TorleRo.Properties.Resources.Fenrozo_String_Min);
+            par.Font(cnFonts);
+            par.FontSize(tableFontSize);
+            par.Alignment = Alignment.center;
 
             rowIndex++;
             //平均值
-            testAParagraph = mytable.Rows[rowIndex].Cells[0].Paragraphs[0];
-            testAParagraph.Append(TorleRo.Properties.Resources.Fenrozo_String_Average);
-            testAParagraph.Font(cnFonts);
-            testAParagraph.FontSize(tableFontSize);
-            testAParagraph.Alignment = Alignment.center;
+            par = mytable.Rows[rowIndex].Cells[0].Paragraphs[0];
+            par.Append(TorleRo.Properties.Resources.Fenrozo_String_Average);
+            par.Font(cnFonts);
+            par.FontSize(tableFontSize);
+            par.Alignment = Alignment.center;
 
             rowIndex++;
             //标准差
-            testAParagraph = mytable.Rows[rowIndex].Cells[0].Paragraphs[0];
-            testAParagraph.Append(TorleRo.Properties.Resources.Fenrozo_String_SD);
-            testAParagraph.Font(cnFonts);
-            testAParagraph.FontSize(tableFontSize);
-            testAParagraph.Alignment = Alignment.center;
+            par = mytable.Rows[rowIndex].Cells[0].Paragraphs[0];
+            par.Append(TorleRo.Properties.Resources.Fenrozo_String_SD);
+            par.Font(cnFonts);
+            par.FontSize(tableFontSize);
+            par.Alignment = Alignment.center;
 
             rowIndex++;
             //标准偏差
-            testAParagraph = mytable.Rows[rowIndex].Cells[0].Paragraphs[0];
-            testAParagraph.Append(TorleRo.Properties.Resources.Fenrozo_String_Deviation);
-            testAParagraph.Font(cnFonts);
-            testAParagraph.FontSize(tableFontSize);
-            testAParagraph.Alignment = Alignment.center;
+            par = mytable.Rows[rowIndex].Cells[0].Paragraphs[0];
+            par.Append(TorleRo.Properties.Resources.Fenrozo_String_Deviation);
+            par.Font(cnFonts);
+            par.FontSize(tableFontSize);
+            par.Alignment = Alignment.center;
 
             rowIndex++;
             //临界值
-            testAParagraph = mytable.Rows[rowIndex].Cells[0].Paragraphs[0];
-            testAParagraph.Append(TorleRo.Properties.Resources.Fenrozo_String_Critical);
-            testAParagraph.Font(cnFonts);
-            testAParagraph.FontSize(tableFontSize);
-            testAParagraph.Alignment = Alignment.center;
+            par = mytable.Rows[rowIndex].Cells[0].Paragraphs[0];
+            par.Append(TorleRo.Properties.Resources.Fenrozo_String_Critical);
+            par.Font(cnFonts);
+            par.FontSize(tableFontSize);
+            par.Alignment = Alignment.center;
 
             rowIndex++;
             //判定值
-            testAParagraph = mytable.Rows[rowIndex].Cells[0].Paragraphs[0];
-            testAParagraph.Append(TorleRo.Properties.Resources.Fenrozo_String_Assess);
-            testAParagraph.Font(cnFonts);
-            testAParagraph.FontSize(tableFontSize);
-            testAParagraph.Alignment = Alignment.center;
+            par = mytable.Rows[rowIndex].Cells[0].Paragraphs[0];
+            par.Append(TorleRo.Properties.Resources.Fenrozo_String_Assess);
+            par.Font(cnFonts);
+            par.FontSize(tableFontSize);
+            par.Alignment = Alignment.center;
 
 
             int mergeindex = 1;
@@ -322,10 +322,10 @@ namespace TorleRo.pstReport
             {
                 strfault += TorleRo.Properties.Resources.CPSTReport_PileIntegrity;
             }
-            testAParagraph = mytable.Rows[rowIndex].Cells[1].Paragraphs[0];
-            testAParagraph.Append(strfault);
-            testAParagraph.Font(cnFonts);
-            testAParagraph.FontSize(tableFontSize);
+            par = mytable.Rows[rowIndex].Cells[1].Paragraphs[0];
+            par.Append(strfault);
+            par.Font(cnFonts);
+            par.FontSize(tableFontSize);
 
             // The assessment text spans columns 1 to 5 and gets three row heights to leave room
             // for several defect entries.
@@ -447,11 +447,11 @@ namespace TorleRo.pstReport
                     break;
                 string sectionTitle = _controller.GetSectName(_sectList[nShow]) + TorleRo.Properties.Resources.CPSTReport_54 + _controller.ListSectInfo[_sectList[nShow]].PipeSpacing + " mm";
 
-                testAParagraph = dataPramTable.Rows[rowIndex].Cells[i*2].Paragraphs[0];
-                testAParagraph.Append(sectionTitle);
-                testAParagraph.Font(cnFonts);
-                testAParagraph.FontSize(tableFontSize);
-                testAParagraph.Alignment = Alignment.center;
+                par = dataPramTable.Rows[rowIndex].Cells[i*2].Paragraphs[0];
+                par.Append(sectionTitle);
+                par.Font(cnFonts);
+                par.FontSize(tableFontSize);
+                par.Alignment = Alignment.center;
             }
 
             rowIndex++;
@@ -466,96 +466,96 @@ namespace TorleRo.pstReport
                 if (i % 2 == 0)
                 {//显示声速
                     List<float> VData = _controller.PstData.GetVData(_sectList[nShow]);
-                    testAParagraph = dataPramTable.Rows[rowIndex].Cells[i].Paragraphs[0];
-                    testAParagraph.Append(TorleRo.Properties.Resources.PSTDataTable_Init_Vs);
-                    testAParagraph.Font(cnFonts);
-                    testAParagraph.FontSize(tableFontSize);
-                    testAParagraph.Alignment = Alignment.center;
+                    par = dataPramTable.Rows[rowIndex].Cells[i].Paragraphs[0];
+                    par.Append(TorleRo.Properties.Resources.PSTDataTable_Init_Vs);
+                    par.Font(cnFonts);
+                    par.FontSize(tableFontSize);
+                    par.Alignment = Alignment.center;
 
-                    testAParagraph = dataPramTable.Rows[rowIndex+1].Cells[i].Paragraphs[0];
+                    par = dataPramTable.Rows[rowIndex+1].Cells[i].Paragraphs[0];
                     // Max, Min and Average throw on an empty list, so every enabled section shown
                     // here must have at least one velocity and one amplitude reading.
-                    testAParagraph.Append(VData.Max().ToString("f3"));
-                    testAParagraph.Font(cnFonts);
-                    testAParagraph.FontSize(tableFontSize);
-                    testAParagraph.Alignment = Alignment.center;
+                    par.Append(VData.Max().ToString("f3"));
+                    par.Font(cnFonts);
+                    par.FontSize(tableFontSize);
+                    par.Alignment = Alignment.center;
 
-                    testAParagraph = dataPramTable.Rows[rowIndex + 2].Cells[i].Paragraphs[0];
-                    testAParagraph.Append(VData.Min().ToString("f3"));
-                    testAParagraph.Font(cnFonts);
-                    testAParagraph.FontSize(tableFontSize);
-                    testAParagraph.Alignment = Alignment.center;
+                    par = dataPramTable.Rows[rowIndex + 2].Cells[i].Paragraphs[0];
+                    par.Append(VData.Min().ToString("f3"));
+                    par.Font(cnFonts);
+                    par.FontSize(tableFontSize);
+                    par.Alignment = Alignment.center;
 
-                    testAParagraph = dataPramTable.Rows[rowIndex + 3].Cells[i].Paragraphs[0];
-                    testAParagraph.Append(VData.Average().ToString("f3"));
-                    testAParagraph.Font(cnFonts);
-                    testAParagraph.FontSize(tableFontSize);
-                    testAParagraph.Alignment = Alignment.center;
+                    par = dataPramTable.Rows[rowIndex + 3].Cells[i].Paragraphs[0];
+                    par.Append(VData.Average().ToString("f3"));
+                    par.Font(cnFonts);
+                    par.FontSize(tableFontSize);
+                    par.Alignment = Alignment.center;
 
-                    testAParagraph = dataPramTable.Rows[rowIndex + 4].Cells[i].Paragraphs[0];
-                    testAParagraph.Append(CPSTAlgorithm.StDev(VData).ToString("f3"));
-                    testAParagraph.Font(cnFonts);
-                    testAParagraph.FontSize(tableFontSize);
-                    testAParagraph.Alignment = Alignment.center;
+                    par = dataPramTable.Rows[rowIndex + 4].Cells[i].Paragraphs[0];
+                    par.Append(CPSTAlgorithm.StDev(VData).ToString("f3"));
+                    par.Font(cnFonts);
+                    par.FontSize(tableFontSize);
+                    par.Alignment = Alignment.center;
 
-                    testAParagraph = dataPramTable.Rows[rowIndex + 5].Cells[i].Paragraphs[0];
+                    par = dataPramTable.Rows[rowIndex + 5].Cells[i].Paragraphs[0];
                     // The coefficient of variation is divided by 100 to print it as a fraction
                     // rather than a percent, for example 4.5 becomes 0.045.
-                    testAParagraph.Append((CPSTAlgorithm.CoefficentOfVariation(VData, 3) / 100f).ToString("f3"));
-                    testAParagraph.Font(cnFonts);
-                    testAParagraph.FontSize(tableFontSize);
-                    testAParagraph.Alignment = Alignment.center;
+                    par.Append((CPSTAlgorithm.CoefficentOfVariation(VData, 3) / 100f).ToString("f3"));
+                    par.Font(cnFonts);
+                    par.FontSize(tableFontSize);
+                    par.Alignment = Alignment.center;
 
-                    testAParagraph = dataPramTable.Rows[rowIndex + 6].Cells[i].Paragraphs[0];
-                    testAParagraph.Append(_controller.PstData.PstFileData.SectData[_sectList[nShow]].StandardJudge.VC.ToString("f3"));
-                    testAParagraph.Font(cnFonts);
-                    testAParagraph.FontSize(tableFontSize);
-                    testAParagraph.Alignment = Alignment.center;
+                    par = dataPramTable.Rows[rowIndex + 6].Cells[i].Paragraphs[0];
+                    par.Append(_controller.PstData.PstFileData.SectData[_sectList[nShow]].StandardJudge.VC.ToString("f3"));
+                    par.Font(cnFonts);
+                    par.FontSize(tableFontSize);
+                    par.Alignment = Alignment.center;
                 }
                 else
                 {//显示 振幅
                     List<float> ADbData = _controller.PstData.GetADbData(_sectList[nShow]);
-                    testAParagraph = dataPramTable.Rows[rowIndex].Cells[i].Paragraphs[0];
-                    testAParagraph.Append(TorleRo.Properties.Resources.CPSTReport_Amplitude);
-                    testAParagraph.Font(cnFonts);
-                    testAParagraph.FontSize(tableFontSize);
-                    testAParagraph.Alignment = Alignment.center;
+                    par = dataPramTable.Rows[rowIndex].Cells[i].Paragraphs[0];
+                    par.Append(TorleRo.Properties.Resources.CPSTReport_Amplitude);
+                    par.Font(cnFonts);
+                    par.FontSize(tableFontSize);
+                    par.Alignment = Alignment.center;
 
-                    testAParagraph = dataPramTable.Rows[rowIndex + 1].Cells[i].Paragraphs[0];
-                    testAParagraph.Append(ADbData.Max().ToString("f1"));
-                    testAParagraph.Font(cnFonts);
-                    testAParagraph.FontSize(tableFontSize);
-                    testAParagraph.Alignment = Alignment.center;
+                    par = dataPramTable.Rows[rowIndex + 1].Cells[i].Paragraphs[0];
+                    par.Append(ADbData.Max().ToString("f1"));
+                    par.Font(cnFonts);
+                    par.FontSize(tableFontSize);
+                    par.Alignment = Alignment.center;
 
-                    testAParagraph = dataPramTable.Rows[rowIndex + 2].Cells[i].Paragraphs[0];
-                    testAParagraph.Append(ADbData.Min().ToString("f1"));
-                    testAParagraph.Font(cnFonts);
-                    testAParagraph.FontSize(tableFontSize);
-                    testAParagraph.Alignment = Alignment.center;
+                    par = dataPramTable.Rows[rowIndex + 2].Cells[i].Paragraphs[0];
+                    par.Append(ADbData.Min().ToString("f1"));
+                    par.Font(cnFonts);
+                    par.FontSize(tableFontSize);
+                    par.Alignment = Alignment.center;
 
-                    testAParagraph = dataPramTable.Rows[rowIndex + 3].Cells[i].Paragraphs[0];
-                    testAParagraph.Append(ADbData.Average().ToString("f1"));
-                    testAParagraph.Font(cnFonts);
-                    testAParagraph.FontSize(tableFontSize);
-                    testAParagraph.Alignment = Alignment.center;
+                    par = dataPramTable.Rows[rowIndex + 3].Cells[i].Paragraphs[0];
+                    par.Append(ADbData.Average().ToString("f1"));
+                    par.Font(cnFonts);
+                    par.FontSize(tableFontSize);
+                    par.Alignment = Alignment.center;
 
-                    testAParagraph = dataPramTable.Rows[rowIndex + 4].Cells[i].Paragraphs[0];
-                    testAParagraph.Append(CPSTAlgorithm.StDev(ADbData).ToString("f3"));
-                    testAParagraph.Font(cnFonts);
-                    testAParagraph.FontSize(tableFontSize);
-                    testAParagraph.Alignment = Alignment.center;
+                    par = dataPramTable.Rows[rowIndex + 4].Cells[i].Paragraphs[0];
+                    par.Append(CPSTAlgorithm.StDev(ADbData).ToString("f3"));
+                    par.Font(cnFonts);
+                    par.FontSize(tableFontSize);
+                    par.Alignment = Alignment.center;
 
-                    testAParagraph = dataPramTable.Rows[rowIndex + 5].Cells[i].Paragraphs[0];
-                    testAParagraph.Append((CPSTAlgorithm.CoefficentOfVariation(ADbData, 3) / 100f).ToString("f3"));
-                    testAParagraph.Font(cnFonts);
-                    testAParagraph.FontSize(tableFontSize);
-                    testAParagraph.Alignment = Alignment.center;
+                    par = dataPramTable.Rows[rowIndex + 5].Cells[i].Paragraphs[0];
+                    par.Append((CPSTAlgorithm.CoefficentOfVariation(ADbData, 3) / 100f).ToString("f3"));
+                    par.Font(cnFonts);
+                    par.FontSize(tableFontSize);
+                    par.Alignment = Alignment.center;
 
-                    testAParagraph = dataPramTable.Rows[rowIndex + 6].Cells[i].Paragraphs[0];
-                    testAParagraph.Append(_controller.PstData.PstFileData.SectData[_sectList[nShow]].StandardJudge.AC.ToString("f1"));
-                    testAParagraph.Font(cnFonts);
-                    testAParagraph.FontSize(tableFontSize);
-                    testAParagraph.Alignment = Alignment.center;
+                    par = dataPramTable.Rows[rowIndex + 6].Cells[i].Paragraphs[0];
+                    par.Append(_controller.PstData.PstFileData.SectData[_sectList[nShow]].StandardJudge.AC.ToString("f1"));
+                    par.Font(cnFonts);
+                    par.FontSize(tableFontSize);
+                    par.Alignment = Alignment.center;
 
                     nShow++;
                 }
