@@ -231,7 +231,7 @@ namespace TorleRo.pstReport
 
             int col = 1; //表头 统计表格列序号
 
-            string strVal,strTxt;
+            string strVal;
 
             List<float> vData = null;
             List<float> adbData = null;

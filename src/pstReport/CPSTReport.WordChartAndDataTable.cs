@@ -27,7 +27,6 @@ namespace TorleRo.pstReport
             int zoom = 1;
             float perPageWidth = LayoutArgs.Layout.ReportWidth * zoom;
             float perPageHeight = (LayoutArgs.Layout.ReportHeight * zoom) - (report_layout.TitleHeight * zoom) - (LayoutArgs.Footer.Size * zoom);//可打印的高度
-            float CurX, CurY;
             int everyPageChenjuCount = getWavePerPage(LayoutArgs); //每页几线波
             int everyPageAcqLineCount = everyPageChenjuCount;
             Font font = new Font(Resources.Fenrozo_Font_0, report_layout.BodySize * zoom, FontStyle.Regular, GraphicsUnit.Pixel);
@@ -41,8 +40,6 @@ namespace TorleRo.pstReport
             StringFormat stringFormat = new StringFormat();
             stringFormat.LineAlignment = StringAlignment.Center;
             stringFormat.Alignment = StringAlignment.Near;
-            CurX = LayoutArgs.MarginLeft * zoom;
-            CurY = LayoutArgs.MarginTop * zoom + report_layout.TitleHeight * zoom;
             float leftRuleBarWidth = 15 * zoom;
             float rightRuleBarWidth = 5 * zoom;
             float rightHeadWidth = 0;
@@ -105,12 +102,6 @@ namespace TorleRo.pstReport
                     }
                 }
 
-                RectangleF tmpArea = new RectangleF((0), (0),
-                        wavePicWidth * 2 / 3, (pstPicHeadHeight - rightRuleBarWidth * 4) / 3
-                );
-                RectangleF tmpArea1 = new RectangleF((0), (0),
-                        wavePicWidth / 4, (pstPicFootHeight - rightRuleBarWidth * 12) / 3
-                );
                 //画频谱图区域
                 graph.DrawRectangle(P0,
                         _drawRect.X + wavePicStartXPoint, pstPicStartYPoint, wavePicWidth, pstPicPerPageHeight);
@@ -785,21 +776,16 @@ namespace TorleRo.pstReport
         /// </summary>
         void drawDataTable(ref Graphics graph, int zoom)
         {
-            int height, width;
-            height = zoom;
             SReportLayout report_layout = LayoutArgs.Layout;
             float originalPerPageWidth = LayoutArgs.Layout.ReportWidth * zoom;
             float originalPerPageHeight = (LayoutArgs.Layout.ReportHeight * zoom) - (report_layout.TitleHeight * zoom)
             - (LayoutArgs.Footer.Size * zoom);//可打印的高度
-            float CurX, CurY;
             Font font = new Font(Resources.Fenrozo_Font_0, report_layout.BodySize * zoom, FontStyle.Regular, GraphicsUnit.Pixel);
             Pen P0 = new System.Drawing.Pen(Color.Black, 1 * zoom);
             StringFormat format = new System.Drawing.StringFormat();
             format.LineAlignment = StringAlignment.Center;
             format.Alignment = (StringAlignment.Center);
             SolidBrush brs_black = new System.Drawing.SolidBrush(Color.FromArgb(0, 0, 0));
-            CurX = _drawRect.X;
-            CurY = _drawRect.Y;
             // This is the number of section groups, rounded up. For example, 7 sections at 3 per
             // page give 3 groups. Dividing _curDataTableCount by it then gives the tables per
             // group.
